@@ -1,0 +1,101 @@
+using System;
+using UnityEngine;
+using Boo.Lang;
+using Boo.Lang.Runtime;
+using UnityScript.Lang;
+
+/// <summary>
+/// Starts tracks on bar boundaries read from the base track's playback time and keeps them across
+/// scene loads.
+/// </summary>
+[Serializable]
+public class NewMusicHandler : MonoBehaviour
+{
+	public float globalFadeTime = 4f;
+
+	public GameObject baseTrack;
+
+	public float[] channelProbability = new float[2];
+
+	public GameObject[] tracks = new GameObject[2];
+
+	public float[] trackChannel = new float[2];
+
+	public float barDuration = 4f;
+
+	public string musicName = string.Empty;
+
+	internal int lastBar = -1;
+
+	internal UnityScript.Lang.Array channelPlaying = new UnityScript.Lang.Array();
+
+	internal UnityScript.Lang.Array channelTrackCount = new UnityScript.Lang.Array();
+
+	public virtual void Awake()
+	{
+		DontDestroyOnLoad(transform.gameObject);
+		channelTrackCount.length = channelProbability.Length;
+		channelPlaying.length = channelProbability.Length;
+		for (int i = 0; i < channelProbability.Length; i = checked(i + 1))
+		{
+			channelTrackCount[i] = 0;
+			channelPlaying[i] = 0;
+		}
+		// trackChannel must be as long as tracks, with whole values below
+		// channelProbability.Length.
+		for (int j = 0; j < tracks.Length; j = checked(j + 1))
+			channelTrackCount[checked((int)trackChannel[j])] = Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Addition", channelTrackCount[checked((int)trackChannel[j])], 1);
+	}
+
+	public virtual void FixedUpdate()
+	{
+		for (int i = 0; Boo.Lang.Runtime.RuntimeServices.ToBool(Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_LessThan", i, Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Division", UnityRuntimeServices.GetProperty(baseTrack.GetComponent(typeof(soundLoop)), "soundDuration"), barDuration))); i = checked(i + 1))
+		{
+			// A ±0.02 s window catches each bar start; lastBar stops a bar firing twice within the
+			// window.
+			if (baseTrack.audio.time > (float)i * barDuration - 0.02f && baseTrack.audio.time < (float)i * barDuration + 0.02f)
+			{
+				if (lastBar == i)
+					continue;
+				lastBar = i;
+				// channelPlaying counts bars left on each channel; below 0.1 the channel is free.
+				for (int j = 0; j < channelPlaying.length; j = checked(j + 1))
+					channelPlaying[j] = Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Subtraction", channelPlaying[j], 1);
+				for (int k = 0; k < channelProbability.Length; k = checked(k + 1))
+				{
+					if (!Boo.Lang.Runtime.RuntimeServices.ToBool(Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_LessThan", channelPlaying[k], 0.1f)))
+					{
+						continue;
+					}
+					float num = UnityEngine.Random.value * channelProbability[k];
+					num = Mathf.Floor(num);
+					if (num == 0f)
+					{
+						num = RuntimeServices.UnboxSingle(Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Multiply", UnityEngine.Random.value, channelTrackCount[k]));
+						num = Mathf.Floor(num);
+						int num2 = -1;
+						for (int l = 0; l < tracks.Length; l = checked(l + 1))
+						{
+							if (trackChannel[l] == (float)k)
+							{
+								num2 = checked(num2 + 1);
+								// num2 counts tracks on this channel, so num picks the num-th
+								// track; channelPlaying is then set to its length in bars, e.g. 8
+								// s / 4 s = 2.
+								if ((float)num2 == num)
+								{
+									tracks[l].audio.Play();
+									channelPlaying[k] = Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Division", UnityRuntimeServices.GetProperty(tracks[l].GetComponent(typeof(soundLoop)), "soundDuration"), barDuration);
+								}
+							}
+						}
+					}
+				}
+			}
+		}
+	}
+
+	public virtual void Main()
+	{
+	}
+}

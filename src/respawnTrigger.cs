@@ -1,0 +1,109 @@
+using System;
+using System.Collections;
+using UnityEngine;
+using Boo.Lang.Runtime;
+using UnityScript.Lang;
+
+/// <summary>
+/// Checkpoint zone. Main lays 4x4 tiles over the scaled area, and touching it stores the respawn
+/// point and pulses the tiles.
+/// </summary>
+[Serializable]
+public class respawnTrigger : MonoBehaviour
+{
+	public GameObject TriggerPlane;
+
+	public GameObject TriggerCornerPlane;
+
+	private object TriggerArt;
+
+	private UnityScript.Lang.Array planeArray;
+
+	private GameObject changeSound;
+
+	public respawnTrigger()
+	{
+		planeArray = new UnityScript.Lang.Array();
+	}
+
+	public virtual void Awake()
+	{
+		// Needs a "change" object with an AudioSource. Otherwise OnTriggerEnter throws before it
+		// sets the respawn point.
+		changeSound = GameObject.Find("change");
+	}
+
+	public virtual void OnTriggerEnter(Collider other)
+	{
+		if (!other.CompareTag("Player"))
+		{
+			return;
+		}
+		changeSound.audio.Play();
+		// Respawn is the zone centre in x and y. The player object needs a playerScript component.
+		RuntimeServices.SetProperty(other.GetComponent(typeof(playerScript)), "respawnLocation", new Vector2(transform.position[0], transform.position[1]));
+		int num = 0;
+		while (num < planeArray.length)
+		{
+			// Stops running tweens first, so a new touch does not stack on an unfinished pulse.
+			UnityRuntimeServices.Invoke(typeof(iTween), "Stop", new object[1] { planeArray[num] }, typeof(MonoBehaviour));
+			MonoBehaviour.print(RuntimeServices.GetSlice(UnityRuntimeServices.GetProperty(planeArray[num], "transform"), "localScale", new object[] { 0 }));
+			GameObject gameObject = (GameObject)RuntimeServices.Coerce(planeArray[num], typeof(GameObject));
+			Hashtable args = new Hashtable();
+			// Tiles are children, so the parent's scale applies to them. Dividing by localScale/4
+			// cancels that, and 1.5 means 1.5 times the 4-unit tile. A zone of scale 8 gives 0.75
+			// here and 0.5 at rest.
+			args.Add("x", 1.5f / (transform.localScale[0] / 4));
+			args.Add("y", 1.5f / (transform.localScale[1] / 4));
+			args.Add("time", 0.2f);
+			args.Add("delay", 0);
+			args.Add("easeType", "easeInOutQuad");
+			iTween.ScaleTo(gameObject, args);
+			GameObject gameObject2 = (GameObject)RuntimeServices.Coerce(planeArray[num], typeof(GameObject));
+			Hashtable args2 = new Hashtable();
+			args2.Add("x", 1 / (transform.localScale[0] / 4));
+			args2.Add("y", 1 / (transform.localScale[1] / 4));
+			args2.Add("time", 0.2f);
+			// The 0.25 s delay starts the shrink back after the 0.2 s grow has ended.
+			args2.Add("delay", 0.25f);
+			args2.Add("easeType", "easeInOutQuad");
+			iTween.ScaleTo(gameObject2, args2);
+			num = checked(num + 1);
+		}
+	}
+
+	public virtual void Main()
+	{
+		// The zone itself is hidden and only the spawned tiles show.
+		base.renderer.enabled = false;
+		int num = 0;
+		// One 4-unit tile per started block of 4 units on each axis. A width of 10 makes 3
+		// columns, so tiles can run past the edge. A scale under 4 still gives one.
+		while (num < transform.localScale[0] / 4)
+		{
+			int num2 = 0;
+			while (num2 < transform.localScale[1] / 4)
+			{
+				for (int i = 0; i < 2; i = checked(i + 1))
+				{
+					for (int j = 0; j < 2; j = checked(j + 1))
+					{
+						GameObject gameObject = null;
+						// Four small corner markers per tile, at plus or minus 2 from the tile
+						// centre, which is half a tile. They sit at z 9, behind the tile at z 5.5.
+						gameObject = (GameObject)UnityEngine.Object.Instantiate(TriggerCornerPlane, new Vector3(transform.position[0] - (transform.localScale[0] / 2) + 2 + (float)checked(num * 4) + (float)checked(2 * (i * 2 - 1)), transform.position[1] - (transform.localScale[1] / 2) + 2 + (float)checked(num2 * 4) + (float)checked(2 * (j * 2 - 1)), 9f), Quaternion.identity);
+						gameObject.transform.localScale = new Vector3(0.4f, 0.4f, 1f);
+						gameObject.transform.parent = transform;
+					}
+				}
+				GameObject gameObject2 = null;
+				gameObject2 = (GameObject)UnityEngine.Object.Instantiate(TriggerPlane, new Vector3(transform.position[0] - (transform.localScale[0] / 2) + 2 + (float)checked(num * 4), transform.position[1] - (transform.localScale[1] / 2) + 2 + (float)checked(num2 * 4), 5.5f), Quaternion.identity);
+				gameObject2.transform.localScale = new Vector3(4f, 4f, 1f);
+				gameObject2.transform.parent = transform;
+				planeArray.Push(gameObject2);
+				num2 = checked(num2 + 1);
+			}
+			num = checked(num + 1);
+		}
+	}
+}
