@@ -29,16 +29,16 @@ public class gameCamera : MonoBehaviour {
 	/// States run Start, then Starting, then Game. Dead only adjusts the zoom, and no state follows
 	/// it.
 	/// </summary>
-	private string camState="Start";
-	private Vector2 currentTarget=new Vector2(0,0);
-	private GameObject currentTargetObject;
+	internal string camState="Start";
+	internal Vector2 currentTarget=new Vector2(0,0);
+	internal GameObject currentTargetObject;
 	private Vector2 distanceToTarget=new Vector2(0,0);
 	private float openingCounter=0;
 	/// <summary>
 	/// Read by cameraZone when the player leaves a zone.
 	/// </summary>
 	internal float defaultCamSize;
-	private float targetCamSize;
+	internal float targetCamSize;
 	// Use this for initialization
 	public virtual void Awake () {
 		defaultCamSize = camera.orthographicSize;

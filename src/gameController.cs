@@ -34,13 +34,13 @@ public class gameController : MonoBehaviour
 	private UnityScript.Lang.Array charScaleY = new UnityScript.Lang.Array();
 	private int openingTime;
 	private int charSwitchReleased;
-	private int charCurrentNo = 1;
+	internal int charCurrentNo = 1;
 	private GameObject selectionArrow;
-	private bool playerControl;
-	private string playState = "Start";
+	internal bool playerControl;
+	internal string playState = "Start";
 	private float openingCounter;
-	private int charsLocated;
-	private bool dying;
+	internal int charsLocated;
+	internal bool dying;
 	private int Switch1Released;
 	private int Switch2Released;
 	private int Switch3Released;
@@ -64,7 +64,7 @@ public class gameController : MonoBehaviour
 		pausey.GetComponent<newMenu>().cameraObject = cameraObject;
 		cameraObject.GetComponent<gameCamera>().currentTarget = new Vector2(firstCharacter.transform.position[0], firstCharacter.transform.position[1] + cameraObject.GetComponent<gameCamera>().camVertOffset);
 		cameraObject.GetComponent<gameCamera>().currentTargetObject = firstCharacter;
-		openingTime = cameraObject.GetComponent<gameCamera>().openingCamDuration + cameraObject.GetComponent<gameCamera>().openingCamDelay + cameraObject.GetComponent<gameCamera>().openingCamWait;
+		openingTime = (int)(cameraObject.GetComponent<gameCamera>().openingCamDuration + cameraObject.GetComponent<gameCamera>().openingCamDelay + cameraObject.GetComponent<gameCamera>().openingCamWait);
 		if (quoteText == string.Empty) return;
 		GUIContent quoteContent = new GUIContent(quoteText);
 		object quoteFont = gameObject.GetComponent<GuiController>().fonts[1];
@@ -439,7 +439,7 @@ public class gameController : MonoBehaviour
 				fadeStarted = true;
 			}
 			if (!(openingCounter <= fadeTime))
-			Application.LoadLevel((object) "level" + PlayerPrefs.GetInt("resumeLevel"));
+			Application.LoadLevel("level" + PlayerPrefs.GetInt("resumeLevel"));
 		}
 	}
 	

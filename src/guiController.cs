@@ -33,10 +33,10 @@ public class GuiController : MonoBehaviour {
     private Color blackoutColor = new Color(1, 1, 1, 1);
     private Color loadColor = Color.white;
     private Array IconScales = new Array();
-    private float currentSubtitleDuration;
-    private Array subtitleQueueList = new Array();
+    internal float currentSubtitleDuration;
+    internal Array subtitleQueueList = new Array();
     private Array VOQueueList = new Array();
-    private float subtitleTimer;
+    internal float subtitleTimer;
     private float musicVolume = 1f;
 
     public void Awake() {
@@ -160,7 +160,7 @@ public class GuiController : MonoBehaviour {
         
         //Draw pawns
         if (isGameplay) {
-            var charLength = gameObject.GetComponent<gameController>().charList.length;
+            var charLength = gameObject.GetComponent<gameController>().charList.Length;
             for (int i=0; i < charLength; i++)
             {   
                 // The icons are right-aligned in 20-unit slots; with 4 characters the first slot

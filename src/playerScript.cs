@@ -62,7 +62,7 @@ public class playerScript : MonoBehaviour
 
 	public GameObject lightObject;
 
-	private Color characterBlankColor;
+	internal Color characterBlankColor;
 
 	private bool jumpUp;
 
@@ -70,7 +70,7 @@ public class playerScript : MonoBehaviour
 
 	private bool jumping;
 
-	private bool inWater;
+	internal bool inWater;
 
 	private Vector4 hittingSides = new Vector4(0f, 0f, 0f, 0f);
 
@@ -98,7 +98,7 @@ public class playerScript : MonoBehaviour
 
 	private Vector3 intendedMovement = new Vector3(0f, 0f, 0f);
 
-	private Vector3 waterForce = new Vector3(0f, 0f, 0f);
+	internal Vector3 waterForce = new Vector3(0f, 0f, 0f);
 
 	private object globalGravity;
 
@@ -110,13 +110,13 @@ public class playerScript : MonoBehaviour
 
 	private GameObject currentPlatform;
 
-	private GameObject visibleMesh;
+	internal GameObject visibleMesh;
 
 	private GameObject colorZone;
 
 	private GameObject cam;
 
-	private float zoomSize;
+	internal float zoomSize;
 
 	private bool isSelected;
 
@@ -126,7 +126,7 @@ public class playerScript : MonoBehaviour
 
 	private GameObject trail;
 
-	private Vector2 respawnLocation = new Vector2(0f, 0f);
+	internal Vector2 respawnLocation = new Vector2(0f, 0f);
 
 	private GameObject footprint;
 
