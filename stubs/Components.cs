@@ -127,7 +127,7 @@ namespace UnityEngine
 
 		public void Play()
 		{
-			Engine.Print("[sound] " + name);
+			if (!AudioListener.pause) Engine.Print("[sound] " + name);
 			isPlaying = clip != null;
 		}
 
@@ -211,7 +211,7 @@ namespace UnityEngine
 	public static class Physics
 	{
 		const float Eps = 1e-4f;
-		static HashSet<(Collider, Collider)> touching = new HashSet<(Collider, Collider)>();
+		internal static HashSet<(Collider, Collider)> touching = new HashSet<(Collider, Collider)>();
 
 		static List<Collider> Colliders() => Engine.objects.Where(o => o.inScene && !o.destroyed).SelectMany(o => o.components).OfType<Collider>().Where(c => !c.destroyed).ToList();
 

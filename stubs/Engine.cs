@@ -44,7 +44,7 @@ namespace UnityEngine
 			Scene = pendingLoad = lastLine = null; Quit = false; FrameCount = 0;
 			Input.values.Clear(); Input.down.Clear(); GUI.Clear(); iTween.tweens.Clear();
 			AudioListener.volume = 1; AudioListener.pause = false; Random.InitState(1);
-			PlayerPrefs.values = null;
+			PlayerPrefs.values = null; Physics.touching.Clear();
 		}
 
 		public static void Print(string line)
@@ -238,7 +238,7 @@ namespace UnityEngine
 			for (var t = from.GetType(); t != typeof(Component); t = t.BaseType)
 				foreach (var f in t.GetFields(BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.DeclaredOnly))
 				{
-					if (f.IsNotSerialized || f.IsInitOnly || !(f.IsPublic || t.Assembly == typeof(Engine).Assembly)) continue;
+					if ((f.Attributes & FieldAttributes.NotSerialized) != 0 || f.IsInitOnly || !(f.IsPublic || t.Assembly == typeof(Engine).Assembly)) continue;
 					var type = f.FieldType;
 					bool serial = type.IsValueType || type == typeof(string) || typeof(Object).IsAssignableFrom(type) || type.IsArray || type.Namespace == "UnityEngine";
 					if (serial) f.SetValue(to, Remap(f.GetValue(from), map));

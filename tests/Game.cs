@@ -1,0 +1,39 @@
+using System;
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>A fresh run of the example host on its own PlayerPrefs file, with its output kept.</summary>
+public sealed class Game : IDisposable
+{
+	readonly StringWriter output = new StringWriter();
+	readonly string prefs = Path.Combine(Path.GetTempPath(), "prefs-" + Guid.NewGuid() + ".txt");
+
+	public Game(string scene = "boot", params (string key, float value)[] saved)
+	{
+		Engine.Reset();
+		Engine.Scenes.Clear();
+		Scenes.Register();
+		PlayerPrefs.path = prefs;
+		foreach (var (key, value) in saved) PlayerPrefs.SetFloat(key, value);
+		Engine.Out = output;
+		Engine.Load(scene);
+	}
+
+	public Game Do(params string[] commands)
+	{
+		foreach (var c in commands) Program.Run(c);
+		return this;
+	}
+
+	public string Output => output.ToString();
+
+	public string[] Labels => GUI.drawn.Where(d => d.text != null).Select(d => d.text).ToArray();
+
+	public static T Script<T>(string name) where T : Component => GameObject.Find(name).GetComponent<T>();
+
+	public void Dispose() => File.Delete(prefs);
+}
