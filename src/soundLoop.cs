@@ -14,6 +14,12 @@ public class soundLoop : MonoBehaviour
 
 	public string audioType = "Music";
 
+	public int channel;
+
+	internal int playCount;
+
+	internal float startTime;
+
 	private float OpVolume;
 
 	private object controllerObject;

@@ -122,8 +122,13 @@ namespace UnityEngine
 	{
 		public float volume = 1, pitch = 1, time;
 		public AudioClip clip;
-		public bool loop;
+		public bool loop, playOnAwake;
 		[NonSerialized] public bool isPlaying;
+
+		void Awake()
+		{
+			if (playOnAwake) Play();
+		}
 
 		public void Play()
 		{
@@ -168,9 +173,13 @@ namespace UnityEngine
 	{
 	}
 
+	/// <summary>A kinematic body is moved by its transform (tweens); its velocity is read off
+	/// that movement each physics step.</summary>
 	public class Rigidbody : Component
 	{
 		public Vector3 velocity;
+		public bool isKinematic;
+		[NonSerialized] internal Vector3? last;
 
 		public Vector3 position { get { return transform.position; } set { transform.position = value; } }
 	}
@@ -245,6 +254,12 @@ namespace UnityEngine
 			var all = Colliders();
 			foreach (var body in all.Select(c => c.attached).Where(b => b != null).Distinct().ToList())
 			{
+				if (body.isKinematic)
+				{
+					body.velocity = body.last is Vector3 was ? (body.position - was) * (1 / Engine.Step) : Vector3.zero;
+					body.last = body.position;
+					continue;
+				}
 				var own = body.collider;
 				for (int axis = 0; axis < 2; axis++)
 				{

@@ -82,8 +82,8 @@ namespace UnityEngine
 			try { Scenes[name](); }
 			finally { building = false; }
 			Scene = name;
-			foreach (var go in objects.Skip(first).Where(o => o.inScene).ToList()) foreach (var c in go.components.ToList()) Awake(c);
 			Print("[scene] " + name);
+			foreach (var go in objects.Skip(first).Where(o => o.inScene).ToList()) foreach (var c in go.components.ToList()) Awake(c);
 		}
 
 		/// <summary>Runs frames for the given seconds of real time.</summary>

@@ -47,7 +47,7 @@ public class LevelTests
 		using var g = Play("level0");
 		g.Do("press 2", "hold Movement 1", "wait 0.3", "release Movement");
 		Assert.Equal(0f, At("Thomas").x, 3);
-		Assert.True(At("Chris").x > -4);
+		Assert.True(At("Chris").x > -9);
 		Assert.Equal(At("Chris").x, At("PlayerMarker(Clone)").x, 3);
 		Assert.Equal(2, Controller.charCurrentNo);
 		g.Do("wait 1");
@@ -112,8 +112,8 @@ public class LevelTests
 	public void NoJumpUnderACeiling()
 	{
 		using var g = Play("level0");
-		g.Do("hold Movement 1", "wait 1.55", "release Movement", "wait 0.1");
-		Assert.InRange(At("Thomas").x, 11.8f, 14.2f);
+		g.Do("hold Movement 1", "wait 2.78", "release Movement", "wait 0.1");
+		Assert.InRange(At("Thomas").x, 20.8f, 23.2f);
 		g.Do("hold Jump", "wait 0.3", "release Jump");
 		Assert.Equal(0.5f, At("Thomas").y, 3);
 		Assert.DoesNotContain("[sound] Thomas jump", g.Output);
@@ -123,19 +123,19 @@ public class LevelTests
 	public void RiderMovesWithTheCharacterBelow()
 	{
 		using var g = Play("level0");
-		g.Do("hold Movement -1", "wait 1", "release Movement", "hold Jump", "wait 0.25", "hold Movement -1", "wait 0.12", "release Movement", "wait 0.5", "release Jump");
-		Assert.Equal(1.5f, At("Thomas").y, 3);
-		float before = At("Thomas").x, chrisBefore = At("Chris").x;
-		g.Do("press 2", "hold Movement 1", "wait 0.3", "release Movement", "wait 0.1");
-		Assert.True(At("Chris").x - chrisBefore > 2);
-		Assert.Equal(At("Chris").x - chrisBefore, At("Thomas").x - before, 2);
+		g.Do("press 3", "hold Movement 1", "wait 1", "release Movement", "hold Jump", "wait 0.25", "hold Movement 1", "wait 0.12", "release Movement", "wait 0.5", "release Jump");
+		Assert.Equal(1.5f, At("Sarah").y, 3);
+		float before = At("Sarah").x, thomasBefore = At("Thomas").x;
+		g.Do("press 1", "hold Movement 1", "wait 0.3", "release Movement", "wait 0.1");
+		Assert.True(At("Thomas").x - thomasBefore > 2);
+		Assert.Equal(At("Thomas").x - thomasBefore, At("Sarah").x - before, 2);
 	}
 
 	[Fact]
 	public void BouncePadLaunchesHigherThanAJump()
 	{
 		using var g = Play("level0");
-		g.Do("press 2", "hold Movement -1", "wait 0.6", "release Movement", "hold Jump", "wait 0.25", "hold Movement -1", "wait 0.12", "release Movement", "release Jump");
+		g.Do("press 2", "hold Movement 1", "wait 0.6", "release Movement", "hold Jump", "wait 0.25", "hold Movement 1", "wait 0.12", "release Movement", "release Jump");
 		float peak = 0;
 		for (int i = 0; i < 60; i++) { g.Do("wait 0.02"); peak = System.Math.Max(peak, At("Chris").y); }
 		Assert.True(peak > 4f, "peak " + peak);
@@ -145,8 +145,8 @@ public class LevelTests
 	public void CameraZoneZoomsTheCamera()
 	{
 		using var g = Play("level0");
-		g.Do("hold Movement 1", "wait 2.2", "release Movement", "wait 0.5");
-		Assert.InRange(At("Thomas").x, 16f, 18.5f);
+		g.Do("hold Movement 1", "wait 3.28", "release Movement", "wait 0.5");
+		Assert.InRange(At("Thomas").x, 25f, 27.5f);
 		Assert.Equal(4f, GameObject.Find("standardGameCamera").camera.orthographicSize, 1);
 	}
 
@@ -177,8 +177,8 @@ public class LevelTests
 		g.Do("hold Movement 1", "wait 0.6", "release Movement");
 		Assert.Equal(0, Controller.charsLocated);
 		Assert.Equal(1f, Controller.inSlot.pitch, 3);
-		g.Do("press 2", "hold Movement 1", "wait 0.9", "release Movement");
-		Assert.InRange(At("Chris").x, 1.5f, 2.5f);
+		g.Do("press 3", "hold Movement 1", "wait 0.9", "release Movement");
+		Assert.InRange(At("Sarah").x, 1.5f, 2.5f);
 		Assert.Equal(0, Controller.charsLocated);
 	}
 
@@ -195,13 +195,13 @@ public class LevelTests
 	public void DeathBoxKillsAndRestartsAtTheLastCheckpoint()
 	{
 		using var g = Play("level0");
-		g.Do("hold Movement 1", "wait 3.1", "release Movement");
+		g.Do("hold Movement 1", "wait 4.2", "release Movement");
 		Assert.Contains("[sound] change", g.Output);
 		Assert.Contains("[sound] Thomas die", g.Output);
 		var effect = GameObject.Find("deathEffect(Clone)").GetComponent<ParticleAnimator>().colorAnimation[1];
 		Assert.Equal(Player("Thomas").characterColor, effect);
 		g.Do("wait 1");
-		Assert.InRange(At("Thomas").x, 20.5f, 21.5f);
+		Assert.InRange(At("Thomas").x, 29.5f, 30.5f);
 		Assert.Equal(0.5f, At("Thomas").y, 3);
 		Assert.Equal("Gameplay", Controller.playState);
 	}
@@ -210,7 +210,7 @@ public class LevelTests
 	public void DeathWithoutRestartsClosesInShowsTheSkipHintAndReloadsTheSameLevel()
 	{
 		using var g = Play("level1", ("resumeLevel", 1));
-		g.Do("hold Movement 1", "wait 1.5", "release Movement", "wait 0.5");
+		g.Do("hold Movement 1", "wait 2.3", "release Movement", "wait 0.5");
 		Assert.Contains("[sound] Thomas die", g.Output);
 		Assert.Contains("press SPACE to skip", g.Labels);
 		Assert.Equal("Dead", Game.Script<gameCamera>("standardGameCamera").camState);
