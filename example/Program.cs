@@ -24,17 +24,21 @@ public static class Program
 	{
 		var words = line.Split('#')[0].Split(' ', StringSplitOptions.RemoveEmptyEntries);
 		if (words.Length == 0) return;
-		string rest = string.Join(" ", words.Skip(1));
-		float Value(string fallback) => float.Parse(words.Length > 2 ? words[words.Length - 1] : fallback, CultureInfo.InvariantCulture);
-		string Name() => words.Length > 2 && float.TryParse(words[words.Length - 1], NumberStyles.Float, CultureInfo.InvariantCulture, out _) ? string.Join(" ", words.Skip(1).Take(words.Length - 2)) : rest;
+		string name = string.Join(" ", words.Skip(1));
+		float value = 1;
+		if (words.Length > 2 && float.TryParse(words[words.Length - 1], NumberStyles.Float, CultureInfo.InvariantCulture, out var v))
+		{
+			value = v;
+			name = string.Join(" ", words.Skip(1).Take(words.Length - 2));
+		}
 		switch (words[0])
 		{
 			case "wait": Engine.Run(float.Parse(words[1], CultureInfo.InvariantCulture)); break;
-			case "hold": Input.Hold(Name(), Name() == rest ? 1 : Value("1")); break;
-			case "release": Input.Release(rest); break;
-			case "press": Input.Hold(Name(), Name() == rest ? 1 : Value("1")); Engine.Frame(); Input.Release(Name()); break;
-			case "load": Engine.Load(rest); break;
-			case "show": if (words.Length == 1) ShowGui(); else ShowObject(rest); break;
+			case "hold": Input.Hold(name, value); break;
+			case "release": Input.Release(name); break;
+			case "press": Input.Hold(name, value); Engine.Frame(); Input.Release(name); break;
+			case "load": Engine.Load(name); break;
+			case "show": if (words.Length == 1) ShowGui(); else ShowObject(name); break;
 			default: Engine.Out.WriteLine("[host] unknown command: " + line); break;
 		}
 	}

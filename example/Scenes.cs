@@ -107,7 +107,7 @@ public static partial class Scenes
 		});
 	}
 
-	static GameObject NewMenu(string[] strings, int[] ids)
+	static void NewMenu(string[] strings, int[] ids)
 	{
 		var cam = MainCamera();
 		Add<menuCamera>(cam);
@@ -117,7 +117,6 @@ public static partial class Scenes
 		var ambience = Sound("menuAmbience", 20);
 		ambience.audio.loop = true;
 		Add<menuAmbience>(ambience);
-		return cam;
 	}
 
 	static void NewMenuOptions()

@@ -1,16 +1,10 @@
 using System.Linq;
 using UnityEngine;
 using Xunit;
+using static Game;
 
 public class LevelTests
 {
-	/// <summary>Starts a level and skips its opening with Menu Select after the first second.</summary>
-	static Game Play(string scene, params (string, float)[] saved) => new Game(scene, saved).Do("wait 1.2", "press Menu Select", "wait 0.2");
-
-	static Vector3 At(string name) => GameObject.Find(name).transform.position;
-
-	static playerScript Player(string name) => Game.Script<playerScript>(name);
-
 	static gameController Controller => Game.Script<gameController>("Controller");
 
 	[Fact]

@@ -2,15 +2,10 @@ using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using Xunit;
+using static Game;
 
 public class WorldTests
 {
-	static Game Play(string scene, params (string, float)[] saved) => new Game(scene, saved).Do("wait 1.2", "press Menu Select", "wait 0.2");
-
-	static Vector3 At(string name) => GameObject.Find(name).transform.position;
-
-	static playerScript Player(string name) => Game.Script<playerScript>(name);
-
 	static Color ZoneColour(string name) => Player(name).transform.Find("characterArt(Clone)").Find("colorZone(Clone)").renderer.material.color;
 
 	[Fact]
