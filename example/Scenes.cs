@@ -66,6 +66,8 @@ public static partial class Scenes
 		g.isGameplay = gameplay;
 		g.blackoutTexture = Tex("blackout");
 		g.loadingTexture = Tex("loading");
+		g.arrowTexture = Tex("arrow");
+		g.blankModeTexture = Tex("blankMode");
 	});
 
 	static Color[] KeyColors()

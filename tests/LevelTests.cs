@@ -44,6 +44,7 @@ public class LevelTests
 		Assert.True(At("Chris").x > -9);
 		Assert.Equal(At("Chris").x, At("PlayerMarker(Clone)").x, 3);
 		Assert.Equal(2, Controller.charCurrentNo);
+		Assert.Equal(1566.25f, GUI.drawn.First(d => d.texture != null && d.texture.name == "arrow").rect.x);
 		g.Do("wait 1");
 		Assert.Same(GameObject.Find("Chris"), Game.Script<gameCamera>("standardGameCamera").currentTargetObject);
 		Assert.True(At("standardGameCamera").x < 0);
