@@ -14,7 +14,6 @@ namespace UnityEngine
 	public class Material : Object
 	{
 		public Color color = Color.white;
-		public Texture mainTexture;
 		public readonly Dictionary<string, Vector2> offsets = new Dictionary<string, Vector2>(), scales = new Dictionary<string, Vector2>();
 
 		public Material() { }
@@ -23,7 +22,6 @@ namespace UnityEngine
 		{
 			name = source.name;
 			color = source.color;
-			mainTexture = source.mainTexture;
 			offsets = new Dictionary<string, Vector2>(source.offsets);
 			scales = new Dictionary<string, Vector2>(source.scales);
 		}

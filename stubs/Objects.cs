@@ -73,7 +73,6 @@ namespace UnityEngine
 		public Camera camera => GetComponent<Camera>();
 		public AudioSource audio => GetComponent<AudioSource>();
 		public ParticleEmitter particleEmitter => GetComponent<ParticleEmitter>();
-		public GameObject gameObject => this;
 
 		public T AddComponent<T>() where T : Component => (T)AddComponent(typeof(T));
 
