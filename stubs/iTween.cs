@@ -21,7 +21,7 @@ public class iTween
 	Vector3 from, to;
 	Vector3[] path;
 	Color colorFrom, colorTo;
-	bool fromMode, relative, shake;
+	bool fromMode, relative;
 
 	public static Hashtable Hash(params object[] pairs)
 	{
@@ -69,11 +69,7 @@ public class iTween
 	public static void RotateBy(GameObject target, Hashtable args) => Add(target, "rotate", args, Euler(target), SetEuler(target), relative: true);
 	public static void RotateFrom(GameObject target, Vector3 rotation, float time) => Add(target, "rotate", Vec("rotation", rotation, time), Euler(target), SetEuler(target), fromMode: true);
 
-	public static void ShakeRotation(GameObject target, Vector3 amount, float time)
-	{
-		Add(target, "shake", Vec("amount", amount, time), Euler(target), SetEuler(target));
-		tweens[tweens.Count - 1].shake = true;
-	}
+	public static void ShakeRotation(GameObject target, Vector3 amount, float time) => Add(target, "shake", Vec("amount", amount, time), Euler(target), SetEuler(target));
 
 	public static void ColorTo(GameObject target, Color color, float time) => ColorTo(target, Hash("color", color, "time", time));
 
@@ -107,7 +103,7 @@ public class iTween
 		}
 		var now = read();
 		var amount = Arg(args, "amount") is Vector3 a ? a : new Vector3(Num(args, "x") ?? 0, Num(args, "y") ?? 0, Num(args, "z") ?? 0);
-		if (shake) { from = now; to = amount; return true; }
+		if (kind == "shake") { from = now; to = amount; return true; }
 		Vector3 goal;
 		if (relative) goal = now + (kind == "rotate" ? amount * 360 : amount);
 		else
@@ -177,7 +173,7 @@ public class iTween
 		{
 			if (target.renderer != null) target.renderer.material.color = Color.Lerp(colorFrom, colorTo, e);
 		}
-		else if (shake)
+		else if (kind == "shake")
 		{
 			float left = 1 - p;
 			write(p >= 1 ? from : from + new Vector3(to.x * Rnd() * left, to.y * Rnd() * left, to.z * Rnd() * left));
