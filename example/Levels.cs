@@ -206,9 +206,9 @@ public static partial class Scenes
 
 	static T Trigger<T>(string name, float x, Action<T> set) where T : Component => Add(Zone(name, x, 1.5f, 1, 3), set);
 
-	/// <summary>A switch for Thomas, the platforms and patroller it and a plain trigger wake,
-	/// shapes that grow in, a colour change, a self-building wall, a spring block, a body with its
-	/// own gravity and dark matter.</summary>
+	/// <summary>A switch for Thomas with its own effect trigger, the platforms and patroller it and
+	/// plain triggers wake, shapes that grow in, a colour change, a self-building wall, a spring
+	/// block, a body with its own gravity and dark matter.</summary>
 	static void Machinery(Kit k)
 	{
 		var conveyor = Platform("conveyor", 16.5f, -0.1f, 3, 0.2f, m => { m.relativeLocations = new[] { new Vector2(2, 0), new Vector2(0, 0) }; m.isSticky = true; });
@@ -220,7 +220,9 @@ public static partial class Scenes
 		var burst = Obj("switchBurst", 7.5f, 1);
 		Add<ParticleEmitter>(burst, e => e.emit = false);
 		Add<ParticleAnimator>(burst);
-		Add<triggerEffect>(sw, t => { t.isSwitch = true; t.EffectObject = burst; t.EffectDuration = 0.5f; });
+		var effect = Zone("switchEffect", 7.5f, 0.25f, 1, 0.5f);
+		Add<switchTrigger>(effect, t => { t.characterTarget = "Thomas"; t.switchObject = button; t.switchAudio = Sound("burstSound"); });
+		Add<triggerEffect>(effect, t => { t.isSwitch = true; t.EffectObject = burst; t.EffectDuration = 0.5f; });
 		var lift = Platform("lift", 9, 5, 2, 0.5f, m => { m.relativeLocations = new[] { new Vector2(0, 2) }; m.looping = false; m.isMultiMove = true; m.isSticky = false; });
 		var multi = Platform("multiPlatform", 12, 5, 2, 0.5f, m => { m.relativeLocations = new[] { new Vector2(3, 0), new Vector2(3, 3) }; m.looping = false; m.isMultiDirectionalMove = true; });
 		var path = Obj("patrolPath");
@@ -235,6 +237,7 @@ public static partial class Scenes
 		Add<MeshRenderer>(block);
 		Add<colorChange>(block, c => { c.targetR = 255; c.targetG = 0; c.targetB = 0; c.targetA = 255; c.timeToChange = 0.5f; });
 		Trigger<movingObjectTrigger>("liftTrigger", 9, t => t.objectsToTurnOn = new[] { lift, multi });
+		Trigger<movingObjectTrigger>("liftTrigger2", 28, t => t.objectsToTurnOn = new[] { lift, multi });
 		Trigger<movingObjectTrigger>("patrolTrigger", 9, t => { t.isPatroller = true; t.objectsToTurnOn = new[] { guard }; });
 		Trigger<growInShapeTrigger>("growTrigger", 9, t => t.objectsToTurnOn = new[] { shape });
 		Trigger<colorChangeTrigger>("colorTrigger", 9, t => t.objectsToChange = new[] { block });

@@ -117,7 +117,7 @@ public static partial class Scenes
 		var menu = Obj("menu");
 		Menu(menu, cam, strings, ids, false);
 		var ambience = Sound("menuAmbience", 20);
-		ambience.audio.loop = true;
+		ambience.audio.loop = ambience.audio.playOnAwake = true;
 		Add<menuAmbience>(ambience);
 	}
 
@@ -125,6 +125,7 @@ public static partial class Scenes
 	{
 		NewMenu(new[] { "voice volume", "effects volume", "music volume", "main menu" }, new[] { 7, 8, 9, 6 });
 		var music = Sound("menuMusic", 8);
+		music.audio.playOnAwake = true;
 		Add<soundLoop>(music);
 	}
 

@@ -48,6 +48,7 @@ public class iTween
 		t.duration = Num(args, "time") ?? 1;
 		t.realTime = Arg(args, "ignoretimescale") is bool b && b;
 		t.ease = Arg(args, "easetype") as string ?? "linear";
+		if (fromMode) t.Resolve();
 		tweens.Add(t);
 	}
 
@@ -83,8 +84,8 @@ public class iTween
 
 	public static void Stop(GameObject target) => tweens.RemoveAll(t => ReferenceEquals(t.target, target));
 
-	/// <summary>Resolves the start and end values when the delay is over; a running tween of the
-	/// same kind is replaced, unless the new one is the same call again.</summary>
+	/// <summary>Starts the tween when the delay is over; a running tween of the same kind is
+	/// replaced, unless the new one is the same call again.</summary>
 	bool Begin()
 	{
 		foreach (var other in tweens.Where(o => o != this && o.running && ReferenceEquals(o.target, target) && o.kind == kind && kind != "value").ToList())
@@ -101,9 +102,17 @@ public class iTween
 			colorTo = new Color(Num(args, "r") ?? c.r, Num(args, "g") ?? c.g, Num(args, "b") ?? c.b, Num(args, "a") ?? c.a);
 			return true;
 		}
+		if (!fromMode) Resolve();
+		return true;
+	}
+
+	/// <summary>Takes the start and end values; a from-tween does so, and shows its start, when it
+	/// is added.</summary>
+	void Resolve()
+	{
 		var now = read();
 		var amount = Arg(args, "amount") is Vector3 a ? a : new Vector3(Num(args, "x") ?? 0, Num(args, "y") ?? 0, Num(args, "z") ?? 0);
-		if (kind == "shake") { from = now; to = amount; return true; }
+		if (kind == "shake") { from = now; to = amount; return; }
 		Vector3 goal;
 		if (relative) goal = now + (kind == "rotate" ? amount * 360 : amount);
 		else
@@ -114,7 +123,6 @@ public class iTween
 		if (Arg(args, "path") is Vector3[] nodes && nodes.Length > 0) { path = new[] { now }.Concat(nodes).ToArray(); goal = nodes[nodes.Length - 1]; }
 		if (fromMode) { from = goal; to = now; write(from); }
 		else { from = now; to = goal; }
-		return true;
 	}
 
 	static bool Same(Hashtable a, Hashtable b) => a.Count == b.Count && a.Keys.Cast<object>().All(k => b.ContainsKey(k) && Equals(a[k], b[k]));

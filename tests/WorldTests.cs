@@ -92,7 +92,7 @@ public class WorldTests
 		Assert.Equal(0f, GameObject.Find("switchButton").transform.localScale.y);
 		Assert.Equal(new Color(0, 0, 0, 1), GameObject.Find("switchButton").renderer.material.color);
 		Assert.Equal(Player("Thomas").characterColor, GameObject.Find("switchBurst").GetComponent<ParticleAnimator>().colorAnimation[2]);
-		Assert.Null(GameObject.Find("switch"));
+		Assert.NotNull(GameObject.Find("switch"));
 		Assert.True(At("conveyor").x > 16.5f);
 		Assert.True(At("patrol").x > 8);
 		Assert.Equal(new Vector3(2, 2, 1), GameObject.Find("growShape").transform.localScale);
@@ -100,7 +100,9 @@ public class WorldTests
 		g.Do("wait 0.6");
 		Assert.Equal(7f, At("lift").y, 3);
 		Assert.Equal(new Vector3(15, 5, 0), At("multiPlatform"));
-		g.Do("wait 1.5");
+		g.Do("hold Movement 1", "wait 2.5", "release Movement", "wait 1.5");
+		Assert.Equal(9f, At("lift").y, 3);
+		Assert.Equal(new Vector3(15, 8, 0), At("multiPlatform"));
 		Assert.True(GameObject.Find("buildWall").renderer.enabled);
 		Assert.Equal(0.5f, At("fallingBlock").y, 2);
 		Assert.InRange(At("springBlock").x, 4f, 6f);
@@ -209,11 +211,13 @@ public class WorldTests
 	}
 
 	[Fact]
-	public void MenuAmbienceOutlivesItsScene()
+	public void MenuSoundsPlayAndTheAmbienceOutlivesItsScene()
 	{
 		using var g = new Game("newMenu");
 		g.Do("wait 0.1", "load newMenuOptions");
 		Assert.Equal(2, Engine.Find<menuAmbience>().Count());
+		Assert.Contains("[sound] menuAmbience", g.Output);
+		Assert.True(GameObject.Find("menuMusic").audio.isPlaying);
 	}
 
 	[Fact]
@@ -248,7 +252,7 @@ public class WorldTests
 		Assert.All(layers, l => Assert.InRange(l.relativeMove, 0.2f, 0.8f));
 		var layer = layers[0].transform.position.x;
 		var pickupScale = GameObject.Find("pickup").transform.localScale.x;
-		g.Do("hold Movement 1", "wait 2", "release Movement", "wait 1.5");
+		g.Do("hold Movement 1", "wait 2.5", "release Movement", "wait 1.5");
 		Assert.NotEqual(layer, layers[0].transform.position.x);
 		Assert.NotEqual(pickupScale, GameObject.Find("pickup").transform.localScale.x);
 		Assert.NotEqual(0f, GameObject.Find("rain").renderer.material.offsets["_MainTex"].y);
@@ -265,9 +269,8 @@ public class WorldTests
 		using var g = new Game("level0");
 		g.Do("wait 0.02");
 		var tile = GameObject.Find("checkpoint").transform.Find("triggerPlane(Clone)");
-		float smallest = 1;
-		for (int i = 0; i < 26; i++) { g.Do("wait 0.1"); smallest = System.Math.Min(smallest, tile.localScale.x); }
-		Assert.True(smallest < 0.5f);
+		Assert.True(tile.localScale.x < 0.01f);
+		g.Do("wait 2.6");
 		Assert.Equal(1f, tile.localScale.x, 3);
 		g.Do("press Menu Select", "wait 0.2", "hold Movement 1", "wait 4.2", "release Movement");
 		Assert.True(GameObject.Find("deathEffect(Clone)").particleEmitter.emit);
