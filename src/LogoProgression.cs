@@ -18,7 +18,7 @@ public class LogoProgression : MonoBehaviour
 	public void FixedUpdate ()
 	{
 		timeDelay = (timeDelay +Time.deltaTime);
-		if (!(timeDelay <= 0))
+		if (!(timeDelay <= 0) && currentLogo < logos.Length)
 			fuckFixedUpdate = true;
 		if (fuckFixedUpdate) {
 			// Time is added a second time here, so once the flag is set timeDelay runs at double

@@ -64,7 +64,8 @@ public class audioHandlerScript : MonoBehaviour
 
 	public virtual void FixedUpdate()
 	{
-		targetVolume = (float)1 - PlayerPrefs.GetFloat("masterVolume");
+		if (volumeDirection == 1)
+			targetVolume = (float)1 - PlayerPrefs.GetFloat("masterVolume");
 		// A fade only steps when it heads in volumeDirection; otherwise volume jumps to the
 		// target. E.g. fade time 4 at 0.02 s steps moves 0.005 per step, full range in 4 s.
 		if (AudioListener.volume != targetVolume)

@@ -32,9 +32,9 @@ public class colorChange : MonoBehaviour
 		if (awake && !(internalTime <= startDelay) && starting)
 		{
 			// Colour targets are entered on a 0–255 scale and divided down to the 0–1 range the
-			// tween expects. The tween starts only once the wait exceeds startDelay, and
-			// startDelay is passed again as the tween's own delay.
-			iTween.ColorTo(gameObject, iTween.Hash("r", targetR / 255, "g", targetG / 255, "b", targetB / 255, "a", targetA / 255, "time", timeToChange, "easeType", tweenType, "delay", startDelay));
+			// tween expects. The tween starts only once the wait exceeds startDelay, so it has
+			// no delay of its own.
+			iTween.ColorTo(gameObject, iTween.Hash("r", targetR / 255, "g", targetG / 255, "b", targetB / 255, "a", targetA / 255, "time", timeToChange, "easeType", tweenType, "delay", 0));
 			// Cleared so the tween is only started once, even though FixedUpdate keeps running.
 			starting = false;
 		}

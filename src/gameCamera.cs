@@ -45,9 +45,9 @@ public class gameCamera : MonoBehaviour {
 		targetCamSize = camera.orthographicSize;
 		if(usesBackground==true){
 			for (var y=0; y<2; y ++){
-				// Random.Range with int arguments excludes the maximum, so the last entry in the
-				// array is never picked.
-				var curParticleEffect=genericParticleEffects[Random.Range(0,genericParticleEffects.Length-1)];
+				// Random.Range with int arguments excludes the maximum, so the array length lets
+				// every entry be picked.
+				var curParticleEffect=genericParticleEffects[Random.Range(0,genericParticleEffects.Length)];
 				var distanceYScale = Random.Range(.2f, .8f);
 				// Scattering two layers makes their count scale with the bounds. A distanceYScale
 				// near 1 gives far fewer tiles, because that layer moves almost with the camera.

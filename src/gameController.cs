@@ -145,9 +145,9 @@ public class gameController : MonoBehaviour
 			}
 			if (Input.GetKeyDown("2"))
 			{
-				if (Switch1Released == 0 && 2 < charList.Length + 1)
+				if (Switch2Released == 0 && 2 < charList.Length + 1)
 				{
-					Switch1Released = 1;
+					Switch2Released = 1;
 					charCurrentNo = 2;
 					shortcutChange = 1;
 				}
@@ -158,9 +158,9 @@ public class gameController : MonoBehaviour
 			}
 			if (Input.GetKeyDown("3"))
 			{
-				if (Switch1Released == 0 && 3 < charList.Length + 1)
+				if (Switch3Released == 0 && 3 < charList.Length + 1)
 				{
-					Switch1Released = 1;
+					Switch3Released = 1;
 					charCurrentNo = 3;
 					shortcutChange = 1;
 				}
@@ -171,9 +171,9 @@ public class gameController : MonoBehaviour
 			}
 			if (Input.GetKeyDown("4"))
 			{
-				if (Switch1Released == 0 && 4 < charList.Length + 1)
+				if (Switch4Released == 0 && 4 < charList.Length + 1)
 				{
-					Switch1Released = 1;
+					Switch4Released = 1;
 					charCurrentNo = 4;
 					shortcutChange = 1;
 				}
@@ -184,9 +184,9 @@ public class gameController : MonoBehaviour
 			}
 			if (Input.GetKeyDown("5"))
 			{
-				if (Switch1Released == 0 && 5 < charList.Length + 1)
+				if (Switch5Released == 0 && 5 < charList.Length + 1)
 				{
-					Switch1Released = 1;
+					Switch5Released = 1;
 					charCurrentNo = 5;
 					shortcutChange = 1;
 				}
@@ -197,9 +197,9 @@ public class gameController : MonoBehaviour
 			}
 			if (Input.GetKeyDown("6"))
 			{
-				if (Switch1Released == 0 && 6 < charList.Length + 1)
+				if (Switch6Released == 0 && 6 < charList.Length + 1)
 				{
-					Switch1Released = 1;
+					Switch6Released = 1;
 					charCurrentNo = 6;
 					shortcutChange = 1;
 				}
@@ -210,9 +210,9 @@ public class gameController : MonoBehaviour
 			}
 			if (Input.GetKeyDown("7"))
 			{
-				if (Switch1Released == 0 && 7 < charList.Length + 1)
+				if (Switch7Released == 0 && 7 < charList.Length + 1)
 				{
-					Switch1Released = 1;
+					Switch7Released = 1;
 					charCurrentNo = 7;
 					shortcutChange = 1;
 				}
@@ -223,9 +223,9 @@ public class gameController : MonoBehaviour
 			}
 			if (Input.GetKeyDown("8"))
 			{
-				if (Switch1Released == 0 && 8 < charList.Length + 1)
+				if (Switch8Released == 0 && 8 < charList.Length + 1)
 				{
-					Switch1Released = 1;
+					Switch8Released = 1;
 					charCurrentNo = 8;
 					shortcutChange = 1;
 				}
@@ -349,7 +349,7 @@ public class gameController : MonoBehaviour
 				character = GameObject.Find(charList[0]);
 				// The arrow starts above the first character, half its height plus 0.5 over its
 				// centre, at z -15.
-				selectionArrow = (GameObject) Instantiate(arrowPrefab, new Vector3(character.rigidbody.position[0], character.rigidbody.position[1] + 0.5f + character.transform.localScale[1] / 2, -15f), Quaternion.identity);
+				selectionArrow = (GameObject) Instantiate(arrowPrefab, new Vector3(character.transform.position[0], character.transform.position[1] + 0.5f + character.transform.localScale[1] / 2, -15f), Quaternion.identity);
 				selectionArrow.transform.parent = character.transform;
 			}
 		}
@@ -405,7 +405,7 @@ public class gameController : MonoBehaviour
 			// Holding Menu Select during a death jumps to 0.3 s before the end, which starts the
 			// fade-out at once.
 			if (Input.GetButton("Menu Select") && dying)
-			openingCounter = fadeTime - 0.3f;
+			openingCounter = Mathf.Max(openingCounter, fadeTime - 0.3f) + Time.deltaTime;
 			else
 			openingCounter = openingCounter + Time.deltaTime;
 			// The clouded character vanishes and plays its death sound once after

@@ -358,7 +358,7 @@ public class menuController : MonoBehaviour
 			{
 				Application.LoadLevel(menuSceneToLoad[currentMenu]);
 				if (isChapterMenu && currentMenu !=0)
-					PlayerPrefs.SetInt ("currentChapter",currentMenu);
+					PlayerPrefs.SetInt ("currentChapter",currentMenu-1);
 			}
 		}
 	}

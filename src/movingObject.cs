@@ -52,9 +52,9 @@ public class movingObject : MonoBehaviour
 				if (isMultiDirectionalMove)
 				{
 					// Each wake moves the object to the next location only, then it sleeps until
-					// the next wake.
+					// the next wake; after the last location the next wake goes back to the first.
 					iTween.MoveTo(gameObject, iTween.Hash("x", startPosition[0] + relativeLocations[multiDirectionMove][0], "y", startPosition[1] + relativeLocations[multiDirectionMove][1], "time", movementDuration, "delay", 0, "easeType", tweenType));
-					multiDirectionMove++;
+					multiDirectionMove = (multiDirectionMove + 1) % relativeLocations.Length;
 					internalTime = 0;
 					awake = false;
 					starting = true;

@@ -33,8 +33,8 @@ public class newCredits : MonoBehaviour {
 			}
 			// Roles fill the area left of centerLine and names the area to its right, with half
 			// the gutter on each side.
-			GUI.Label(new Rect(0, (startingY+i*creditSpacing)+(timeDelay*scrollSpeed),centerLine-creditGutter/2, 200),creditRole[i],fonts[0]);
-			GUI.Label(new Rect(centerLine+creditGutter/2, (startingY+i*creditSpacing)+(timeDelay*scrollSpeed),1600-centerLine-creditGutter/2, 200),creditName[i],fonts[1]);      
+			GUI.Label(new Rect(0, (startingY+i*creditSpacing)+(timeDelay*scrollSpeed),centerLine-creditGutter/2, 200),creditRole[i],fonts[creditRoleFont]);
+			GUI.Label(new Rect(centerLine+creditGutter/2, (startingY+i*creditSpacing)+(timeDelay*scrollSpeed),1600-centerLine-creditGutter/2, 200),creditName[i],fonts[creditNameFont]);      
 		}
 		
 	}

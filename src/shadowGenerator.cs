@@ -242,10 +242,10 @@ public class shadowGenerator : MonoBehaviour
             // 50).
             float bugFixAOne;
             // Compares magnitudes, since each side is multiplied by its own sign.
-            if (lightRateA*shadowDirB < lightRateB*shadowDirD)
+            if (lightRateA*shadowDirB > lightRateB*shadowDirD)
             {
-                // Divides by the smaller component, so a zero offset along one axis makes the
-                // factor infinite.
+                // Divides by the larger component, so the factor stays finite unless the light
+                // sits on the corner.
                 bugFixAOne = 100/lightRateA*shadowDirB;
                 lightRateA = 100*shadowDirB;
                 lightRateB *= bugFixAOne;
@@ -259,7 +259,7 @@ public class shadowGenerator : MonoBehaviour
             // The same scaling, for the right corner.
             shadowDirB = lightRateC > 0 ? 1 : -1;
             shadowDirD = lightRateD > 0 ? 1 : -1;
-            if (lightRateC*shadowDirB < lightRateD*shadowDirD)
+            if (lightRateC*shadowDirB > lightRateD*shadowDirD)
             {
                 bugFixAOne = 100/lightRateC*shadowDirB;
                 lightRateC = 100*shadowDirB;

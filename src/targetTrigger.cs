@@ -5,6 +5,7 @@ public class targetTrigger : MonoBehaviour
 {
 	public string charName = string.Empty;
 	private GameObject targetCharacter;
+	private System.Collections.Generic.List<GameObject> countedCharacters = new System.Collections.Generic.List<GameObject>();
 	public void OnTriggerEnter (Collider other)
 	{
 		if (!(other.CompareTag ("Player")))
@@ -16,6 +17,7 @@ public class targetTrigger : MonoBehaviour
 			if (gameController.GetComponent<gameController>().playState == "Gameplay") {
 				var characterSocket = transform.parent;
 				targetCharacter = other.gameObject;
+				countedCharacters.Add(targetCharacter);
 				characterSocket.GetComponent<characterTarget>().inflate();
 				targetCharacter.GetComponent<playerScript>().lightUp();
 				// Each counted entry is undone by one decrement on exit from the same character,
@@ -29,15 +31,15 @@ public class targetTrigger : MonoBehaviour
 		if (!(other.CompareTag ("Player")))
 			return;
 		if (((other.name == charName) || ((charName == "Match") && (other.GetComponent<playerScript>().match == true))))
-			targetCharacter.GetComponent<playerScript>().lightUp();
+			other.GetComponent<playerScript>().lightUp();
 	}
 	public void OnTriggerExit (Collider other)
 	{
 		if (!(other.CompareTag ("Player")))
 			return;
-		// Only the character last counted on entry can uncount itself, so other players leaving do
-		// not decrement.
-		if ((other.gameObject == targetCharacter)) {
+		// Only a character counted on entry can uncount itself, so other players leaving do not
+		// decrement.
+		if ((countedCharacters.Remove(other.gameObject))) {
 			if (((other.name == charName) || ((charName == "Match") && (other.GetComponent<playerScript>().match == true)))) {
 				var gameController = GameObject.Find ("Controller");
 				if (gameController.GetComponent<gameController>().playState == "Gameplay") {

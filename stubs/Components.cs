@@ -213,8 +213,9 @@ namespace UnityEngine
 	{
 	}
 
-	/// <summary>Physics in x and y: bodies move by their velocity, axis by axis, and stop at
-	/// solid boxes; rays hit solid boxes; trigger pairs get Enter, Stay and Exit.</summary>
+	/// <summary>Physics in x and y: bodies move by their velocity, axis by axis, stop at solid
+	/// boxes and are pushed out of those they overlap; rays hit solid boxes; trigger pairs get
+	/// Enter, Stay and Exit.</summary>
 	public static class Physics
 	{
 		const float Eps = 1e-4f;
@@ -259,6 +260,19 @@ namespace UnityEngine
 					continue;
 				}
 				var own = body.collider;
+				// A body grown or carried into a solid box is pushed out along the shallower axis,
+				// as Unity's solver does.
+				if (own != null && !own.isTrigger)
+					foreach (var o in all)
+					{
+						var (a, b) = (own.Box, o.Box);
+						if (o.isTrigger || o.attached == body || o.destroyed || !Overlap(a, b)) continue;
+						float dx = a.min.x + a.max.x < b.min.x + b.max.x ? b.min.x - a.max.x : b.max.x - a.min.x;
+						float dy = a.min.y + a.max.y < b.min.y + b.max.y ? b.min.y - a.max.y : b.max.y - a.min.y;
+						var p = body.position;
+						if (Math.Abs(dx) < Math.Abs(dy)) p.x += dx; else p.y += dy;
+						body.position = p;
+					}
 				for (int axis = 0; axis < 2; axis++)
 				{
 					float delta = body.velocity[axis] * Engine.Step;

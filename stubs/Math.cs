@@ -94,6 +94,7 @@ namespace UnityEngine
 		public static float Floor(float f) => (float)Math.Floor(f);
 		public static float Round(float f) => (float)Math.Round(f, MidpointRounding.ToEven) + 0f;
 		public static float Sin(float f) => (float)Math.Sin(f);
+		public static float Max(float a, float b) => Math.Max(a, b);
 	}
 
 	/// <summary>Seeded, so runs repeat exactly; the host or a test may reseed it.</summary>
