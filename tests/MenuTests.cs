@@ -148,6 +148,7 @@ public class MenuTests
 		g.Do("press Menu Scroll 1", "wait 0.5");
 		Assert.Contains("chapter 1", g.Labels);
 		g.Do("press Menu Select", "wait 3");
+		Assert.Equal(0, PlayerPrefs.GetInt("currentChapter"));
 		Assert.Equal(0, PlayerPrefs.GetInt("currentChapterStart"));
 		Assert.Equal(10, PlayerPrefs.GetInt("currentChapterLength"));
 		Assert.Contains("[scene] LevelSelect", g.Output);

@@ -103,6 +103,9 @@ public class WorldTests
 		g.Do("hold Movement 1", "wait 2.5", "release Movement", "wait 1.5");
 		Assert.Equal(9f, At("lift").y, 3);
 		Assert.Equal(new Vector3(15, 8, 0), At("multiPlatform"));
+		Script<movingObject>("multiPlatform").WakeMeUp();
+		g.Do("wait 1.5");
+		Assert.Equal(new Vector3(15, 5, 0), At("multiPlatform"));
 		Assert.True(GameObject.Find("buildWall").renderer.enabled);
 		Assert.Equal(0.5f, At("fallingBlock").y, 2);
 		Assert.InRange(At("springBlock").x, 4f, 6f);
@@ -208,6 +211,9 @@ public class WorldTests
 		Assert.True(handler == null);
 		Assert.NotNull(GameObject.Find("audioHandler").GetComponent<audioHandlerScript>());
 		Assert.True(g.Output.Contains("[sound] strings") || g.Output.Contains("[sound] piano"));
+		Script<audioHandlerScript>("audioHandler").FadeDown(1f);
+		g.Do("wait 0.5");
+		Assert.InRange(AudioListener.volume, 0.4f, 0.6f);
 	}
 
 	[Fact]
@@ -243,10 +249,13 @@ public class WorldTests
 	[Fact]
 	public void SceneryThrowsShadowsScrollsAndAnimates()
 	{
-		using var g = Play("level0");
+		using var g = new Game("level0");
+		GameObject.Find("lightSource").transform.position = new Vector3(20.5f, 20, 0);
+		g.Do("wait 1.2", "press Menu Select", "wait 0.2");
 		var shadows = GameObject.Find("Controller").transform.Cast<Transform>().Where(t => t.name == "shadowPlane(Clone)").ToList();
 		Assert.Equal(4, shadows.Count);
 		Assert.Contains(shadows, s => s.GetComponent<MeshFilter>().mesh.vertices.Any(v => v.x != 0));
+		Assert.All(shadows, s => Assert.All(s.GetComponent<MeshFilter>().mesh.vertices, v => Assert.True(float.IsFinite(v.y))));
 		var layers = Engine.Find<e>().ToList();
 		Assert.NotEmpty(layers);
 		Assert.All(layers, l => Assert.InRange(l.relativeMove, 0.2f, 0.8f));
