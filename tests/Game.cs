@@ -35,8 +35,11 @@ public sealed class Game : IDisposable
 
 	public static T Script<T>(string name) where T : Component => GameObject.Find(name).GetComponent<T>();
 
-	/// <summary>Starts a level and skips its opening with Menu Select after the first second.</summary>
-	public static Game Play(string scene, params (string, float)[] saved) => new Game(scene, saved).Do("wait 1.2", "press Menu Select", "wait 0.2");
+	/// <summary>Skips a level's opening with Menu Select after the first second.</summary>
+	public Game SkipOpening() => Do("wait 1.2", "press Menu Select", "wait 0.2");
+
+	/// <summary>Starts a level and skips its opening.</summary>
+	public static Game Play(string scene, params (string, float)[] saved) => new Game(scene, saved).SkipOpening();
 
 	public static Vector3 At(string name) => GameObject.Find(name).transform.position;
 

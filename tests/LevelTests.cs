@@ -182,7 +182,7 @@ public class LevelTests
 	{
 		using var g = new Game("level0");
 		GameObject.Find("Thomas").transform.position = new Vector3(2, 0.5f, 0);
-		g.Do("wait 1.2", "press Menu Select", "wait 0.2");
+		g.SkipOpening();
 		Assert.DoesNotContain("[error]", g.Output);
 		Assert.Equal(new Color(1, 1, 1, 1), GameObject.Find("Thomas").transform.Find("characterArt(Clone)").renderer.material.color);
 		Assert.Equal(0, Controller.charsLocated);

@@ -251,7 +251,7 @@ public class WorldTests
 	{
 		using var g = new Game("level0");
 		GameObject.Find("lightSource").transform.position = new Vector3(20.5f, 20, 0);
-		g.Do("wait 1.2", "press Menu Select", "wait 0.2");
+		g.SkipOpening();
 		var shadows = GameObject.Find("Controller").transform.Cast<Transform>().Where(t => t.name == "shadowPlane(Clone)").ToList();
 		Assert.Equal(4, shadows.Count);
 		Assert.Contains(shadows, s => s.GetComponent<MeshFilter>().mesh.vertices.Any(v => v.x != 0));
