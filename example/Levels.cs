@@ -249,7 +249,7 @@ public static partial class Scenes
 		var spring = Obj("springBlock", 5, 8);
 		Add<BoxCollider>(spring);
 		Add<Rigidbody>(spring, r => r.velocity = new Vector3(3, 0, 0));
-		Add<d>(spring);
+		Add<springBlock>(spring);
 		var falling = Obj("fallingBlock", 42, 6);
 		Add<BoxCollider>(falling);
 		Add<Rigidbody>(falling);
@@ -264,7 +264,7 @@ public static partial class Scenes
 		var cam = k.cam.GetComponent<gameCamera>();
 		var layer = Engine.Prefab(Obj("backgroundLayer", sx: 10, sy: 10));
 		Add<MeshRenderer>(layer);
-		Add<e>(layer);
+		Add<parallaxLayer>(layer);
 		cam.usesBackground = true;
 		cam.genericParticleEffects = new[] { layer };
 		var pick = Zone("pickup", 5, 4, 0.5f, 0.5f);

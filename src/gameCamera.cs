@@ -56,7 +56,7 @@ public class gameCamera : MonoBehaviour {
 						var background = (GameObject)Instantiate(curParticleEffect, new Vector3(leftLock+(transform.position.x-leftLock)*distanceYScale+i*curParticleEffect.transform.localScale.x, bottomLock+(transform.position.y-bottomLock)*distanceYScale+c*curParticleEffect.transform.localScale.y,0), Quaternion.identity);
 						// The component is found by its string name and the field is set by
 						// reflection, so the prefab needs a public field named relativeMove.
-						Component parallax = background.GetComponent("e");
+						Component parallax = background.GetComponent("parallaxLayer");
 						parallax.GetType().GetField("relativeMove").SetValue(parallax, distanceYScale);
 					}
 				}

@@ -256,7 +256,7 @@ public class WorldTests
 		Assert.Equal(4, shadows.Count);
 		Assert.Contains(shadows, s => s.GetComponent<MeshFilter>().mesh.vertices.Any(v => v.x != 0));
 		Assert.All(shadows, s => Assert.All(s.GetComponent<MeshFilter>().mesh.vertices, v => Assert.True(float.IsFinite(v.y))));
-		var layers = Engine.Find<e>().ToList();
+		var layers = Engine.Find<parallaxLayer>().ToList();
 		Assert.NotEmpty(layers);
 		Assert.All(layers, l => Assert.InRange(l.relativeMove, 0.2f, 0.8f));
 		var layer = layers[0].transform.position.x;

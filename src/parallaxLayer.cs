@@ -7,7 +7,7 @@ using Boo.Lang.Runtime;
 /// travel since Awake, so 0 stays fixed and 1 moves with the camera.
 /// </summary>
 [Serializable]
-public class e : MonoBehaviour
+public class parallaxLayer : MonoBehaviour
 {
 	public float relativeMove;
 
@@ -15,7 +15,7 @@ public class e : MonoBehaviour
 
 	private object objectStart;
 
-	public e()
+	public parallaxLayer()
 	{
 		relativeMove = 0.5f;
 	}

@@ -4,7 +4,7 @@ using UnityEngine;
 /// Holds a rigidbody near the place where it started, within moveLimits on each axis, and pulls it
 /// back with a damped spring.
 /// </summary>
-public class d : MonoBehaviour {
+public class springBlock : MonoBehaviour {
 	// The intention at least for this version is to use this script for the movement of blocks in a fashion where not all channels of movement are
 	// allowed, so this would be set to move by z and y and not x for instance.
 	
