@@ -14,13 +14,13 @@ public class LogoProgression : MonoBehaviour
 	/// Starts at -2 so the first logo waits about two seconds before fading in.
 	/// </summary>
 	private float timeDelay = -2f;
-	private bool fuckFixedUpdate;
+	private bool logoShowing;
 	public void FixedUpdate ()
 	{
 		timeDelay = (timeDelay +Time.deltaTime);
 		if (!(timeDelay <= 0) && currentLogo < logos.Length)
-			fuckFixedUpdate = true;
-		if (fuckFixedUpdate) {
+			logoShowing = true;
+		if (logoShowing) {
 			// Time is added a second time here, so once the flag is set timeDelay runs at double
 			// speed.
 			timeDelay = (timeDelay +Time.deltaTime);
@@ -38,7 +38,7 @@ public class LogoProgression : MonoBehaviour
 					// The menu loads only after the last logo in the array has faded out.
 					if (currentLogo >((logos.Length -1))) {
 						Application.LoadLevel ("newMenu");
-						fuckFixedUpdate = false;
+						logoShowing = false;
 					}
 				}
 			}
@@ -50,7 +50,7 @@ public class LogoProgression : MonoBehaviour
 		// GUI is laid out in a 1600x800 virtual space and scaled into the camera rect, so 800,400
 		// is the centre.
 		GUI.matrix = Matrix4x4.TRS ((new Vector3((cameraObject.camera.rect.x *(Screen.width *1)), (cameraObject.camera.rect.y *(Screen.height *1)), 0)), Quaternion.identity, (new Vector3((((Screen.width *1) *cameraObject.camera.rect.width) /1600), (((Screen.height *1) *cameraObject.camera.rect.height) /800), 1)));
-		if (fuckFixedUpdate)
+		if (logoShowing)
 			GUI.DrawTexture (new Rect((800 -(logoSize [currentLogo] /2)), (400 -(logoSize [currentLogo] /2)), logoSize [currentLogo], logoSize [currentLogo]), logos [currentLogo], ScaleMode.ScaleToFit, true, 0);
 	}
 	public void Main ()

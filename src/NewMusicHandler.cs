@@ -67,22 +67,22 @@ public class NewMusicHandler : MonoBehaviour
 					{
 						continue;
 					}
-					float num = UnityEngine.Random.value * channelProbability[k];
-					num = Mathf.Floor(num);
-					if (num == 0f)
+					float pick = UnityEngine.Random.value * channelProbability[k];
+					pick = Mathf.Floor(pick);
+					if (pick == 0f)
 					{
-						num = RuntimeServices.UnboxSingle(Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Multiply", UnityEngine.Random.value, channelTrackCount[k]));
-						num = Mathf.Floor(num);
-						int num2 = -1;
+						pick = RuntimeServices.UnboxSingle(Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Multiply", UnityEngine.Random.value, channelTrackCount[k]));
+						pick = Mathf.Floor(pick);
+						int trackIndex = -1;
 						for (int l = 0; l < tracks.Length; l = checked(l + 1))
 						{
 							if (trackChannel[l] == (float)k)
 							{
-								num2 = checked(num2 + 1);
-								// num2 counts tracks on this channel, so num picks the num-th
+								trackIndex = checked(trackIndex + 1);
+								// trackIndex counts tracks on this channel, so pick chooses the pick-th
 								// track; channelPlaying is then set to its length in bars, e.g. 8
 								// s / 4 s = 2.
-								if ((float)num2 == num)
+								if ((float)trackIndex == pick)
 								{
 									tracks[l].audio.Play();
 									channelPlaying[k] = Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Division", UnityRuntimeServices.GetProperty(tracks[l].GetComponent(typeof(soundLoop)), "soundDuration"), barDuration);

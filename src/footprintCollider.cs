@@ -45,12 +45,12 @@ public class footprintCollider : MonoBehaviour
 					if (bounceSoundToggle)
 					{
 						bounceSoundToggle = false;
-						object jumpSound =	
+						object pitch =	
 							UnityScript.Lang.UnityRuntimeServices.GetProperty(transform.parent.GetComponent(typeof(playerScript)), "soundPitch");
 						object component = transform.parent.GetComponent(typeof(playerScript));
 						object obj = UnityScript.Lang.UnityRuntimeServices.GetProperty(component, "jumpSound");
 						object obj1 = UnityScript.Lang.UnityRuntimeServices.GetProperty(obj, "audio");
-						Boo.Lang.Runtime.RuntimeServices.SetProperty(obj1, "pitch", jumpSound);
+						Boo.Lang.Runtime.RuntimeServices.SetProperty(obj1, "pitch", pitch);
 						UnityScript.Lang.UnityRuntimeServices.PropagateValueTypeChanges(new UnityScript.Lang.UnityRuntimeServices.ValueTypeChange[] { new UnityScript.Lang.UnityRuntimeServices.MemberValueTypeChange(obj, "audio", obj1), 
 				new UnityScript.Lang.UnityRuntimeServices.MemberValueTypeChange(component, "jumpSound", obj) });
 						UnityScript.Lang.UnityRuntimeServices.Invoke(UnityScript.Lang.UnityRuntimeServices.GetProperty(UnityScript.Lang.UnityRuntimeServices.GetProperty(transform.parent.GetComponent(typeof(playerScript)), "jumpSound"), "audio"), "Play", new object[0], typeof(MonoBehaviour));
@@ -80,11 +80,11 @@ public class footprintCollider : MonoBehaviour
 			landSoundToggle = false;
 			if (other.CompareTag("MovingPlatform") || other.CompareTag("Player") || other.CompareTag("Environment"))
 			{
-				object jumpSound = UnityScript.Lang.UnityRuntimeServices.GetProperty(transform.parent.GetComponent(typeof(playerScript)), "soundPitch");
+				object pitch = UnityScript.Lang.UnityRuntimeServices.GetProperty(transform.parent.GetComponent(typeof(playerScript)), "soundPitch");
 				object component = transform.parent.GetComponent(typeof(playerScript));
 				object obj = UnityScript.Lang.UnityRuntimeServices.GetProperty(component, "landSound");
 				object obj1 = UnityScript.Lang.UnityRuntimeServices.GetProperty(obj, "audio");
-				Boo.Lang.Runtime.RuntimeServices.SetProperty(obj1, "pitch", jumpSound);
+				Boo.Lang.Runtime.RuntimeServices.SetProperty(obj1, "pitch", pitch);
 				UnityScript.Lang.UnityRuntimeServices.PropagateValueTypeChanges(new UnityScript.Lang.UnityRuntimeServices.ValueTypeChange[] { new UnityScript.Lang.UnityRuntimeServices.MemberValueTypeChange(obj, "audio", obj1), 
 				new UnityScript.Lang.UnityRuntimeServices.MemberValueTypeChange(component, "landSound", obj) });
 				UnityScript.Lang.UnityRuntimeServices.Invoke(UnityScript.Lang.UnityRuntimeServices.GetProperty(transform.parent.GetComponent(typeof(playerScript)), "landSound"), "Play", new object[0], typeof(MonoBehaviour));

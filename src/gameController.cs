@@ -28,7 +28,7 @@ public class gameController : MonoBehaviour
 	public bool charactersDontHaveRigids;
 	public GameObject inGamePauseMenu;
 	public bool allowRestarts = true;
-	private GameObject pausey;
+	private GameObject pauseMenu;
 	private UnityScript.Lang.Array charSpawnTimes = new UnityScript.Lang.Array();
 	private UnityScript.Lang.Array charScaleX = new UnityScript.Lang.Array();
 	private UnityScript.Lang.Array charScaleY = new UnityScript.Lang.Array();
@@ -60,8 +60,8 @@ public class gameController : MonoBehaviour
 		Destroy(menuBackground);
 		GameObject firstCharacter = GameObject.Find(charList[0]);
 		GameObject cameraObject = GameObject.Find("standardGameCamera");
-		pausey = (GameObject) Instantiate(inGamePauseMenu, new Vector3(0f, 0f, 0f), Quaternion.identity);
-		pausey.GetComponent<newMenu>().cameraObject = cameraObject;
+		pauseMenu = (GameObject) Instantiate(inGamePauseMenu, new Vector3(0f, 0f, 0f), Quaternion.identity);
+		pauseMenu.GetComponent<newMenu>().cameraObject = cameraObject;
 		cameraObject.GetComponent<gameCamera>().currentTarget = new Vector2(firstCharacter.transform.position[0], firstCharacter.transform.position[1] + cameraObject.GetComponent<gameCamera>().camVertOffset);
 		cameraObject.GetComponent<gameCamera>().currentTargetObject = firstCharacter;
 		openingTime = (int)(cameraObject.GetComponent<gameCamera>().openingCamDuration + cameraObject.GetComponent<gameCamera>().openingCamDelay + cameraObject.GetComponent<gameCamera>().openingCamWait);

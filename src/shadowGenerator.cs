@@ -39,13 +39,13 @@ public class shadowGenerator : MonoBehaviour
     /// </summary>
     public virtual void Awake()
     {
-        var screenAspect = GameObject.Find("standardGameCamera");
+        var cameraObject = GameObject.Find("standardGameCamera");
         var cont = GameObject.Find("Controller");
         shadowMesh =
             (GameObject)
                 UnityEngine.Object.Instantiate(shadowPlane, new Vector3(0, 0, shadowDepth), Quaternion.identity);
         shadowMesh.transform.parent = cont.transform;
-        var bgColor = screenAspect.camera.backgroundColor;
+        var bgColor = cameraObject.camera.backgroundColor;
         // Darkens the background for the shadow tint, blue less than red and green; e.g. (1, 1, 1)
         // becomes (0.82, 0.82, 0.88).
         bgColor.r = bgColor.r*0.82f;
@@ -235,41 +235,41 @@ public class shadowGenerator : MonoBehaviour
             float lightRateB = cornerLeft[1] - lightSource.transform.position[1];
             float lightRateC = cornerRight[0] - lightSource.transform.position[0];
             float lightRateD = cornerRight[1] - lightSource.transform.position[1];
-            var shadowDirB = lightRateA > 0 ? 1 : -1;
-            var shadowDirD = lightRateB > 0 ? 1 : -1;
+            var signX = lightRateA > 0 ? 1 : -1;
+            var signY = lightRateB > 0 ? 1 : -1;
             // Scales each offset so its larger component becomes 100 with the same sign, pushing
             // the projected corner well past the caster; e.g. an offset of (2, 1) becomes (100,
             // 50).
-            float bugFixAOne;
+            float projectionScale;
             // Compares magnitudes, since each side is multiplied by its own sign.
-            if (lightRateA*shadowDirB > lightRateB*shadowDirD)
+            if (lightRateA*signX > lightRateB*signY)
             {
                 // Divides by the larger component, so the factor stays finite unless the light
                 // sits on the corner.
-                bugFixAOne = 100/lightRateA*shadowDirB;
-                lightRateA = 100*shadowDirB;
-                lightRateB *= bugFixAOne;
+                projectionScale = 100/lightRateA*signX;
+                lightRateA = 100*signX;
+                lightRateB *= projectionScale;
             }
             else
             {
-                bugFixAOne = 100/lightRateB*shadowDirD;
-                lightRateB = 100*shadowDirD;
-                lightRateA *= bugFixAOne;
+                projectionScale = 100/lightRateB*signY;
+                lightRateB = 100*signY;
+                lightRateA *= projectionScale;
             }
             // The same scaling, for the right corner.
-            shadowDirB = lightRateC > 0 ? 1 : -1;
-            shadowDirD = lightRateD > 0 ? 1 : -1;
-            if (lightRateC*shadowDirB > lightRateD*shadowDirD)
+            signX = lightRateC > 0 ? 1 : -1;
+            signY = lightRateD > 0 ? 1 : -1;
+            if (lightRateC*signX > lightRateD*signY)
             {
-                bugFixAOne = 100/lightRateC*shadowDirB;
-                lightRateC = 100*shadowDirB;
-                lightRateD *= bugFixAOne;
+                projectionScale = 100/lightRateC*signX;
+                lightRateC = 100*signX;
+                lightRateD *= projectionScale;
             }
             else
             {
-                bugFixAOne = 100/lightRateD*shadowDirD;
-                lightRateD = 100*shadowDirD;
-                lightRateC *= bugFixAOne;
+                projectionScale = 100/lightRateD*signY;
+                lightRateD = 100*signY;
+                lightRateC *= projectionScale;
             }
             // Projected corners lie along the light rays, 100 units from each corner along the
             // larger axis.

@@ -86,7 +86,7 @@ public class triggerEffect : MonoBehaviour
                     // this moment.
                     particleStartTime = Time.time + EffectDelay;
                     // "All" and "Light" keep white; a named target takes that character's colour.
-                    Color colorColor = Color.white;
+                    Color effectColor = Color.white;
                     if (RuntimeServices.EqualityOperator(
                         UnityRuntimeServices.GetProperty(gameObject.GetComponent(typeof (switchTrigger)), "characterTarget"),
                         "All") ||
@@ -99,51 +99,51 @@ public class triggerEffect : MonoBehaviour
                     {
                         // Requires an object named by characterTarget with a playerScript, or this
                         // throws.
-                        var my = GameObject.Find(
+                        var character = GameObject.Find(
                             (string) RuntimeServices.Coerce(
                                 UnityRuntimeServices.GetProperty(
                                     gameObject.GetComponent(typeof (switchTrigger)), "characterTarget"),
                                 typeof (string)));
-                        colorColor = (Color) UnityRuntimeServices.GetProperty(
-                            my.GetComponent(typeof (playerScript)), "characterColor");
+                        effectColor = (Color) UnityRuntimeServices.GetProperty(
+                            character.GetComponent(typeof (playerScript)), "characterColor");
                     }
                     // Writes five colour keys, all in the same hue, with alpha 0, 0.5, 1, 0.2, 0,
                     // so particles fade in and then out.
-                    object my2 = UnityRuntimeServices.GetProperty(
+                    object colorAnimation = UnityRuntimeServices.GetProperty(
                         EffectObject.GetComponent(typeof (ParticleAnimator)), "colorAnimation");
-                    colorColor.a = 0;
-                    RuntimeServices.SetSlice(my2, string.Empty, new object[]
+                    effectColor.a = 0;
+                    RuntimeServices.SetSlice(colorAnimation, string.Empty, new object[]
                     {
                         0,
-                        colorColor
+                        effectColor
                     });
-                    colorColor.a = 0.5f;
-                    RuntimeServices.SetSlice(my2, string.Empty, new object[]
+                    effectColor.a = 0.5f;
+                    RuntimeServices.SetSlice(colorAnimation, string.Empty, new object[]
                     {
                         1,
-                        colorColor
+                        effectColor
                     });
-                    colorColor.a = 1;
-                    RuntimeServices.SetSlice(my2, string.Empty, new object[]
+                    effectColor.a = 1;
+                    RuntimeServices.SetSlice(colorAnimation, string.Empty, new object[]
                     {
                         2,
-                        colorColor
+                        effectColor
                     });
-                    colorColor.a = 0.2f;
-                    RuntimeServices.SetSlice(my2, string.Empty, new object[]
+                    effectColor.a = 0.2f;
+                    RuntimeServices.SetSlice(colorAnimation, string.Empty, new object[]
                     {
                         3,
-                        colorColor
+                        effectColor
                     });
-                    colorColor.a = 0;
-                    RuntimeServices.SetSlice(my2, string.Empty, new object[]
+                    effectColor.a = 0;
+                    RuntimeServices.SetSlice(colorAnimation, string.Empty, new object[]
                     {
                         4,
-                        colorColor
+                        effectColor
                     });
                     // Written back so the animator takes the new colours.
                     RuntimeServices.SetProperty(
-                        EffectObject.GetComponent(typeof (ParticleAnimator)), "colorAnimation", my2);
+                        EffectObject.GetComponent(typeof (ParticleAnimator)), "colorAnimation", colorAnimation);
                     dead = true;
                 }
             }

@@ -62,9 +62,9 @@ public class waterTrigger : MonoBehaviour
     if (!other.CompareTag("Player")) {
       return;
     }
-    GameObject go;
-    go = GameObject.Find("Controller");
-    float gravity = (go.GetComponent(typeof(gameController)) as gameController).gravityStrength;
+    GameObject controller;
+    controller = GameObject.Find("Controller");
+    float gravity = (controller.GetComponent(typeof(gameController)) as gameController).gravityStrength;
     float push = current;
     Vector3 position = other.transform.position;
     // Buoyancy is a spring toward the surface: vertical force is -2*gravity*(y - topLine). A
@@ -86,17 +86,17 @@ public class waterTrigger : MonoBehaviour
   public virtual void Main()
   {
     int i;
-    GameObject p1;
-    GameObject p2;
+    GameObject surface;
+    GameObject mist;
     topLine = transform.position[1]+transform.localScale[1]/2;
     previousTop = topLine;
     // One surface and mist emitter per 10 units of width, centred in each 10-unit slot; a width of
     // 25 gives three, at 5, 15 and 25 from the left edge.
     for (i = 0; i < transform.localScale[0]/10; i++) {
-      p1 = (GameObject)Instantiate(particleSurface,new Vector3(transform.position[0]-transform.localScale[0]/2+5+i*10,transform.position[1]+transform.localScale[1]/2,-9),Quaternion.identity);
-      p2 = (GameObject)Instantiate(particleMist,new Vector3(transform.position[0]-transform.localScale[0]/2+5+i*10,transform.position[1]+transform.localScale[1]/2-2,-9),Quaternion.identity);
-      p1.transform.parent = transform;
-      p2.transform.parent = transform;
+      surface = (GameObject)Instantiate(particleSurface,new Vector3(transform.position[0]-transform.localScale[0]/2+5+i*10,transform.position[1]+transform.localScale[1]/2,-9),Quaternion.identity);
+      mist = (GameObject)Instantiate(particleMist,new Vector3(transform.position[0]-transform.localScale[0]/2+5+i*10,transform.position[1]+transform.localScale[1]/2-2,-9),Quaternion.identity);
+      surface.transform.parent = transform;
+      mist.transform.parent = transform;
     }
   }
 }
