@@ -36,32 +36,32 @@ public class NewMusicHandler : MonoBehaviour
 		DontDestroyOnLoad(transform.gameObject);
 		channelTrackCount.length = channelProbability.Length;
 		channelPlaying.length = channelProbability.Length;
-		for (int i = 0; i < channelProbability.Length; i = checked(i + 1))
+		for (int i = 0; i < channelProbability.Length; i++)
 		{
 			channelTrackCount[i] = 0;
 			channelPlaying[i] = 0;
 		}
 		// trackChannel must be as long as tracks, with whole values below
 		// channelProbability.Length.
-		for (int j = 0; j < tracks.Length; j = checked(j + 1))
-			channelTrackCount[checked((int)trackChannel[j])] = Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Addition", channelTrackCount[checked((int)trackChannel[j])], 1);
+		for (int j = 0; j < tracks.Length; j++)
+			channelTrackCount[(int)trackChannel[j]] = Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Addition", channelTrackCount[(int)trackChannel[j]], 1);
 	}
 
 	public virtual void FixedUpdate()
 	{
-		for (int i = 0; Boo.Lang.Runtime.RuntimeServices.ToBool(Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_LessThan", i, Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Division", UnityRuntimeServices.GetProperty(baseTrack.GetComponent(typeof(soundLoop)), "soundDuration"), barDuration))); i = checked(i + 1))
+		for (int i = 0; Boo.Lang.Runtime.RuntimeServices.ToBool(Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_LessThan", i, Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Division", UnityRuntimeServices.GetProperty(baseTrack.GetComponent(typeof(soundLoop)), "soundDuration"), barDuration))); i++)
 		{
 			// A ±0.02 s window catches each bar start; lastBar stops a bar firing twice within the
 			// window.
-			if (baseTrack.audio.time > (float)i * barDuration - 0.02f && baseTrack.audio.time < (float)i * barDuration + 0.02f)
+			if (baseTrack.audio.time > i * barDuration - 0.02f && baseTrack.audio.time < i * barDuration + 0.02f)
 			{
 				if (lastBar == i)
 					continue;
 				lastBar = i;
 				// channelPlaying counts bars left on each channel; below 0.1 the channel is free.
-				for (int j = 0; j < channelPlaying.length; j = checked(j + 1))
+				for (int j = 0; j < channelPlaying.length; j++)
 					channelPlaying[j] = Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Subtraction", channelPlaying[j], 1);
-				for (int k = 0; k < channelProbability.Length; k = checked(k + 1))
+				for (int k = 0; k < channelProbability.Length; k++)
 				{
 					if (!Boo.Lang.Runtime.RuntimeServices.ToBool(Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_LessThan", channelPlaying[k], 0.1f)))
 					{
@@ -74,15 +74,15 @@ public class NewMusicHandler : MonoBehaviour
 						pick = RuntimeServices.UnboxSingle(Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Multiply", UnityEngine.Random.value, channelTrackCount[k]));
 						pick = Mathf.Floor(pick);
 						int trackIndex = -1;
-						for (int l = 0; l < tracks.Length; l = checked(l + 1))
+						for (int l = 0; l < tracks.Length; l++)
 						{
-							if (trackChannel[l] == (float)k)
+							if (trackChannel[l] == k)
 							{
-								trackIndex = checked(trackIndex + 1);
+								trackIndex++;
 								// trackIndex counts tracks on this channel, so pick chooses the pick-th
 								// track; channelPlaying is then set to its length in bars, e.g. 8
 								// s / 4 s = 2.
-								if ((float)trackIndex == pick)
+								if (trackIndex == pick)
 								{
 									tracks[l].audio.Play();
 									channelPlaying[k] = Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Division", UnityRuntimeServices.GetProperty(tracks[l].GetComponent(typeof(soundLoop)), "soundDuration"), barDuration);

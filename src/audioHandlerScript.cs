@@ -36,14 +36,14 @@ public class audioHandlerScript : MonoBehaviour
 	public virtual void Awake()
 	{
 		// The stored masterVolume is inverted: 0 means full volume.
-		targetVolume = (float)1 - PlayerPrefs.GetFloat("masterVolume");
+		targetVolume = 1 - PlayerPrefs.GetFloat("masterVolume");
 		sceneTime = Time.time;
 		barPlacement = barDuration;
 		// Every child needs a soundLoop whose channel is below channelProbability.Length, or the
 		// count below indexes out of range.
 		channelPlaying.length = channelProbability.Length;
 		channelTrackCount.length = channelProbability.Length;
-		for (int i = 0; i < channelProbability.Length; i = checked(i + 1))
+		for (int i = 0; i < channelProbability.Length; i++)
 		{
 			channelTrackCount[i] = 0;
 			// -1 means the channel is idle.
@@ -65,7 +65,7 @@ public class audioHandlerScript : MonoBehaviour
 	public virtual void FixedUpdate()
 	{
 		if (volumeDirection == 1)
-			targetVolume = (float)1 - PlayerPrefs.GetFloat("masterVolume");
+			targetVolume = 1 - PlayerPrefs.GetFloat("masterVolume");
 		// A fade only steps when it heads in volumeDirection; otherwise volume jumps to the
 		// target. E.g. fade time 4 at 0.02 s steps moves 0.005 per step, full range in 4 s.
 		if (AudioListener.volume != targetVolume)
@@ -87,13 +87,13 @@ public class audioHandlerScript : MonoBehaviour
 		{
 			return;
 		}
-		barPlacement = Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Addition", barPlacement, (object)Time.deltaTime);
+		barPlacement = Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Addition", barPlacement, Time.deltaTime);
 		// barPlacement starts at barDuration, so the first check passes on the first counted step.
-		if (!Boo.Lang.Runtime.RuntimeServices.ToBool(Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_GreaterThan", barPlacement, (object)barDuration)))
+		if (!Boo.Lang.Runtime.RuntimeServices.ToBool(Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_GreaterThan", barPlacement, barDuration)))
 		{
 			return;
 		}
-		for (int i = 0; i < channelProbability.Length; i = checked(i + 1))
+		for (int i = 0; i < channelProbability.Length; i++)
 		{
 			if (RuntimeServices.EqualityOperator(channelPlaying[i], -1))
 			{
@@ -125,7 +125,7 @@ public class audioHandlerScript : MonoBehaviour
 						// sound, e.g. 16 s at 4 s bars gives offset 0, 4 or 8.
 						if (RuntimeServices.EqualityOperator(UnityRuntimeServices.GetProperty(loop, "playCount"), 0) && RuntimeServices.EqualityOperator(UnityRuntimeServices.GetProperty(loop, "channel"), 0))
 						{
-							float offset = Mathf.Floor(UnityEngine.Random.value * (Mathf.Floor(RuntimeServices.UnboxSingle(Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Division", UnityRuntimeServices.GetProperty(loop, "soundDuration"), (object)barDuration))) - 1f)) * barDuration;
+							float offset = Mathf.Floor(UnityEngine.Random.value * (Mathf.Floor(RuntimeServices.UnboxSingle(Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Division", UnityRuntimeServices.GetProperty(loop, "soundDuration"), barDuration))) - 1f)) * barDuration;
 							child.audio.time = offset;
 							RuntimeServices.SetProperty(loop, "startTime", Time.time - offset);
 						}
@@ -137,10 +137,10 @@ public class audioHandlerScript : MonoBehaviour
 						child.audio.Play();
 						RuntimeServices.SetProperty(loop, "playCount", Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Addition", UnityRuntimeServices.GetProperty(loop, "playCount"), 1));
 						// Tracks no longer than a bar free the channel at once.
-						if (Boo.Lang.Runtime.RuntimeServices.ToBool(Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_LessThanOrEqual", UnityRuntimeServices.GetProperty(loop, "soundDuration"), (object)barDuration)))
+						if (Boo.Lang.Runtime.RuntimeServices.ToBool(Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_LessThanOrEqual", UnityRuntimeServices.GetProperty(loop, "soundDuration"), barDuration)))
 							channelPlaying[RuntimeServices.UnboxInt32(UnityRuntimeServices.GetProperty(loop, "channel"))] = -1;
 					}
-					trackIndex = checked(trackIndex + 1);
+					trackIndex++;
 				}
 			}
 			else
@@ -157,10 +157,10 @@ public class audioHandlerScript : MonoBehaviour
 					}
 					// A channel frees one bar and one second before its track ends, so the next
 					// pick lines up with the loop's end.
-					object endTime = Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Subtraction", Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Subtraction", Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Addition", UnityRuntimeServices.GetProperty(loop, "startTime"), UnityRuntimeServices.GetProperty(loop, "soundDuration")), (object)barDuration), 1);
-					if (RuntimeServices.EqualityOperator(trackIndex, channelPlaying[i]) && Boo.Lang.Runtime.RuntimeServices.ToBool(Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_GreaterThan", (object)Time.time, endTime)))
+					object endTime = Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Subtraction", Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Subtraction", Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Addition", UnityRuntimeServices.GetProperty(loop, "startTime"), UnityRuntimeServices.GetProperty(loop, "soundDuration")), barDuration), 1);
+					if (RuntimeServices.EqualityOperator(trackIndex, channelPlaying[i]) && Boo.Lang.Runtime.RuntimeServices.ToBool(Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_GreaterThan", Time.time, endTime)))
 						channelPlaying[i] = -1;
-					trackIndex = checked(trackIndex + 1);
+					trackIndex++;
 				}
 			}
 		}
@@ -171,7 +171,7 @@ public class audioHandlerScript : MonoBehaviour
 	public virtual void FadeUp(object fadeTime)
 	{
 		globalFadeTime = RuntimeServices.UnboxSingle(fadeTime);
-		targetVolume = (float)1 - PlayerPrefs.GetFloat("masterVolume");
+		targetVolume = 1 - PlayerPrefs.GetFloat("masterVolume");
 		volumeDirection = 1;
 	}
 

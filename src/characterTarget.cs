@@ -32,7 +32,7 @@ public class characterTarget : MonoBehaviour
 		object component = gameController.GetComponent(typeof(gameController));
 		object obj = UnityScript.Lang.UnityRuntimeServices.GetProperty(component, "inSlot");
 		object obj1 = UnityScript.Lang.UnityRuntimeServices.GetProperty(obj, "audio");
-		Boo.Lang.Runtime.RuntimeServices.SetProperty(obj1, "volume", (object)num);
+		Boo.Lang.Runtime.RuntimeServices.SetProperty(obj1, "volume", num);
 		// audio is read through a property chain, so the changed value is written back along
 		// inSlot and audio for the volume change to stick.
 		UnityScript.Lang.UnityRuntimeServices.PropagateValueTypeChanges(new UnityScript.Lang.UnityRuntimeServices.ValueTypeChange[] { new UnityScript.Lang.UnityRuntimeServices.MemberValueTypeChange(obj, "audio", obj1), 
@@ -41,16 +41,16 @@ public class characterTarget : MonoBehaviour
 		object obj2 = gameController.GetComponent(typeof(gameController));
 		object obj3 = UnityScript.Lang.UnityRuntimeServices.GetProperty(obj2, "inSlot");
 		object obj4 = UnityScript.Lang.UnityRuntimeServices.GetProperty(obj3, "audio");
-		Boo.Lang.Runtime.RuntimeServices.SetProperty(obj4, "pitch", (object)num1);
+		Boo.Lang.Runtime.RuntimeServices.SetProperty(obj4, "pitch", num1);
 		UnityScript.Lang.UnityRuntimeServices.PropagateValueTypeChanges(new UnityScript.Lang.UnityRuntimeServices.ValueTypeChange[] { new UnityScript.Lang.UnityRuntimeServices.MemberValueTypeChange(obj3, "audio", obj4), 
 				new UnityScript.Lang.UnityRuntimeServices.MemberValueTypeChange(obj2, "inSlot", obj3) });
 		// Shifts the box along the gravity axis by half the old container height plus half the new
 		// height, so one face stays put. This uses the old scale, so it must run before the scale
 		// is replaced below. Example: old height 1, yy 3, gravDirection 1 gives y - (0.5 + 1.5) *
 		// 1 = y - 2.
-		transform.position = new Vector3(transform.position[0], (float)Boo.Lang.Runtime.RuntimeServices.UnboxSingle(Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Subtraction", (object)transform.position[1], (object)Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Multiply", (object)Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Addition", (object)(transform.Find("shapeContainer").localScale[1] / 2), (object)Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Division", (object)yy, (object)2)), (object)gravDirection))), transform.position[2]);
+		transform.position = new Vector3(transform.position[0], Boo.Lang.Runtime.RuntimeServices.UnboxSingle(Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Subtraction", transform.position[1], Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Multiply", Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Addition", transform.Find("shapeContainer").localScale[1] / 2, Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Division", yy, 2)), gravDirection))), transform.position[2]);
 		// The three sizes are unboxed as floats, so callers must pass numeric values.
-		transform.Find("shapeContainer").localScale = new Vector3((float)Boo.Lang.Runtime.RuntimeServices.UnboxSingle(xx), (float)Boo.Lang.Runtime.RuntimeServices.UnboxSingle(yy), (float)Boo.Lang.Runtime.RuntimeServices.UnboxSingle(zz));
+		transform.Find("shapeContainer").localScale = new Vector3(Boo.Lang.Runtime.RuntimeServices.UnboxSingle(xx), Boo.Lang.Runtime.RuntimeServices.UnboxSingle(yy), Boo.Lang.Runtime.RuntimeServices.UnboxSingle(zz));
 		// Tells the trigger which character this box now belongs to.
 		Boo.Lang.Runtime.RuntimeServices.SetProperty(transform.Find("targetTrigger").GetComponent(typeof(targetTrigger)), "charName", characterName);
 		// Every LineRenderer under the box is recoloured and resized. Each channel gets its own
@@ -63,7 +63,7 @@ public class characterTarget : MonoBehaviour
 			int num2 = 255;
 			object obj5 = UnityScript.Lang.UnityRuntimeServices.GetProperty(meshObject1, "material");
 			object obj6 = UnityScript.Lang.UnityRuntimeServices.GetProperty(obj5, "color");
-			Boo.Lang.Runtime.RuntimeServices.SetProperty(obj6, "r", (object)num2);
+			Boo.Lang.Runtime.RuntimeServices.SetProperty(obj6, "r", num2);
 			// color is a struct copy, so it has to be pushed back into the material and then the
 			// renderer, or the channel change would be lost.
 			UnityScript.Lang.UnityRuntimeServices.PropagateValueTypeChanges(new UnityScript.Lang.UnityRuntimeServices.ValueTypeChange[] { new UnityScript.Lang.UnityRuntimeServices.MemberValueTypeChange(obj5, "color", obj6), 
@@ -77,7 +77,7 @@ public class characterTarget : MonoBehaviour
 			int num3 = 255;
 			object obj7 = UnityScript.Lang.UnityRuntimeServices.GetProperty(meshObject2, "material");
 			object obj8 = UnityScript.Lang.UnityRuntimeServices.GetProperty(obj7, "color");
-			Boo.Lang.Runtime.RuntimeServices.SetProperty(obj8, "g", (object)num3);
+			Boo.Lang.Runtime.RuntimeServices.SetProperty(obj8, "g", num3);
 			UnityScript.Lang.UnityRuntimeServices.PropagateValueTypeChanges(new UnityScript.Lang.UnityRuntimeServices.ValueTypeChange[] { new UnityScript.Lang.UnityRuntimeServices.MemberValueTypeChange(obj7, "color", obj8), 
 				new UnityScript.Lang.UnityRuntimeServices.MemberValueTypeChange(meshObject2, "material", obj7) });
 			UnityScript.Lang.UnityRuntimeServices.Update(enumerator, meshObject2);
@@ -89,7 +89,7 @@ public class characterTarget : MonoBehaviour
 			int num4 = 255;
 			object obj9 = UnityScript.Lang.UnityRuntimeServices.GetProperty(meshObject3, "material");
 			object obj10 = UnityScript.Lang.UnityRuntimeServices.GetProperty(obj9, "color");
-			Boo.Lang.Runtime.RuntimeServices.SetProperty(obj10, "b", (object)num4);
+			Boo.Lang.Runtime.RuntimeServices.SetProperty(obj10, "b", num4);
 			UnityScript.Lang.UnityRuntimeServices.PropagateValueTypeChanges(new UnityScript.Lang.UnityRuntimeServices.ValueTypeChange[] { new UnityScript.Lang.UnityRuntimeServices.MemberValueTypeChange(obj9, "color", obj10), 
 				new UnityScript.Lang.UnityRuntimeServices.MemberValueTypeChange(meshObject3, "material", obj9) });
 			UnityScript.Lang.UnityRuntimeServices.Update(enumerator1, meshObject3);
@@ -122,7 +122,7 @@ public class characterTarget : MonoBehaviour
 		object meshObject3;
 		System.Collections.IEnumerator enumerator2;
 		object obj =	
-			Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Addition", (object)UnityScript.Lang.UnityRuntimeServices.GetProperty(UnityScript.Lang.UnityRuntimeServices.GetProperty(UnityScript.Lang.UnityRuntimeServices.GetProperty(gameController.GetComponent(typeof(gameController)), "inSlot"), "audio"), "pitch"), (object).2f);
+			Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Addition", UnityScript.Lang.UnityRuntimeServices.GetProperty(UnityScript.Lang.UnityRuntimeServices.GetProperty(UnityScript.Lang.UnityRuntimeServices.GetProperty(gameController.GetComponent(typeof(gameController)), "inSlot"), "audio"), "pitch"), .2f);
 		object component = gameController.GetComponent(typeof(gameController));
 		object obj1 = UnityScript.Lang.UnityRuntimeServices.GetProperty(component, "inSlot");
 		object obj2 = UnityScript.Lang.UnityRuntimeServices.GetProperty(obj1, "audio");
@@ -139,7 +139,7 @@ public class characterTarget : MonoBehaviour
 			int num = 255;
 			object obj3 = UnityScript.Lang.UnityRuntimeServices.GetProperty(meshObject1, "material");
 			object obj4 = UnityScript.Lang.UnityRuntimeServices.GetProperty(obj3, "color");
-			Boo.Lang.Runtime.RuntimeServices.SetProperty(obj4, "r", (object)num);
+			Boo.Lang.Runtime.RuntimeServices.SetProperty(obj4, "r", num);
 			UnityScript.Lang.UnityRuntimeServices.PropagateValueTypeChanges(new UnityScript.Lang.UnityRuntimeServices.ValueTypeChange[] { new UnityScript.Lang.UnityRuntimeServices.MemberValueTypeChange(obj3, "color", obj4), 
 				new UnityScript.Lang.UnityRuntimeServices.MemberValueTypeChange(meshObject1, "material", obj3) });
 			UnityScript.Lang.UnityRuntimeServices.Update(iterator, meshObject1);
@@ -151,7 +151,7 @@ public class characterTarget : MonoBehaviour
 			int num1 = 255;
 			object obj5 = UnityScript.Lang.UnityRuntimeServices.GetProperty(meshObject2, "material");
 			object obj6 = UnityScript.Lang.UnityRuntimeServices.GetProperty(obj5, "color");
-			Boo.Lang.Runtime.RuntimeServices.SetProperty(obj6, "g", (object)num1);
+			Boo.Lang.Runtime.RuntimeServices.SetProperty(obj6, "g", num1);
 			UnityScript.Lang.UnityRuntimeServices.PropagateValueTypeChanges(new UnityScript.Lang.UnityRuntimeServices.ValueTypeChange[] { new UnityScript.Lang.UnityRuntimeServices.MemberValueTypeChange(obj5, "color", obj6), 
 				new UnityScript.Lang.UnityRuntimeServices.MemberValueTypeChange(meshObject2, "material", obj5) });
 			UnityScript.Lang.UnityRuntimeServices.Update(enumerator, meshObject2);
@@ -163,7 +163,7 @@ public class characterTarget : MonoBehaviour
 			int num2 = 255;
 			object obj7 = UnityScript.Lang.UnityRuntimeServices.GetProperty(meshObject3, "material");
 			object obj8 = UnityScript.Lang.UnityRuntimeServices.GetProperty(obj7, "color");
-			Boo.Lang.Runtime.RuntimeServices.SetProperty(obj8, "b", (object)num2);
+			Boo.Lang.Runtime.RuntimeServices.SetProperty(obj8, "b", num2);
 			UnityScript.Lang.UnityRuntimeServices.PropagateValueTypeChanges(new UnityScript.Lang.UnityRuntimeServices.ValueTypeChange[] { new UnityScript.Lang.UnityRuntimeServices.MemberValueTypeChange(obj7, "color", obj8), 
 				new UnityScript.Lang.UnityRuntimeServices.MemberValueTypeChange(meshObject3, "material", obj7) });
 			UnityScript.Lang.UnityRuntimeServices.Update(enumerator1, meshObject3);
@@ -195,7 +195,7 @@ public class characterTarget : MonoBehaviour
 		System.Collections.IEnumerator enumerator2;
 		// Read-modify-write of pitch. It must be read before the write below.
 		object obj =	
-			Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Subtraction", (object)UnityScript.Lang.UnityRuntimeServices.GetProperty(UnityScript.Lang.UnityRuntimeServices.GetProperty(UnityScript.Lang.UnityRuntimeServices.GetProperty(gameController.GetComponent(typeof(gameController)), "inSlot"), "audio"), "pitch"), (object).2f);
+			Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Subtraction", UnityScript.Lang.UnityRuntimeServices.GetProperty(UnityScript.Lang.UnityRuntimeServices.GetProperty(UnityScript.Lang.UnityRuntimeServices.GetProperty(gameController.GetComponent(typeof(gameController)), "inSlot"), "audio"), "pitch"), .2f);
 		object component = gameController.GetComponent(typeof(gameController));
 		object obj1 = UnityScript.Lang.UnityRuntimeServices.GetProperty(component, "inSlot");
 		object obj2 = UnityScript.Lang.UnityRuntimeServices.GetProperty(obj1, "audio");
@@ -211,7 +211,7 @@ public class characterTarget : MonoBehaviour
 			int num = 255;
 			object obj3 = UnityScript.Lang.UnityRuntimeServices.GetProperty(meshObject1, "material");
 			object obj4 = UnityScript.Lang.UnityRuntimeServices.GetProperty(obj3, "color");
-			Boo.Lang.Runtime.RuntimeServices.SetProperty(obj4, "r", (object)num);
+			Boo.Lang.Runtime.RuntimeServices.SetProperty(obj4, "r", num);
 			UnityScript.Lang.UnityRuntimeServices.PropagateValueTypeChanges(new UnityScript.Lang.UnityRuntimeServices.ValueTypeChange[] { new UnityScript.Lang.UnityRuntimeServices.MemberValueTypeChange(obj3, "color", obj4), 
 				new UnityScript.Lang.UnityRuntimeServices.MemberValueTypeChange(meshObject1, "material", obj3) });
 			UnityScript.Lang.UnityRuntimeServices.Update(iterator, meshObject1);
@@ -223,7 +223,7 @@ public class characterTarget : MonoBehaviour
 			int num1 = 255;
 			object obj5 = UnityScript.Lang.UnityRuntimeServices.GetProperty(meshObject2, "material");
 			object obj6 = UnityScript.Lang.UnityRuntimeServices.GetProperty(obj5, "color");
-			Boo.Lang.Runtime.RuntimeServices.SetProperty(obj6, "g", (object)num1);
+			Boo.Lang.Runtime.RuntimeServices.SetProperty(obj6, "g", num1);
 			UnityScript.Lang.UnityRuntimeServices.PropagateValueTypeChanges(new UnityScript.Lang.UnityRuntimeServices.ValueTypeChange[] { new UnityScript.Lang.UnityRuntimeServices.MemberValueTypeChange(obj5, "color", obj6), 
 				new UnityScript.Lang.UnityRuntimeServices.MemberValueTypeChange(meshObject2, "material", obj5) });
 			UnityScript.Lang.UnityRuntimeServices.Update(enumerator, meshObject2);
@@ -235,7 +235,7 @@ public class characterTarget : MonoBehaviour
 			int num2 = 255;
 			object obj7 = UnityScript.Lang.UnityRuntimeServices.GetProperty(meshObject3, "material");
 			object obj8 = UnityScript.Lang.UnityRuntimeServices.GetProperty(obj7, "color");
-			Boo.Lang.Runtime.RuntimeServices.SetProperty(obj8, "b", (object)num2);
+			Boo.Lang.Runtime.RuntimeServices.SetProperty(obj8, "b", num2);
 			UnityScript.Lang.UnityRuntimeServices.PropagateValueTypeChanges(new UnityScript.Lang.UnityRuntimeServices.ValueTypeChange[] { new UnityScript.Lang.UnityRuntimeServices.MemberValueTypeChange(obj7, "color", obj8), 
 				new UnityScript.Lang.UnityRuntimeServices.MemberValueTypeChange(meshObject3, "material", obj7) });
 			UnityScript.Lang.UnityRuntimeServices.Update(enumerator1, meshObject3);

@@ -69,8 +69,8 @@ public class gameController : MonoBehaviour
 		GUIContent quoteContent = new GUIContent(quoteText);
 		object quoteFont = gameObject.GetComponent<GuiController>().fonts[1];
 		Vector2 quoteSize = (Vector2) UnityRuntimeServices.Invoke(quoteFont, "CalcSize", new object[]{quoteContent}, typeof(MonoBehaviour));
-		UnityRuntimeServices.Invoke(gameObject.GetComponent<GuiController>(), "spawnText", new object[]{quoteText, 1, 0, (float) (400 - quoteSize[1] / 2), 4, 12, false, 0, 0, "left"}, typeof(MonoBehaviour));
-		UnityRuntimeServices.Invoke(gameObject.GetComponent<GuiController>(), "spawnText", new object[]{quoteAuthor, 3, quoteSize[0], (float) (400 + quoteSize[1] / 2), 5, 11, false, 0, 0, "right"}, typeof(MonoBehaviour));
+		UnityRuntimeServices.Invoke(gameObject.GetComponent<GuiController>(), "spawnText", new object[]{quoteText, 1, 0, 400 - quoteSize[1] / 2, 4, 12, false, 0, 0, "left"}, typeof(MonoBehaviour));
+		UnityRuntimeServices.Invoke(gameObject.GetComponent<GuiController>(), "spawnText", new object[]{quoteAuthor, 3, quoteSize[0], 400 + quoteSize[1] / 2, 5, 11, false, 0, 0, "right"}, typeof(MonoBehaviour));
 	}
 	
 	public virtual void Update ()
@@ -371,7 +371,7 @@ public class gameController : MonoBehaviour
 				skipContent = new GUIContent(skipText);
 				skipFont = RuntimeServices.GetSlice(gameObject.GetComponent<GuiController>(), "fonts", new object[]{3});
 				skipSize = (Vector2) UnityRuntimeServices.Invoke(skipFont, "CalcSize", new object[]{skipContent}, typeof(MonoBehaviour));
-				UnityRuntimeServices.Invoke(gameObject.GetComponent<GuiController>(), "spawnText", new object[]{skipText, 3, 0, (object) (770 - skipSize[1]), 0, RuntimeServices.InvokeBinaryOperator("op_Subtraction", RuntimeServices.InvokeBinaryOperator("op_Addition", RuntimeServices.InvokeBinaryOperator("op_Addition", UnityRuntimeServices.GetProperty(endCamera.GetComponent<gameCamera>(), "openingCamDelay"), UnityRuntimeServices.GetProperty(endCamera.GetComponent<gameCamera>(), "openingCamDuration")), UnityRuntimeServices.GetProperty(endCamera.GetComponent<gameCamera>(), "openingCamWait")), 3), false, 0, 0, "left"}, typeof(MonoBehaviour));
+				UnityRuntimeServices.Invoke(gameObject.GetComponent<GuiController>(), "spawnText", new object[]{skipText, 3, 0, 770 - skipSize[1], 0, RuntimeServices.InvokeBinaryOperator("op_Subtraction", RuntimeServices.InvokeBinaryOperator("op_Addition", RuntimeServices.InvokeBinaryOperator("op_Addition", UnityRuntimeServices.GetProperty(endCamera.GetComponent<gameCamera>(), "openingCamDelay"), UnityRuntimeServices.GetProperty(endCamera.GetComponent<gameCamera>(), "openingCamDuration")), UnityRuntimeServices.GetProperty(endCamera.GetComponent<gameCamera>(), "openingCamWait")), 3), false, 0, 0, "left"}, typeof(MonoBehaviour));
 			}
 			else
 			{
@@ -453,7 +453,7 @@ public class gameController : MonoBehaviour
 		{
 			GameObject character = GameObject.Find(charList[index]);
 			// Each target is found by its character's name plus Target.
-			GameObject target = GameObject.Find((object) charList[index] + "Target");
+			GameObject target = GameObject.Find(charList[index] + "Target");
 			string targetName;
 			if (RuntimeServices.ToBool(UnityRuntimeServices.GetProperty(character.GetComponent<playerScript>(), "match")))
 			targetName = "Match";

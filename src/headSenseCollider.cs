@@ -15,7 +15,7 @@ public class headSenseCollider : MonoBehaviour
 		if (other.CompareTag("Environment") || other.CompareTag("Player"))
 		{
 			GameObject otherObject = other.gameObject;
-			if ((UnityEngine.Object) otherObject == transform.parent.gameObject)
+			if (otherObject == transform.parent.gameObject)
 			return;
 			// headColiders is incremented here and decremented on exit, so enter and exit must
 			// stay paired with the same tag test.
@@ -28,7 +28,7 @@ public class headSenseCollider : MonoBehaviour
 		if (other.CompareTag("Environment") || other.CompareTag("Player"))
 		{
 			GameObject otherObject = other.gameObject;
-			if ((UnityEngine.Object) otherObject == transform.parent.gameObject)
+			if (otherObject == transform.parent.gameObject)
 			return;
 			RuntimeServices.SetProperty(transform.parent.GetComponent<playerScript>(), "headColiders", RuntimeServices.InvokeBinaryOperator("op_Subtraction", UnityRuntimeServices.GetProperty(transform.parent.GetComponent<playerScript>(), "headColiders"), 1));
 		}

@@ -133,7 +133,7 @@ public class menuController : MonoBehaviour
 						        else
 						        {
 						            menuStage = "ill";
-							        PlayerPrefs.SetInt ("resumeLevel",(int)int.Parse(menuSceneToLoad[currentMenu].Replace("level",string.Empty)));
+							        PlayerPrefs.SetInt ("resumeLevel",int.Parse(menuSceneToLoad[currentMenu].Replace("level",string.Empty)));
 						        }
 					        }
 					    }

@@ -55,7 +55,7 @@ public class pickup : MonoBehaviour
 			rand = Mathf.Floor(rand) - 1f;
 			GameObject gameObject3 = this.gameObject;
 			Hashtable args3 = new Hashtable();
-			args3.Add("amount", new Vector3((float)0, (float)0, 0.5f * rand));
+			args3.Add("amount", new Vector3(0, 0, 0.5f * rand));
 			// Ends 0.1 s before the loop does, so the turn finishes before the next pulse is
 			// queued.
 			args3.Add("time", loopDuration - 0.1f);

@@ -152,13 +152,13 @@ public class playerScript : MonoBehaviour
 		// -0.5.
 		footprint = UnityEngine.Object.Instantiate(footprintPrefab, new Vector3(0f, 0f, 0f), Quaternion.identity) as GameObject;
 		footprint.transform.parent = base.transform;
-		footprint.transform.localPosition = new Vector3(0f, 0.5f * (float)gravityDirection, 0f);
+		footprint.transform.localPosition = new Vector3(0f, 0.5f * gravityDirection, 0f);
 		// The sensors are made 0.95 wide so they don't catch walls at the character's sides.
 		footprint.transform.localScale = new Vector3(0.95f, footprint.transform.localScale[1], footprint.transform.localScale[2]);
 		footprint.name = "footprint";
 		headSense = UnityEngine.Object.Instantiate(headSensePrefab, new Vector3(0f, 0f, 0f), Quaternion.identity) as GameObject;
 		headSense.transform.parent = base.transform;
-		headSense.transform.localPosition = new Vector3(0f, -0.5f * (float)gravityDirection, 0f);
+		headSense.transform.localPosition = new Vector3(0f, -0.5f * gravityDirection, 0f);
 		headSense.transform.localScale = new Vector3(0.95f, headSense.transform.localScale[1], headSense.transform.localScale[2]);
 		headSense.name = "headSense";
 		visibleMesh = UnityEngine.Object.Instantiate(charArt, new Vector3(base.transform.position[0], base.transform.position[1], base.transform.position[2]), Quaternion.identity) as GameObject;
@@ -207,8 +207,8 @@ public class playerScript : MonoBehaviour
 		// Each ground ray starts 0.1 inside the feet edge and 0.05 in from the side, so it finds
 		// surfaces only just below the feet.
 		Vector3 origin = new Vector3(x, y + num3 * (num4 * localScale[1] - 0.1f), 0f);
-		Debug.DrawLine(origin, new Vector3(origin[0], origin[1] + (float)gravityDirection * base.transform.up[1], origin[2]), Color.green);
-		if (Physics.Raycast(origin, (float)gravityDirection * base.transform.up, num))
+		Debug.DrawLine(origin, new Vector3(origin[0], origin[1] + gravityDirection * base.transform.up[1], origin[2]), Color.green);
+		if (Physics.Raycast(origin, gravityDirection * base.transform.up, num))
 		{
 			if (gravityDirection < 0)
 			{
@@ -216,12 +216,12 @@ public class playerScript : MonoBehaviour
 				// 5, so the first frames of a jump don't read as landed.
 				if (!(base.rigidbody.velocity[1] > 5f))
 				{
-					num2 = checked(num2 + 1);
+					num2++;
 				}
 			}
 			else if (gravityDirection > 0 && !(base.rigidbody.velocity[1] < -5f))
 			{
-				num2 = checked(num2 + 1);
+				num2++;
 			}
 		}
 		float x2 = base.rigidbody.position[0] + base.transform.localScale[0] / 2f - 0.05f;
@@ -230,45 +230,45 @@ public class playerScript : MonoBehaviour
 		float num6 = 0.5f;
 		Vector3 localScale2 = base.transform.localScale;
 		Vector3 origin2 = new Vector3(x2, y2 + num5 * (num6 * localScale2[1] - 0.1f), 0f);
-		Debug.DrawLine(origin2, new Vector3(origin2[0], origin2[1] + (float)gravityDirection * base.transform.up[1], origin2[2]), Color.green);
-		if (Physics.Raycast(origin2, (float)gravityDirection * base.transform.up, num))
+		Debug.DrawLine(origin2, new Vector3(origin2[0], origin2[1] + gravityDirection * base.transform.up[1], origin2[2]), Color.green);
+		if (Physics.Raycast(origin2, gravityDirection * base.transform.up, num))
 		{
 			if (gravityDirection < 0)
 			{
 				if (!(base.rigidbody.velocity[1] > 7f))
 				{
-					num2 = checked(num2 + 1);
+					num2++;
 				}
 			}
 			else if (gravityDirection > 0 && !(base.rigidbody.velocity[1] < -7f))
 			{
-				num2 = checked(num2 + 1);
+				num2++;
 			}
 		}
 		// This adds one ray every 0.1 units across the width. For a width of 1 it casts 9 rays
 		// here, in addition to the two edge rays.
-		for (int num7 = 1; (float)num7 < base.transform.localScale[0] * 10f; num7 = checked(num7 + 1))
+		for (int num7 = 1; num7 < base.transform.localScale[0] * 10f; num7++)
 		{
-			float x3 = base.rigidbody.position[0] - base.transform.localScale[0] / 2f + ((float)num7 + 0f) / 10f;
+			float x3 = base.rigidbody.position[0] - base.transform.localScale[0] / 2f + num7 / 10f;
 			float y3 = base.rigidbody.position[1];
 			float num8 = gravityDirection;
 			float num9 = 0.5f;
 			Vector3 localScale3 = base.transform.localScale;
 			Vector3 origin3 = new Vector3(x3, y3 + num8 * (num9 * localScale3[1] - 0.1f), 0f);
-			Debug.DrawLine(origin3, new Vector3(origin3[0], origin3[1] + (float)gravityDirection * base.transform.up[1], origin3[2]), Color.green);
-			if (Physics.Raycast(origin3, (float)gravityDirection * base.transform.up, num))
+			Debug.DrawLine(origin3, new Vector3(origin3[0], origin3[1] + gravityDirection * base.transform.up[1], origin3[2]), Color.green);
+			if (Physics.Raycast(origin3, gravityDirection * base.transform.up, num))
 			{
 				if (gravityDirection < 0)
 				{
 					if (!(base.rigidbody.velocity[1] > 7f))
 					{
-						num2 = checked(num2 + 1);
+						num2++;
 						continue;
 					}
 				}
 				else if (gravityDirection > 0 && !(base.rigidbody.velocity[1] < -7f))
 				{
-					num2 = checked(num2 + 1);
+					num2++;
 				}
 			}
 		}
@@ -317,7 +317,7 @@ public class playerScript : MonoBehaviour
 		// instead of gravityDirection.
 		if (shouldBounce && headColiders == 0)
 		{
-			nextMovement[1] = (0f - bounceStrength) * (float)gravityDirection;
+			nextMovement[1] = (0f - bounceStrength) * gravityDirection;
 			jumping = false;
 			canJump = false;
 			UnityRuntimeServices.Invoke(visibleMesh.GetComponent(typeof(squashStretch)), "jumpStretch", new object[2] { squashAmount, -1 }, typeof(MonoBehaviour));
@@ -373,7 +373,7 @@ public class playerScript : MonoBehaviour
 					{
 						jumping = true;
 						canJump = false;
-						nextMovement[1] = 0f - jumpStrength * (float)gravityDirection;
+						nextMovement[1] = 0f - jumpStrength * gravityDirection;
 						jumpSound.audio.pitch = soundPitch;
 						jumpSound.audio.Play();
 						jumpUp = true;
@@ -385,14 +385,14 @@ public class playerScript : MonoBehaviour
 					jumpUp = true;
 					jumpSound.audio.pitch = soundPitch + 1f;
 					jumpSound.audio.Play();
-					nextMovement[1] = (0f - jumpStrength) * (float)gravityDirection;
+					nextMovement[1] = (0f - jumpStrength) * gravityDirection;
 					UnityRuntimeServices.Invoke(visibleMesh.GetComponent(typeof(squashStretch)), "jumpStretch", new object[2] { squashAmount, gravityDirection }, typeof(MonoBehaviour));
 					canJumpAgain = false;
 				}
 				// In water a swimmer can jump again and again, whether grounded or not.
 				if (inWater && canSwim)
 				{
-					nextMovement[1] = 0f - jumpStrength * (float)gravityDirection;
+					nextMovement[1] = 0f - jumpStrength * gravityDirection;
 					jumping = true;
 					canJump = false;
 				}
@@ -448,7 +448,7 @@ public class playerScript : MonoBehaviour
 		{
 			if (!(nextMovement[0] <= 0f))
 			{
-				num2 = checked(num2 + 1);
+				num2++;
 			}
 		}
 		float x5 = base.rigidbody.position[0];
@@ -460,23 +460,23 @@ public class playerScript : MonoBehaviour
 		{
 			if (!(nextMovement[0] <= 0f))
 			{
-				num2 = checked(num2 + 1);
+				num2++;
 			}
 		}
 		int num11;
 		// For a height of 1 this casts two rays, at 1/3 and 2/3 of a unit above the bottom.
-		for (num11 = 1; (float)num11 < base.transform.localScale[1] * 3f; num11 = checked(num11 + 1))
+		for (num11 = 1; num11 < base.transform.localScale[1] * 3f; num11++)
 		{
 			float x6 = base.rigidbody.position[0];
 			float y6 = base.rigidbody.position[1];
 			Vector3 localScale6 = base.transform.localScale;
-			Vector3 origin6 = new Vector3(x6, y6 - localScale6[1] / 2f + ((float)num11 + 0f) / 3f, 0f);
+			Vector3 origin6 = new Vector3(x6, y6 - localScale6[1] / 2f + num11 / 3f, 0f);
 			Debug.DrawLine(origin6, new Vector3(origin6[0] - base.transform.localScale[0] / 2f - 0.1f, origin6[1], origin6[2]), Color.red);
 			if (Physics.Raycast(origin6, base.transform.right, base.transform.localScale[0] / 2f + 0.1f))
 			{
 				if (!(nextMovement[0] <= 0f))
 				{
-					num2 = checked(num2 + 1);
+					num2++;
 				}
 			}
 		}
@@ -499,7 +499,7 @@ public class playerScript : MonoBehaviour
 		{
 			if (!(nextMovement[0] >= 0f))
 			{
-				num2 = checked(num2 + 1);
+				num2++;
 			}
 		}
 		float x8 = base.rigidbody.position[0];
@@ -511,21 +511,21 @@ public class playerScript : MonoBehaviour
 		{
 			if (!(nextMovement[0] >= 0f))
 			{
-				num2 = checked(num2 + 1);
+				num2++;
 			}
 		}
-		for (num11 = 1; (float)num11 < base.transform.localScale[1] * 3f; num11 = checked(num11 + 1))
+		for (num11 = 1; num11 < base.transform.localScale[1] * 3f; num11++)
 		{
 			float x9 = base.rigidbody.position[0];
 			float y9 = base.rigidbody.position[1];
 			Vector3 localScale9 = base.transform.localScale;
-			Vector3 origin9 = new Vector3(x9, y9 - localScale9[1] / 2f + ((float)num11 + 0f) / 3f, 0f);
+			Vector3 origin9 = new Vector3(x9, y9 - localScale9[1] / 2f + num11 / 3f, 0f);
 			Debug.DrawLine(origin9, new Vector3(origin9[0] + base.transform.localScale[0] / 2f + 0.1f, origin9[1], origin9[2]), Color.red);
 			if (Physics.Raycast(origin9, -base.transform.right, base.transform.localScale[0] / 2f + 0.1f))
 			{
 				if (!(nextMovement[0] >= 0f))
 				{
-					num2 = checked(num2 + 1);
+					num2++;
 				}
 			}
 		}

@@ -68,7 +68,7 @@ public class respawnTrigger : MonoBehaviour
 			args2.Add("delay", 0.25f);
 			args2.Add("easeType", "easeInOutQuad");
 			iTween.ScaleTo(gameObject2, args2);
-			num = checked(num + 1);
+			num++;
 		}
 	}
 
@@ -84,26 +84,26 @@ public class respawnTrigger : MonoBehaviour
 			int num2 = 0;
 			while (num2 < transform.localScale[1] / 4)
 			{
-				for (int i = 0; i < 2; i = checked(i + 1))
+				for (int i = 0; i < 2; i++)
 				{
-					for (int j = 0; j < 2; j = checked(j + 1))
+					for (int j = 0; j < 2; j++)
 					{
 						GameObject gameObject = null;
 						// Four small corner markers per tile, at plus or minus 2 from the tile
 						// centre, which is half a tile. They sit at z 9, behind the tile at z 5.5.
-						gameObject = (GameObject)UnityEngine.Object.Instantiate(TriggerCornerPlane, new Vector3(transform.position[0] - (transform.localScale[0] / 2) + 2 + (float)checked(num * 4) + (float)checked(2 * (i * 2 - 1)), transform.position[1] - (transform.localScale[1] / 2) + 2 + (float)checked(num2 * 4) + (float)checked(2 * (j * 2 - 1)), 9f), Quaternion.identity);
+						gameObject = (GameObject)UnityEngine.Object.Instantiate(TriggerCornerPlane, new Vector3(transform.position[0] - (transform.localScale[0] / 2) + 2 + num * 4 + 2 * (i * 2 - 1), transform.position[1] - (transform.localScale[1] / 2) + 2 + num2 * 4 + 2 * (j * 2 - 1), 9f), Quaternion.identity);
 						gameObject.transform.localScale = new Vector3(0.4f, 0.4f, 1f);
 						gameObject.transform.parent = transform;
 					}
 				}
 				GameObject gameObject2 = null;
-				gameObject2 = (GameObject)UnityEngine.Object.Instantiate(TriggerPlane, new Vector3(transform.position[0] - (transform.localScale[0] / 2) + 2 + (float)checked(num * 4), transform.position[1] - (transform.localScale[1] / 2) + 2 + (float)checked(num2 * 4), 5.5f), Quaternion.identity);
+				gameObject2 = (GameObject)UnityEngine.Object.Instantiate(TriggerPlane, new Vector3(transform.position[0] - (transform.localScale[0] / 2) + 2 + num * 4, transform.position[1] - (transform.localScale[1] / 2) + 2 + num2 * 4, 5.5f), Quaternion.identity);
 				gameObject2.transform.localScale = new Vector3(4f, 4f, 1f);
 				gameObject2.transform.parent = transform;
 				planeArray.Push(gameObject2);
-				num2 = checked(num2 + 1);
+				num2++;
 			}
-			num = checked(num + 1);
+			num++;
 		}
 	}
 }

@@ -60,7 +60,7 @@ public class stateChangeTrigger : MonoBehaviour
 		// The offset grows with time and is the same for every tile, so all textures scroll
 		// diagonally together.
 		float animate = Time.time * 0.4f;
-		for (int i = 0; i < planeArray.length; i = checked(i + 1))
+		for (int i = 0; i < planeArray.length; i++)
 		{
 			UnityRuntimeServices.Invoke(UnityRuntimeServices.GetProperty(UnityRuntimeServices.GetProperty(planeArray[i], "renderer"), "material"), "SetTextureOffset", new object[2]
 			{
@@ -77,7 +77,7 @@ public class stateChangeTrigger : MonoBehaviour
 			return;
 		}
 		int j;
-		for (j = 0; j < planeArray.length; j = checked(j + 1))
+		for (j = 0; j < planeArray.length; j++)
 		{
 			UnityRuntimeServices.Invoke(typeof(iTween), "Stop", new object[1] { planeArray[j] }, typeof(MonoBehaviour));
 			MonoBehaviour.print(RuntimeServices.GetSlice(UnityRuntimeServices.GetProperty(planeArray[j], "transform"), "localScale", new object[] { 0 }));
@@ -268,24 +268,24 @@ public class stateChangeTrigger : MonoBehaviour
 			int num2 = 0;
 			while (num2 < transform.localScale[1] / 4)
 			{
-				for (int i = 0; i < 2; i = checked(i + 1))
+				for (int i = 0; i < 2; i++)
 				{
-					for (int j = 0; j < 2; j = checked(j + 1))
+					for (int j = 0; j < 2; j++)
 					{
 						GameObject gameObject = null;
-						gameObject = (GameObject)UnityEngine.Object.Instantiate(TriggerCornerPlane, new Vector3(transform.position[0] - (transform.localScale[0] / 2) + 2 + (float)checked(num * 4) + (float)checked(2 * (i * 2 - 1)), transform.position[1] - (transform.localScale[1] / 2) + 2 + (float)checked(num2 * 4) + (float)checked(2 * (j * 2 - 1)), 9f), Quaternion.identity);
+						gameObject = (GameObject)UnityEngine.Object.Instantiate(TriggerCornerPlane, new Vector3(transform.position[0] - (transform.localScale[0] / 2) + 2 + num * 4 + 2 * (i * 2 - 1), transform.position[1] - (transform.localScale[1] / 2) + 2 + num2 * 4 + 2 * (j * 2 - 1), 9f), Quaternion.identity);
 						gameObject.transform.localScale = new Vector3(0.4f, 0.4f, 1f);
 						gameObject.transform.parent = transform;
 					}
 				}
 				GameObject gameObject2 = null;
-				gameObject2 = (GameObject)UnityEngine.Object.Instantiate(TriggerPlane, new Vector3(transform.position[0] - (transform.localScale[0] / 2) + 2 + (float)checked(num * 4), transform.position[1] - (transform.localScale[1] / 2) + 2 + (float)checked(num2 * 4), 5.5f), Quaternion.identity);
+				gameObject2 = (GameObject)UnityEngine.Object.Instantiate(TriggerPlane, new Vector3(transform.position[0] - (transform.localScale[0] / 2) + 2 + num * 4, transform.position[1] - (transform.localScale[1] / 2) + 2 + num2 * 4, 5.5f), Quaternion.identity);
 				gameObject2.transform.localScale = new Vector3(4f, 4f, 1f);
 				gameObject2.transform.parent = transform;
 				planeArray.Push(gameObject2);
-				num2 = checked(num2 + 1);
+				num2++;
 			}
-			num = checked(num + 1);
+			num++;
 		}
 		// An effectType not listed keeps planeColor at its default of all zeros.
 		if (effectType == "doubleJump")
@@ -324,7 +324,7 @@ public class stateChangeTrigger : MonoBehaviour
 				new UnityRuntimeServices.MemberValueTypeChange(property, "material", property2),
 				new UnityRuntimeServices.MemberValueTypeChange(obj, "renderer", property)
 			});
-			num3 = checked(num3 + 1);
+			num3++;
 		}
 	}
 }

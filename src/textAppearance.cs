@@ -50,16 +50,16 @@ public class textAppearance : MonoBehaviour
 		// Starting the clock negative delays typing by triggerDelay seconds; e.g. a delay of 2
 		// means nothing appears until two seconds of FixedUpdate have passed.
 		currentTime -= triggerDelay;
-		for (int i = 0; i < linesOfText.Length; i = checked(i + 1))
+		for (int i = 0; i < linesOfText.Length; i++)
 		{
 			tempLine = new UnityScript.Lang.Array(linesOfText[i].Split(char.Parse(" ")));
 			// "nnn" marks the end of each source line and becomes a newline when typed, so a real
 			// word "nnn" would be treated as a line break.
 			tempLine.Push("nnn");
-			for (int j = 0; j < tempLine.length; j = checked(j + 1))
+			for (int j = 0; j < tempLine.length; j++)
 				scriptLine.Push(tempLine[j]);
 		}
-		for (int k = 0; k < scriptLine.length; k = checked(k + 1))
+		for (int k = 0; k < scriptLine.length; k++)
 		{
 			if (RuntimeServices.EqualityOperator(scriptLine[k], "nnn"))
 			{
@@ -80,7 +80,7 @@ public class textAppearance : MonoBehaviour
 				obj = UnityRuntimeServices.Invoke(obj, "Insert", new object[2]
 				{
 					UnityEngine.Random.Range(0, RuntimeServices.UnboxInt32(Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Subtraction", UnityRuntimeServices.GetProperty(obj, "length"), 1))),
-					typeErrors[UnityEngine.Random.Range(0, checked(typeErrors.length - 1))]
+					typeErrors[UnityEngine.Random.Range(0, typeErrors.length - 1)]
 				}, typeof(MonoBehaviour));
 			}
 			scriptTypos.Push(obj);
@@ -89,32 +89,32 @@ public class textAppearance : MonoBehaviour
 		// scriptTime[k] is the time in seconds at which word k is committed; it stays parallel to
 		// scriptLine and scriptTypos.
 		scriptTime.Push(0);
-		for (int l = 1; l < scriptLine.length; l = checked(l + 1))
+		for (int l = 1; l < scriptLine.length; l++)
 		{
 			float num = 0f;
-			object obj2 = UnityRuntimeServices.Invoke(scriptLine[checked(l - 1)], "IndexOf", new object[1] { "." }, typeof(MonoBehaviour));
+			object obj2 = UnityRuntimeServices.Invoke(scriptLine[l - 1], "IndexOf", new object[1] { "." }, typeof(MonoBehaviour));
 			// IndexOf greater than 0 ignores punctuation in the first character; later checks
 			// override earlier ones, so a comma anywhere wins over a full stop.
 			if (Boo.Lang.Runtime.RuntimeServices.ToBool(Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_GreaterThan", obj2, 0)))
 				num = 1f;
-			obj2 = UnityRuntimeServices.Invoke(scriptLine[checked(l - 1)], "IndexOf", new object[1] { "..." }, typeof(MonoBehaviour));
+			obj2 = UnityRuntimeServices.Invoke(scriptLine[l - 1], "IndexOf", new object[1] { "..." }, typeof(MonoBehaviour));
 			if (Boo.Lang.Runtime.RuntimeServices.ToBool(Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_GreaterThan", obj2, 0)))
 				num = 2f;
-			obj2 = UnityRuntimeServices.Invoke(scriptLine[checked(l - 1)], "IndexOf", new object[1] { "?" }, typeof(MonoBehaviour));
+			obj2 = UnityRuntimeServices.Invoke(scriptLine[l - 1], "IndexOf", new object[1] { "?" }, typeof(MonoBehaviour));
 			if (Boo.Lang.Runtime.RuntimeServices.ToBool(Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_GreaterThan", obj2, 0)))
 				num = 1f;
-			obj2 = UnityRuntimeServices.Invoke(scriptLine[checked(l - 1)], "IndexOf", new object[1] { "!" }, typeof(MonoBehaviour));
+			obj2 = UnityRuntimeServices.Invoke(scriptLine[l - 1], "IndexOf", new object[1] { "!" }, typeof(MonoBehaviour));
 			if (Boo.Lang.Runtime.RuntimeServices.ToBool(Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_GreaterThan", obj2, 0)))
 				num = 1f;
-			obj2 = UnityRuntimeServices.Invoke(scriptLine[checked(l - 1)], "IndexOf", new object[1] { "," }, typeof(MonoBehaviour));
+			obj2 = UnityRuntimeServices.Invoke(scriptLine[l - 1], "IndexOf", new object[1] { "," }, typeof(MonoBehaviour));
 			if (Boo.Lang.Runtime.RuntimeServices.ToBool(Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_GreaterThan", obj2, 0)))
 				num = 0.5f;
 			// A line break adds only the pause; a word adds the pause plus the previous word's
 			// typing time. E.g. after "Hello," the next word waits 0.5*0.5 + 6*1*0.03 = 0.43 s.
 			if (RuntimeServices.EqualityOperator(scriptLine[l], "nnn"))
-				scriptTime.Push(Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Addition", scriptTime[checked(l - 1)], (object)(num * punctuationPause)));
+				scriptTime.Push(Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Addition", scriptTime[l - 1], num * punctuationPause));
 			else
-				scriptTime.Push(checked(Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Addition", Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Addition", scriptTime[l - 1], (object)(num * punctuationPause)), Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Multiply", Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Multiply", UnityRuntimeServices.GetProperty(scriptLine[l - 1], "Length"), (object)speedOfType), (object)oneCharDuration))));
+				scriptTime.Push(Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Addition", Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Addition", scriptTime[l - 1], num * punctuationPause), Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Multiply", Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Multiply", UnityRuntimeServices.GetProperty(scriptLine[l - 1], "Length"), speedOfType), oneCharDuration)));
 		}
 	}
 
@@ -130,7 +130,7 @@ public class textAppearance : MonoBehaviour
 		{
 			// The typo goes up one oneCharDuration before the word is due and is shown at most
 			// once per word.
-			if (Boo.Lang.Runtime.RuntimeServices.ToBool(Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_LessThan", scriptTime[currentWord], (object)(currentTime + oneCharDuration))) && !typoDone)
+			if (Boo.Lang.Runtime.RuntimeServices.ToBool(Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_LessThan", scriptTime[currentWord], currentTime + oneCharDuration)) && !typoDone)
 			{
 				if (RuntimeServices.EqualityOperator(scriptLine[currentWord], "nnn"))
 				{
@@ -141,7 +141,7 @@ public class textAppearance : MonoBehaviour
 				}
 				typoDone = true;
 			}
-			if (Boo.Lang.Runtime.RuntimeServices.ToBool(Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_LessThan", scriptTime[currentWord], (object)currentTime)))
+			if (Boo.Lang.Runtime.RuntimeServices.ToBool(Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_LessThan", scriptTime[currentWord], currentTime)))
 			{
 				if (RuntimeServices.EqualityOperator(scriptLine[currentWord], "nnn"))
 				{
@@ -156,13 +156,13 @@ public class textAppearance : MonoBehaviour
 						Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Subtraction", UnityRuntimeServices.GetProperty(UnityRuntimeServices.GetProperty(GetComponent(typeof(TextMesh)), "text"), "length"), UnityRuntimeServices.GetProperty(scriptTypos[currentWord], "length")),
 						UnityRuntimeServices.GetProperty(scriptTypos[currentWord], "length")
 					}, typeof(MonoBehaviour)));
-					RuntimeServices.SetProperty(GetComponent(typeof(TextMesh)), "text", Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Addition", UnityRuntimeServices.GetProperty(GetComponent(typeof(TextMesh)), "text"), Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Addition", scriptLine[currentWord], (object)" ")));
+					RuntimeServices.SetProperty(GetComponent(typeof(TextMesh)), "text", Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Addition", UnityRuntimeServices.GetProperty(GetComponent(typeof(TextMesh)), "text"), Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Addition", scriptLine[currentWord], " ")));
 				}
 				// currentWord stops at the last index so scriptTime lookups stay in range after
 				// finishing.
-				if (currentWord < checked(scriptLine.length - 1))
+				if (currentWord < scriptLine.length - 1)
 				{
-					currentWord = checked(currentWord + 1);
+					currentWord++;
 					typoDone = false;
 				}
 				else
@@ -172,7 +172,7 @@ public class textAppearance : MonoBehaviour
 			}
 		}
 		// Erasing runs once textDuration passes, even if typing has not finished.
-		if (!killsSelf || !(currentTime > (float)textDuration))
+		if (!killsSelf || !(currentTime > textDuration))
 		{
 			return;
 		}
@@ -180,12 +180,12 @@ public class textAppearance : MonoBehaviour
 		// Removes 0 to 6 characters per step; once the count is not below the text length the
 		// whole object is destroyed, including when the text is empty.
 		int num = UnityEngine.Random.Range(0, 7);
-		if (Boo.Lang.Runtime.RuntimeServices.ToBool(Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_LessThan", (object)num, UnityRuntimeServices.GetProperty(UnityRuntimeServices.GetProperty(GetComponent(typeof(TextMesh)), "text"), "length"))))
+		if (Boo.Lang.Runtime.RuntimeServices.ToBool(Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_LessThan", num, UnityRuntimeServices.GetProperty(UnityRuntimeServices.GetProperty(GetComponent(typeof(TextMesh)), "text"), "length"))))
 		{
 			if (!deleteFromTop)
 				RuntimeServices.SetProperty(GetComponent(typeof(TextMesh)), "text", UnityRuntimeServices.Invoke(UnityRuntimeServices.GetProperty(GetComponent(typeof(TextMesh)), "text"), "Remove", new object[2]
 				{
-					Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Subtraction", UnityRuntimeServices.GetProperty(UnityRuntimeServices.GetProperty(GetComponent(typeof(TextMesh)), "text"), "length"), (object)num),
+					Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Subtraction", UnityRuntimeServices.GetProperty(UnityRuntimeServices.GetProperty(GetComponent(typeof(TextMesh)), "text"), "length"), num),
 					num
 				}, typeof(MonoBehaviour)));
 			else

@@ -23,7 +23,7 @@ public class textKill : MonoBehaviour
 		{
 			return;
 		}
-		for (int i = 0; i < objectsToTurnOn.Length; i = checked(i + 1))
+		for (int i = 0; i < objectsToTurnOn.Length; i++)
 		{
 			// Each listed object needs a textAppearance component.
 			UnityRuntimeServices.Invoke(objectsToTurnOn[i].GetComponent(typeof(textAppearance)), "killText", new object[0], typeof(MonoBehaviour));
