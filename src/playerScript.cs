@@ -138,33 +138,33 @@ public class playerScript : MonoBehaviour
 		characterBlankColor = characterColor;
 		characterBlankColor.a = 0f;
 		// The spawn point is taken from the rigidbody's starting position, keeping only x and y.
-		respawnLocation = new Vector2(base.rigidbody.position[0], base.rigidbody.position[1]);
+		respawnLocation = new Vector2(rigidbody.position[0], rigidbody.position[1]);
 		cam = GameObject.Find("standardGameCamera");
 		// This is a random delay from 1 second up to the camera's opening delay plus duration plus
 		// wait, minus 1.
 		spawnDelaySecs = UnityEngine.Random.Range(1f, RuntimeServices.UnboxSingle(RuntimeServices.InvokeBinaryOperator("op_Subtraction", RuntimeServices.InvokeBinaryOperator("op_Addition", RuntimeServices.InvokeBinaryOperator("op_Addition", UnityRuntimeServices.GetProperty(cam.GetComponent(typeof(gameCamera)), "openingCamDelay"), UnityRuntimeServices.GetProperty(cam.GetComponent(typeof(gameCamera)), "openingCamDuration")), UnityRuntimeServices.GetProperty(cam.GetComponent(typeof(gameCamera)), "openingCamWait")), 1)));
 		zoomSize = cam.camera.orthographicSize;
-		GameObject gameObject = GameObject.Find("Controller");
-		globalGravity = UnityRuntimeServices.GetProperty(gameObject.GetComponent(typeof(gameController)), "gravityStrength");
+		GameObject controller = GameObject.Find("Controller");
+		globalGravity = UnityRuntimeServices.GetProperty(controller.GetComponent(typeof(gameController)), "gravityStrength");
 		originalSize = new Vector3(1f, 1f, 1f);
 		// The footprint and head sensors are offset by half a unit along gravity, so they sit on
 		// the feet side and the head side. With gravityDirection -1 the footprint is at local y
 		// -0.5.
 		footprint = UnityEngine.Object.Instantiate(footprintPrefab, new Vector3(0f, 0f, 0f), Quaternion.identity) as GameObject;
-		footprint.transform.parent = base.transform;
+		footprint.transform.parent = transform;
 		footprint.transform.localPosition = new Vector3(0f, 0.5f * gravityDirection, 0f);
 		// The sensors are made 0.95 wide so they don't catch walls at the character's sides.
 		footprint.transform.localScale = new Vector3(0.95f, footprint.transform.localScale[1], footprint.transform.localScale[2]);
 		footprint.name = "footprint";
 		headSense = UnityEngine.Object.Instantiate(headSensePrefab, new Vector3(0f, 0f, 0f), Quaternion.identity) as GameObject;
-		headSense.transform.parent = base.transform;
+		headSense.transform.parent = transform;
 		headSense.transform.localPosition = new Vector3(0f, -0.5f * gravityDirection, 0f);
 		headSense.transform.localScale = new Vector3(0.95f, headSense.transform.localScale[1], headSense.transform.localScale[2]);
 		headSense.name = "headSense";
-		visibleMesh = UnityEngine.Object.Instantiate(charArt, new Vector3(base.transform.position[0], base.transform.position[1], base.transform.position[2]), Quaternion.identity) as GameObject;
-		visibleMesh.transform.localScale = base.transform.localScale;
+		visibleMesh = UnityEngine.Object.Instantiate(charArt, new Vector3(transform.position[0], transform.position[1], transform.position[2]), Quaternion.identity) as GameObject;
+		visibleMesh.transform.localScale = transform.localScale;
 		visibleMesh.renderer.material.color = characterColor;
-		visibleMesh.transform.parent = base.transform;
+		visibleMesh.transform.parent = transform;
 		// colorZone is only created for blank characters, so it stays null otherwise. lightUp and
 		// darkDown only touch it when blank is set.
 		if (!blank)
@@ -172,8 +172,8 @@ public class playerScript : MonoBehaviour
 			return;
 		}
 		// It is placed 6 units nearer the camera on z so it draws in front of the character art.
-		colorZone = UnityEngine.Object.Instantiate(colorZoneMesh, new Vector3(base.transform.position[0], base.transform.position[1], base.transform.position[2] - 6), Quaternion.identity) as GameObject;
-		colorZone.transform.localScale = new Vector3(base.transform.localScale[0], base.transform.localScale[1], 1);
+		colorZone = UnityEngine.Object.Instantiate(colorZoneMesh, new Vector3(transform.position[0], transform.position[1], transform.position[2] - 6), Quaternion.identity) as GameObject;
+		colorZone.transform.localScale = new Vector3(transform.localScale[0], transform.localScale[1], 1);
 		colorZone.transform.parent = visibleMesh.transform.transform;
 		colorZone.renderer.material.color = characterColor;
 	}
@@ -185,90 +185,75 @@ public class playerScript : MonoBehaviour
 	public virtual void PlayerControl(object selected)
 	{
 		lastMovement = nextMovement;
-		float num;
+		float rayLength;
 		// The rays are longer when a light object is attached.
 		if (lightObject == null)
 		{
-			num = 0.11f;
+			rayLength = 0.11f;
 		}
 		else
 		{
 			// The light uses layer 2, which Unity's raycasts ignore. It is moved to layer 0 while
 			// the ground rays are cast and is put back on layer 2 afterwards.
 			lightObject.layer = 0;
-			num = 0.17f;
+			rayLength = 0.17f;
 		}
-		int num2 = 0;
-		float x = base.rigidbody.position[0] - base.transform.localScale[0] / 2f + 0.05f;
-		float y = base.rigidbody.position[1];
-		float num3 = gravityDirection;
-		float num4 = 0.5f;
-		Vector3 localScale = base.transform.localScale;
+		int hits = 0;
 		// Each ground ray starts 0.1 inside the feet edge and 0.05 in from the side, so it finds
 		// surfaces only just below the feet.
-		Vector3 origin = new Vector3(x, y + num3 * (num4 * localScale[1] - 0.1f), 0f);
-		Debug.DrawLine(origin, new Vector3(origin[0], origin[1] + gravityDirection * base.transform.up[1], origin[2]), Color.green);
-		if (Physics.Raycast(origin, gravityDirection * base.transform.up, num))
+		Vector3 origin = new Vector3(rigidbody.position[0] - transform.localScale[0] / 2f + 0.05f, rigidbody.position[1] + gravityDirection * (0.5f * transform.localScale[1] - 0.1f), 0f);
+		Debug.DrawLine(origin, new Vector3(origin[0], origin[1] + gravityDirection * transform.up[1], origin[2]), Color.green);
+		if (Physics.Raycast(origin, gravityDirection * transform.up, rayLength))
 		{
 			if (gravityDirection < 0)
 			{
 				// A hit doesn't count while the character moves away from the ground faster than
 				// 5, so the first frames of a jump don't read as landed.
-				if (!(base.rigidbody.velocity[1] > 5f))
+				if (!(rigidbody.velocity[1] > 5f))
 				{
-					num2++;
+					hits++;
 				}
 			}
-			else if (gravityDirection > 0 && !(base.rigidbody.velocity[1] < -5f))
+			else if (gravityDirection > 0 && !(rigidbody.velocity[1] < -5f))
 			{
-				num2++;
+				hits++;
 			}
 		}
-		float x2 = base.rigidbody.position[0] + base.transform.localScale[0] / 2f - 0.05f;
-		float y2 = base.rigidbody.position[1];
-		float num5 = gravityDirection;
-		float num6 = 0.5f;
-		Vector3 localScale2 = base.transform.localScale;
-		Vector3 origin2 = new Vector3(x2, y2 + num5 * (num6 * localScale2[1] - 0.1f), 0f);
-		Debug.DrawLine(origin2, new Vector3(origin2[0], origin2[1] + gravityDirection * base.transform.up[1], origin2[2]), Color.green);
-		if (Physics.Raycast(origin2, gravityDirection * base.transform.up, num))
+		Vector3 origin2 = new Vector3(rigidbody.position[0] + transform.localScale[0] / 2f - 0.05f, rigidbody.position[1] + gravityDirection * (0.5f * transform.localScale[1] - 0.1f), 0f);
+		Debug.DrawLine(origin2, new Vector3(origin2[0], origin2[1] + gravityDirection * transform.up[1], origin2[2]), Color.green);
+		if (Physics.Raycast(origin2, gravityDirection * transform.up, rayLength))
 		{
 			if (gravityDirection < 0)
 			{
-				if (!(base.rigidbody.velocity[1] > 7f))
+				if (!(rigidbody.velocity[1] > 7f))
 				{
-					num2++;
+					hits++;
 				}
 			}
-			else if (gravityDirection > 0 && !(base.rigidbody.velocity[1] < -7f))
+			else if (gravityDirection > 0 && !(rigidbody.velocity[1] < -7f))
 			{
-				num2++;
+				hits++;
 			}
 		}
 		// This adds one ray every 0.1 units across the width. For a width of 1 it casts 9 rays
 		// here, in addition to the two edge rays.
-		for (int num7 = 1; num7 < base.transform.localScale[0] * 10f; num7++)
+		for (int groundRay = 1; groundRay < transform.localScale[0] * 10f; groundRay++)
 		{
-			float x3 = base.rigidbody.position[0] - base.transform.localScale[0] / 2f + num7 / 10f;
-			float y3 = base.rigidbody.position[1];
-			float num8 = gravityDirection;
-			float num9 = 0.5f;
-			Vector3 localScale3 = base.transform.localScale;
-			Vector3 origin3 = new Vector3(x3, y3 + num8 * (num9 * localScale3[1] - 0.1f), 0f);
-			Debug.DrawLine(origin3, new Vector3(origin3[0], origin3[1] + gravityDirection * base.transform.up[1], origin3[2]), Color.green);
-			if (Physics.Raycast(origin3, gravityDirection * base.transform.up, num))
+			Vector3 origin3 = new Vector3(rigidbody.position[0] - transform.localScale[0] / 2f + groundRay / 10f, rigidbody.position[1] + gravityDirection * (0.5f * transform.localScale[1] - 0.1f), 0f);
+			Debug.DrawLine(origin3, new Vector3(origin3[0], origin3[1] + gravityDirection * transform.up[1], origin3[2]), Color.green);
+			if (Physics.Raycast(origin3, gravityDirection * transform.up, rayLength))
 			{
 				if (gravityDirection < 0)
 				{
-					if (!(base.rigidbody.velocity[1] > 7f))
+					if (!(rigidbody.velocity[1] > 7f))
 					{
-						num2++;
+						hits++;
 						continue;
 					}
 				}
-				else if (gravityDirection > 0 && !(base.rigidbody.velocity[1] < -7f))
+				else if (gravityDirection > 0 && !(rigidbody.velocity[1] < -7f))
 				{
-					num2++;
+					hits++;
 				}
 			}
 		}
@@ -276,7 +261,7 @@ public class playerScript : MonoBehaviour
 		{
 			lightObject.layer = 2;
 		}
-		if (num2 > 0)
+		if (hits > 0)
 		{
 			grounded = true;
 			jumping = false;
@@ -303,7 +288,7 @@ public class playerScript : MonoBehaviour
 		{
 			// In the air, gravity is added to the current vertical speed on every call. The fall
 			// speed is clamped to 25 in the direction of gravity.
-			nextMovement[1] = RuntimeServices.UnboxSingle(RuntimeServices.InvokeBinaryOperator("op_Addition", base.rigidbody.velocity[1], RuntimeServices.InvokeBinaryOperator("op_Multiply", globalGravity, gravityDirection)));
+			nextMovement[1] = RuntimeServices.UnboxSingle(RuntimeServices.InvokeBinaryOperator("op_Addition", rigidbody.velocity[1], RuntimeServices.InvokeBinaryOperator("op_Multiply", globalGravity, gravityDirection)));
 			if (gravityDirection == -1 && !(nextMovement[1] >= -25f))
 			{
 				nextMovement = new Vector3(nextMovement[0], -25f, nextMovement[2]);
@@ -341,8 +326,8 @@ public class playerScript : MonoBehaviour
 		{
 			isSelected = true;
 			RuntimeServices.SetProperty(cam.GetComponent(typeof(gameCamera)), "targetCamSize", zoomSize);
-			GameObject gameObject = GameObject.Find("PlayerMarker(Clone)");
-			gameObject.transform.localPosition = new Vector3(0f, visibleMesh.transform.localPosition[1] + visibleMesh.transform.localScale[1] / 2f + 0.5f / base.transform.localScale[1], -20f);
+			GameObject marker = GameObject.Find("PlayerMarker(Clone)");
+			marker.transform.localPosition = new Vector3(0f, visibleMesh.transform.localPosition[1] + visibleMesh.transform.localScale[1] / 2f + 0.5f / transform.localScale[1], -20f);
 			// Letting go of the axis stops horizontal motion at once. Holding it builds speed.
 			// With acceleration 2 and a speed of 15, it takes 8 calls to reach 15 (14, then 16
 			// clamped to 15).
@@ -438,49 +423,40 @@ public class playerScript : MonoBehaviour
 		}
 		// The side rays start 0.01 inside the bottom and the top, plus one every third of a unit
 		// in between, and reach 0.1 beyond the side. A hit blocks only movement toward that side.
-		num2 = 0;
-		float x4 = base.rigidbody.position[0];
-		float y4 = base.rigidbody.position[1];
-		Vector3 localScale4 = base.transform.localScale;
-		Vector3 origin4 = new Vector3(x4, y4 - localScale4[1] / 2f + 0.01f, 0f);
-		Debug.DrawLine(origin4, new Vector3(origin4[0] - base.transform.localScale[0] / 2f - 0.1f, origin4[1], origin4[2]), Color.red);
-		if (Physics.Raycast(origin4, base.transform.right, base.transform.localScale[0] / 2f + 0.1f))
+		hits = 0;
+		Vector3 origin4 = new Vector3(rigidbody.position[0], rigidbody.position[1] - transform.localScale[1] / 2f + 0.01f, 0f);
+		Debug.DrawLine(origin4, new Vector3(origin4[0] - transform.localScale[0] / 2f - 0.1f, origin4[1], origin4[2]), Color.red);
+		if (Physics.Raycast(origin4, transform.right, transform.localScale[0] / 2f + 0.1f))
 		{
 			if (!(nextMovement[0] <= 0f))
 			{
-				num2++;
+				hits++;
 			}
 		}
-		float x5 = base.rigidbody.position[0];
-		float y5 = base.rigidbody.position[1];
-		Vector3 localScale5 = base.transform.localScale;
-		Vector3 origin5 = new Vector3(x5, y5 + localScale5[1] / 2f - 0.01f, 0f);
-		Debug.DrawLine(origin5, new Vector3(origin5[0] - base.transform.localScale[0] / 2f - 0.1f, origin5[1], origin5[2]), Color.red);
-		if (Physics.Raycast(origin5, base.transform.right, base.transform.localScale[0] / 2f + 0.1f))
+		Vector3 origin5 = new Vector3(rigidbody.position[0], rigidbody.position[1] + transform.localScale[1] / 2f - 0.01f, 0f);
+		Debug.DrawLine(origin5, new Vector3(origin5[0] - transform.localScale[0] / 2f - 0.1f, origin5[1], origin5[2]), Color.red);
+		if (Physics.Raycast(origin5, transform.right, transform.localScale[0] / 2f + 0.1f))
 		{
 			if (!(nextMovement[0] <= 0f))
 			{
-				num2++;
+				hits++;
 			}
 		}
-		int num11;
+		int sideRay;
 		// For a height of 1 this casts two rays, at 1/3 and 2/3 of a unit above the bottom.
-		for (num11 = 1; num11 < base.transform.localScale[1] * 3f; num11++)
+		for (sideRay = 1; sideRay < transform.localScale[1] * 3f; sideRay++)
 		{
-			float x6 = base.rigidbody.position[0];
-			float y6 = base.rigidbody.position[1];
-			Vector3 localScale6 = base.transform.localScale;
-			Vector3 origin6 = new Vector3(x6, y6 - localScale6[1] / 2f + num11 / 3f, 0f);
-			Debug.DrawLine(origin6, new Vector3(origin6[0] - base.transform.localScale[0] / 2f - 0.1f, origin6[1], origin6[2]), Color.red);
-			if (Physics.Raycast(origin6, base.transform.right, base.transform.localScale[0] / 2f + 0.1f))
+			Vector3 origin6 = new Vector3(rigidbody.position[0], rigidbody.position[1] - transform.localScale[1] / 2f + sideRay / 3f, 0f);
+			Debug.DrawLine(origin6, new Vector3(origin6[0] - transform.localScale[0] / 2f - 0.1f, origin6[1], origin6[2]), Color.red);
+			if (Physics.Raycast(origin6, transform.right, transform.localScale[0] / 2f + 0.1f))
 			{
 				if (!(nextMovement[0] <= 0f))
 				{
-					num2++;
+					hits++;
 				}
 			}
 		}
-		if (num2 > 0)
+		if (hits > 0)
 		{
 			nextMovement[0] = 0f;
 		}
@@ -489,47 +465,38 @@ public class playerScript : MonoBehaviour
 			// A water current is added only when this side is not blocked.
 			nextMovement[0] = nextMovement[0] + waterForce[0];
 		}
-		num2 = 0;
-		float x7 = base.rigidbody.position[0];
-		float y7 = base.rigidbody.position[1];
-		Vector3 localScale7 = base.transform.localScale;
-		Vector3 origin7 = new Vector3(x7, y7 - localScale7[1] / 2f + 0.01f, 0f);
-		Debug.DrawLine(origin7, new Vector3(origin7[0] + base.transform.localScale[0] / 2f + 0.1f, origin7[1], origin7[2]), Color.red);
-		if (Physics.Raycast(origin7, -base.transform.right, base.transform.localScale[0] / 2f + 0.1f))
+		hits = 0;
+		Vector3 origin7 = new Vector3(rigidbody.position[0], rigidbody.position[1] - transform.localScale[1] / 2f + 0.01f, 0f);
+		Debug.DrawLine(origin7, new Vector3(origin7[0] + transform.localScale[0] / 2f + 0.1f, origin7[1], origin7[2]), Color.red);
+		if (Physics.Raycast(origin7, -transform.right, transform.localScale[0] / 2f + 0.1f))
 		{
 			if (!(nextMovement[0] >= 0f))
 			{
-				num2++;
+				hits++;
 			}
 		}
-		float x8 = base.rigidbody.position[0];
-		float y8 = base.rigidbody.position[1];
-		Vector3 localScale8 = base.transform.localScale;
-		Vector3 origin8 = new Vector3(x8, y8 + localScale8[1] / 2f - 0.01f, 0f);
-		Debug.DrawLine(origin8, new Vector3(origin8[0] + base.transform.localScale[0] / 2f + 0.1f, origin8[1], origin8[2]), Color.red);
-		if (Physics.Raycast(origin8, -base.transform.right, base.transform.localScale[0] / 2f + 0.1f))
+		Vector3 origin8 = new Vector3(rigidbody.position[0], rigidbody.position[1] + transform.localScale[1] / 2f - 0.01f, 0f);
+		Debug.DrawLine(origin8, new Vector3(origin8[0] + transform.localScale[0] / 2f + 0.1f, origin8[1], origin8[2]), Color.red);
+		if (Physics.Raycast(origin8, -transform.right, transform.localScale[0] / 2f + 0.1f))
 		{
 			if (!(nextMovement[0] >= 0f))
 			{
-				num2++;
+				hits++;
 			}
 		}
-		for (num11 = 1; num11 < base.transform.localScale[1] * 3f; num11++)
+		for (sideRay = 1; sideRay < transform.localScale[1] * 3f; sideRay++)
 		{
-			float x9 = base.rigidbody.position[0];
-			float y9 = base.rigidbody.position[1];
-			Vector3 localScale9 = base.transform.localScale;
-			Vector3 origin9 = new Vector3(x9, y9 - localScale9[1] / 2f + num11 / 3f, 0f);
-			Debug.DrawLine(origin9, new Vector3(origin9[0] + base.transform.localScale[0] / 2f + 0.1f, origin9[1], origin9[2]), Color.red);
-			if (Physics.Raycast(origin9, -base.transform.right, base.transform.localScale[0] / 2f + 0.1f))
+			Vector3 origin9 = new Vector3(rigidbody.position[0], rigidbody.position[1] - transform.localScale[1] / 2f + sideRay / 3f, 0f);
+			Debug.DrawLine(origin9, new Vector3(origin9[0] + transform.localScale[0] / 2f + 0.1f, origin9[1], origin9[2]), Color.red);
+			if (Physics.Raycast(origin9, -transform.right, transform.localScale[0] / 2f + 0.1f))
 			{
 				if (!(nextMovement[0] >= 0f))
 				{
-					num2++;
+					hits++;
 				}
 			}
 		}
-		if (num2 > 0)
+		if (hits > 0)
 		{
 			nextMovement[0] = 0f;
 		}
@@ -569,7 +536,7 @@ public class playerScript : MonoBehaviour
 		{
 			nextMovement = new Vector3(nextMovement[0], 0f, nextMovement[2]);
 		}
-		base.rigidbody.velocity = nextMovement;
+		rigidbody.velocity = nextMovement;
 	}
 
 	public virtual void OnCollisionEnter(Collision other)
@@ -620,6 +587,6 @@ public class playerScript : MonoBehaviour
 
 	public virtual void Main()
 	{
-		base.renderer.enabled = false;
+		renderer.enabled = false;
 	}
 }

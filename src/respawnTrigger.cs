@@ -75,7 +75,7 @@ public class respawnTrigger : MonoBehaviour
 	public virtual void Main()
 	{
 		// The zone itself is hidden and only the spawned tiles show.
-		base.renderer.enabled = false;
+		renderer.enabled = false;
 		int num = 0;
 		// One 4-unit tile per started block of 4 units on each axis. A width of 10 makes 3
 		// columns, so tiles can run past the edge. A scale under 4 still gives one.

@@ -261,7 +261,7 @@ public class stateChangeTrigger : MonoBehaviour
 
 	public virtual void Main()
 	{
-		base.renderer.enabled = false;
+		renderer.enabled = false;
 		int num = 0;
 		while (num < transform.localScale[0] / 4)
 		{
