@@ -28,20 +28,18 @@ public class characterTarget : MonoBehaviour
 		System.Collections.IEnumerator enumerator1;
 		object meshObject3;
 		System.Collections.IEnumerator enumerator2;
-		float num = 0.1f;
 		object component = gameController.GetComponent(typeof(gameController));
 		object obj = UnityScript.Lang.UnityRuntimeServices.GetProperty(component, "inSlot");
 		object obj1 = UnityScript.Lang.UnityRuntimeServices.GetProperty(obj, "audio");
-		Boo.Lang.Runtime.RuntimeServices.SetProperty(obj1, "volume", num);
+		Boo.Lang.Runtime.RuntimeServices.SetProperty(obj1, "volume", 0.1f);
 		// audio is read through a property chain, so the changed value is written back along
 		// inSlot and audio for the volume change to stick.
 		UnityScript.Lang.UnityRuntimeServices.PropagateValueTypeChanges(new UnityScript.Lang.UnityRuntimeServices.ValueTypeChange[] { new UnityScript.Lang.UnityRuntimeServices.MemberValueTypeChange(obj, "audio", obj1), 
 				new UnityScript.Lang.UnityRuntimeServices.MemberValueTypeChange(component, "inSlot", obj) });
-		int num1 = 1;
 		object obj2 = gameController.GetComponent(typeof(gameController));
 		object obj3 = UnityScript.Lang.UnityRuntimeServices.GetProperty(obj2, "inSlot");
 		object obj4 = UnityScript.Lang.UnityRuntimeServices.GetProperty(obj3, "audio");
-		Boo.Lang.Runtime.RuntimeServices.SetProperty(obj4, "pitch", num1);
+		Boo.Lang.Runtime.RuntimeServices.SetProperty(obj4, "pitch", 1);
 		UnityScript.Lang.UnityRuntimeServices.PropagateValueTypeChanges(new UnityScript.Lang.UnityRuntimeServices.ValueTypeChange[] { new UnityScript.Lang.UnityRuntimeServices.MemberValueTypeChange(obj3, "audio", obj4), 
 				new UnityScript.Lang.UnityRuntimeServices.MemberValueTypeChange(obj2, "inSlot", obj3) });
 		// Shifts the box along the gravity axis by half the old container height plus half the new
@@ -60,10 +58,9 @@ public class characterTarget : MonoBehaviour
 		while (iterator.MoveNext())
 		{
 			meshObject1 = iterator.Current;
-			int num2 = 255;
 			object obj5 = UnityScript.Lang.UnityRuntimeServices.GetProperty(meshObject1, "material");
 			object obj6 = UnityScript.Lang.UnityRuntimeServices.GetProperty(obj5, "color");
-			Boo.Lang.Runtime.RuntimeServices.SetProperty(obj6, "r", num2);
+			Boo.Lang.Runtime.RuntimeServices.SetProperty(obj6, "r", 255);
 			// color is a struct copy, so it has to be pushed back into the material and then the
 			// renderer, or the channel change would be lost.
 			UnityScript.Lang.UnityRuntimeServices.PropagateValueTypeChanges(new UnityScript.Lang.UnityRuntimeServices.ValueTypeChange[] { new UnityScript.Lang.UnityRuntimeServices.MemberValueTypeChange(obj5, "color", obj6), 
@@ -74,10 +71,9 @@ public class characterTarget : MonoBehaviour
 		while (enumerator.MoveNext())
 		{
 			meshObject2 = enumerator.Current;
-			int num3 = 255;
 			object obj7 = UnityScript.Lang.UnityRuntimeServices.GetProperty(meshObject2, "material");
 			object obj8 = UnityScript.Lang.UnityRuntimeServices.GetProperty(obj7, "color");
-			Boo.Lang.Runtime.RuntimeServices.SetProperty(obj8, "g", num3);
+			Boo.Lang.Runtime.RuntimeServices.SetProperty(obj8, "g", 255);
 			UnityScript.Lang.UnityRuntimeServices.PropagateValueTypeChanges(new UnityScript.Lang.UnityRuntimeServices.ValueTypeChange[] { new UnityScript.Lang.UnityRuntimeServices.MemberValueTypeChange(obj7, "color", obj8), 
 				new UnityScript.Lang.UnityRuntimeServices.MemberValueTypeChange(meshObject2, "material", obj7) });
 			UnityScript.Lang.UnityRuntimeServices.Update(enumerator, meshObject2);
@@ -86,10 +82,9 @@ public class characterTarget : MonoBehaviour
 		while (enumerator1.MoveNext())
 		{
 			meshObject3 = enumerator1.Current;
-			int num4 = 255;
 			object obj9 = UnityScript.Lang.UnityRuntimeServices.GetProperty(meshObject3, "material");
 			object obj10 = UnityScript.Lang.UnityRuntimeServices.GetProperty(obj9, "color");
-			Boo.Lang.Runtime.RuntimeServices.SetProperty(obj10, "b", num4);
+			Boo.Lang.Runtime.RuntimeServices.SetProperty(obj10, "b", 255);
 			UnityScript.Lang.UnityRuntimeServices.PropagateValueTypeChanges(new UnityScript.Lang.UnityRuntimeServices.ValueTypeChange[] { new UnityScript.Lang.UnityRuntimeServices.MemberValueTypeChange(obj9, "color", obj10), 
 				new UnityScript.Lang.UnityRuntimeServices.MemberValueTypeChange(meshObject3, "material", obj9) });
 			UnityScript.Lang.UnityRuntimeServices.Update(enumerator1, meshObject3);
@@ -121,12 +116,12 @@ public class characterTarget : MonoBehaviour
 		System.Collections.IEnumerator enumerator1;
 		object meshObject3;
 		System.Collections.IEnumerator enumerator2;
-		object obj =	
+		object pitch =	
 			Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Addition", UnityScript.Lang.UnityRuntimeServices.GetProperty(UnityScript.Lang.UnityRuntimeServices.GetProperty(UnityScript.Lang.UnityRuntimeServices.GetProperty(gameController.GetComponent(typeof(gameController)), "inSlot"), "audio"), "pitch"), .2f);
 		object component = gameController.GetComponent(typeof(gameController));
 		object obj1 = UnityScript.Lang.UnityRuntimeServices.GetProperty(component, "inSlot");
 		object obj2 = UnityScript.Lang.UnityRuntimeServices.GetProperty(obj1, "audio");
-		Boo.Lang.Runtime.RuntimeServices.SetProperty(obj2, "pitch", obj);
+		Boo.Lang.Runtime.RuntimeServices.SetProperty(obj2, "pitch", pitch);
 		UnityScript.Lang.UnityRuntimeServices.PropagateValueTypeChanges(new UnityScript.Lang.UnityRuntimeServices.ValueTypeChange[] { new UnityScript.Lang.UnityRuntimeServices.MemberValueTypeChange(obj1, "audio", obj2), 
 				new UnityScript.Lang.UnityRuntimeServices.MemberValueTypeChange(component, "inSlot", obj1) });
 		// The sound is played after the pitch change so that it plays at the new pitch.
@@ -136,10 +131,9 @@ public class characterTarget : MonoBehaviour
 		while (iterator.MoveNext())
 		{
 			meshObject1 = iterator.Current;
-			int num = 255;
 			object obj3 = UnityScript.Lang.UnityRuntimeServices.GetProperty(meshObject1, "material");
 			object obj4 = UnityScript.Lang.UnityRuntimeServices.GetProperty(obj3, "color");
-			Boo.Lang.Runtime.RuntimeServices.SetProperty(obj4, "r", num);
+			Boo.Lang.Runtime.RuntimeServices.SetProperty(obj4, "r", 255);
 			UnityScript.Lang.UnityRuntimeServices.PropagateValueTypeChanges(new UnityScript.Lang.UnityRuntimeServices.ValueTypeChange[] { new UnityScript.Lang.UnityRuntimeServices.MemberValueTypeChange(obj3, "color", obj4), 
 				new UnityScript.Lang.UnityRuntimeServices.MemberValueTypeChange(meshObject1, "material", obj3) });
 			UnityScript.Lang.UnityRuntimeServices.Update(iterator, meshObject1);
@@ -148,10 +142,9 @@ public class characterTarget : MonoBehaviour
 		while (enumerator.MoveNext())
 		{
 			meshObject2 = enumerator.Current;
-			int num1 = 255;
 			object obj5 = UnityScript.Lang.UnityRuntimeServices.GetProperty(meshObject2, "material");
 			object obj6 = UnityScript.Lang.UnityRuntimeServices.GetProperty(obj5, "color");
-			Boo.Lang.Runtime.RuntimeServices.SetProperty(obj6, "g", num1);
+			Boo.Lang.Runtime.RuntimeServices.SetProperty(obj6, "g", 255);
 			UnityScript.Lang.UnityRuntimeServices.PropagateValueTypeChanges(new UnityScript.Lang.UnityRuntimeServices.ValueTypeChange[] { new UnityScript.Lang.UnityRuntimeServices.MemberValueTypeChange(obj5, "color", obj6), 
 				new UnityScript.Lang.UnityRuntimeServices.MemberValueTypeChange(meshObject2, "material", obj5) });
 			UnityScript.Lang.UnityRuntimeServices.Update(enumerator, meshObject2);
@@ -160,10 +153,9 @@ public class characterTarget : MonoBehaviour
 		while (enumerator1.MoveNext())
 		{
 			meshObject3 = enumerator1.Current;
-			int num2 = 255;
 			object obj7 = UnityScript.Lang.UnityRuntimeServices.GetProperty(meshObject3, "material");
 			object obj8 = UnityScript.Lang.UnityRuntimeServices.GetProperty(obj7, "color");
-			Boo.Lang.Runtime.RuntimeServices.SetProperty(obj8, "b", num2);
+			Boo.Lang.Runtime.RuntimeServices.SetProperty(obj8, "b", 255);
 			UnityScript.Lang.UnityRuntimeServices.PropagateValueTypeChanges(new UnityScript.Lang.UnityRuntimeServices.ValueTypeChange[] { new UnityScript.Lang.UnityRuntimeServices.MemberValueTypeChange(obj7, "color", obj8), 
 				new UnityScript.Lang.UnityRuntimeServices.MemberValueTypeChange(meshObject3, "material", obj7) });
 			UnityScript.Lang.UnityRuntimeServices.Update(enumerator1, meshObject3);
@@ -194,12 +186,12 @@ public class characterTarget : MonoBehaviour
 		object meshObject3;
 		System.Collections.IEnumerator enumerator2;
 		// Read-modify-write of pitch. It must be read before the write below.
-		object obj =	
+		object pitch =	
 			Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Subtraction", UnityScript.Lang.UnityRuntimeServices.GetProperty(UnityScript.Lang.UnityRuntimeServices.GetProperty(UnityScript.Lang.UnityRuntimeServices.GetProperty(gameController.GetComponent(typeof(gameController)), "inSlot"), "audio"), "pitch"), .2f);
 		object component = gameController.GetComponent(typeof(gameController));
 		object obj1 = UnityScript.Lang.UnityRuntimeServices.GetProperty(component, "inSlot");
 		object obj2 = UnityScript.Lang.UnityRuntimeServices.GetProperty(obj1, "audio");
-		Boo.Lang.Runtime.RuntimeServices.SetProperty(obj2, "pitch", obj);
+		Boo.Lang.Runtime.RuntimeServices.SetProperty(obj2, "pitch", pitch);
 		UnityScript.Lang.UnityRuntimeServices.PropagateValueTypeChanges(new UnityScript.Lang.UnityRuntimeServices.ValueTypeChange[] { new UnityScript.Lang.UnityRuntimeServices.MemberValueTypeChange(obj1, "audio", obj2), 
 				new UnityScript.Lang.UnityRuntimeServices.MemberValueTypeChange(component, "inSlot", obj1) });
 		UnityScript.Lang.UnityRuntimeServices.Invoke(UnityScript.Lang.UnityRuntimeServices.GetProperty(UnityScript.Lang.UnityRuntimeServices.GetProperty(gameController.GetComponent(typeof(gameController)), "inSlot"), "audio"), "Play", new object[0], typeof(MonoBehaviour));
@@ -208,10 +200,9 @@ public class characterTarget : MonoBehaviour
 		while (iterator.MoveNext())
 		{
 			meshObject1 = iterator.Current;
-			int num = 255;
 			object obj3 = UnityScript.Lang.UnityRuntimeServices.GetProperty(meshObject1, "material");
 			object obj4 = UnityScript.Lang.UnityRuntimeServices.GetProperty(obj3, "color");
-			Boo.Lang.Runtime.RuntimeServices.SetProperty(obj4, "r", num);
+			Boo.Lang.Runtime.RuntimeServices.SetProperty(obj4, "r", 255);
 			UnityScript.Lang.UnityRuntimeServices.PropagateValueTypeChanges(new UnityScript.Lang.UnityRuntimeServices.ValueTypeChange[] { new UnityScript.Lang.UnityRuntimeServices.MemberValueTypeChange(obj3, "color", obj4), 
 				new UnityScript.Lang.UnityRuntimeServices.MemberValueTypeChange(meshObject1, "material", obj3) });
 			UnityScript.Lang.UnityRuntimeServices.Update(iterator, meshObject1);
@@ -220,10 +211,9 @@ public class characterTarget : MonoBehaviour
 		while (enumerator.MoveNext())
 		{
 			meshObject2 = enumerator.Current;
-			int num1 = 255;
 			object obj5 = UnityScript.Lang.UnityRuntimeServices.GetProperty(meshObject2, "material");
 			object obj6 = UnityScript.Lang.UnityRuntimeServices.GetProperty(obj5, "color");
-			Boo.Lang.Runtime.RuntimeServices.SetProperty(obj6, "g", num1);
+			Boo.Lang.Runtime.RuntimeServices.SetProperty(obj6, "g", 255);
 			UnityScript.Lang.UnityRuntimeServices.PropagateValueTypeChanges(new UnityScript.Lang.UnityRuntimeServices.ValueTypeChange[] { new UnityScript.Lang.UnityRuntimeServices.MemberValueTypeChange(obj5, "color", obj6), 
 				new UnityScript.Lang.UnityRuntimeServices.MemberValueTypeChange(meshObject2, "material", obj5) });
 			UnityScript.Lang.UnityRuntimeServices.Update(enumerator, meshObject2);
@@ -232,10 +222,9 @@ public class characterTarget : MonoBehaviour
 		while (enumerator1.MoveNext())
 		{
 			meshObject3 = enumerator1.Current;
-			int num2 = 255;
 			object obj7 = UnityScript.Lang.UnityRuntimeServices.GetProperty(meshObject3, "material");
 			object obj8 = UnityScript.Lang.UnityRuntimeServices.GetProperty(obj7, "color");
-			Boo.Lang.Runtime.RuntimeServices.SetProperty(obj8, "b", num2);
+			Boo.Lang.Runtime.RuntimeServices.SetProperty(obj8, "b", 255);
 			UnityScript.Lang.UnityRuntimeServices.PropagateValueTypeChanges(new UnityScript.Lang.UnityRuntimeServices.ValueTypeChange[] { new UnityScript.Lang.UnityRuntimeServices.MemberValueTypeChange(obj7, "color", obj8), 
 				new UnityScript.Lang.UnityRuntimeServices.MemberValueTypeChange(meshObject3, "material", obj7) });
 			UnityScript.Lang.UnityRuntimeServices.Update(enumerator1, meshObject3);

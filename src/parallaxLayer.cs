@@ -24,8 +24,8 @@ public class parallaxLayer : MonoBehaviour
 	{
 		// Needs an object named "standardGameCamera" in the scene, or the transform access throws.
 		// Update looks it up again every frame.
-		GameObject gameObject = GameObject.Find("standardGameCamera");
-		cameraStart = new Vector2(gameObject.transform.position[0], gameObject.transform.position[1]);
+		GameObject cameraObject = GameObject.Find("standardGameCamera");
+		cameraStart = new Vector2(cameraObject.transform.position[0], cameraObject.transform.position[1]);
 		// Moves the layer toward the camera start by relativeMove of its offset, so the layer
 		// shows at its placed spot when scrolled to. With relativeMove 0.5, x 10 and camera x 0,
 		// the start becomes 5.
@@ -40,13 +40,11 @@ public class parallaxLayer : MonoBehaviour
 
 	public virtual void Update()
 	{
-		GameObject gameObject = GameObject.Find("standardGameCamera");
-		float x = RuntimeServices.UnboxSingle(RuntimeServices.InvokeBinaryOperator("op_Subtraction", gameObject.transform.position[0], RuntimeServices.GetSlice(this, "cameraStart", new object[] { 0 })));
-		Vector3 position = gameObject.transform.position;
-		Vector2 vector = new Vector2(x, RuntimeServices.UnboxSingle(RuntimeServices.InvokeBinaryOperator("op_Subtraction", position[1], RuntimeServices.GetSlice(this, "cameraStart", new object[] { 1 }))));
+		GameObject cameraObject = GameObject.Find("standardGameCamera");
+		Vector2 travel = new Vector2(RuntimeServices.UnboxSingle(RuntimeServices.InvokeBinaryOperator("op_Subtraction", cameraObject.transform.position[0], RuntimeServices.GetSlice(this, "cameraStart", new object[] { 0 }))), RuntimeServices.UnboxSingle(RuntimeServices.InvokeBinaryOperator("op_Subtraction", cameraObject.transform.position[1], RuntimeServices.GetSlice(this, "cameraStart", new object[] { 1 }))));
 		// Vertical travel gets an extra 0.5 factor. A camera rise of 4 with relativeMove 0.5 lifts
 		// the layer by 1. Z is kept.
-		transform.position = new Vector3(RuntimeServices.UnboxSingle(RuntimeServices.InvokeBinaryOperator("op_Addition", RuntimeServices.GetSlice(this, "objectStart", new object[] { 0 }), vector[0] * relativeMove)), RuntimeServices.UnboxSingle(RuntimeServices.InvokeBinaryOperator("op_Addition", RuntimeServices.GetSlice(this, "objectStart", new object[] { 1 }), vector[1] * relativeMove * 0.5f)), transform.position[2]);
+		transform.position = new Vector3(RuntimeServices.UnboxSingle(RuntimeServices.InvokeBinaryOperator("op_Addition", RuntimeServices.GetSlice(this, "objectStart", new object[] { 0 }), travel[0] * relativeMove)), RuntimeServices.UnboxSingle(RuntimeServices.InvokeBinaryOperator("op_Addition", RuntimeServices.GetSlice(this, "objectStart", new object[] { 1 }), travel[1] * relativeMove * 0.5f)), transform.position[2]);
 	}
 
 	public virtual void Main()

@@ -29,7 +29,6 @@ public class pickup : MonoBehaviour
 		// loopTime starts at 0.
 		if (loopTime > loopDuration)
 		{
-			GameObject gameObject = this.gameObject;
 			Hashtable args = new Hashtable();
 			// Both tweens read the current scale. If a pulse runs over the next one, the next
 			// grows from a larger base.
@@ -39,7 +38,6 @@ public class pickup : MonoBehaviour
 			args.Add("delay", 0);
 			args.Add("easeType", "easeInOutQuad");
 			iTween.ScaleTo(gameObject, args);
-			GameObject gameObject2 = this.gameObject;
 			Hashtable args2 = new Hashtable();
 			args2.Add("x", transform.localScale[0]);
 			args2.Add("y", transform.localScale[1]);
@@ -48,19 +46,18 @@ public class pickup : MonoBehaviour
 			// pulse fills one loop.
 			args2.Add("delay", loopDuration / 2);
 			args2.Add("easeType", "easeInOutQuad");
-			iTween.ScaleTo(gameObject2, args2);
+			iTween.ScaleTo(gameObject, args2);
 			rand = UnityEngine.Random.value * 3;
 			// Floor of a value in [0,3) gives 0, 1 or 2, minus 1 gives -1, 0 or 1. So the turn is
 			// -0.5, none or +0.5 around z, and none is one outcome in three.
 			rand = Mathf.Floor(rand) - 1f;
-			GameObject gameObject3 = this.gameObject;
 			Hashtable args3 = new Hashtable();
 			args3.Add("amount", new Vector3(0, 0, 0.5f * rand));
 			// Ends 0.1 s before the loop does, so the turn finishes before the next pulse is
 			// queued.
 			args3.Add("time", loopDuration - 0.1f);
 			args3.Add("easeType", "easeInOutBounce");
-			iTween.RotateBy(gameObject3, args3);
+			iTween.RotateBy(gameObject, args3);
 			loopTime = 0f;
 		}
 		loopTime += Time.deltaTime;

@@ -32,13 +32,12 @@ public class popupMenu : MonoBehaviour
 	/// </summary>
 	public virtual void Update()
 	{
-		bool flag = true;
 		if (Input.GetButton("Pause"))
 		{
 			if (!exitDown)
 			{
 				exitDown = true;
-				if (popupShown == flag)
+				if (popupShown)
 				{
 					AudioListener.pause = false;
 					popupShown = false;

@@ -42,13 +42,13 @@ public class respawnTrigger : MonoBehaviour
 		changeSound.audio.Play();
 		// Respawn is the zone centre in x and y. The player object needs a playerScript component.
 		RuntimeServices.SetProperty(other.GetComponent(typeof(playerScript)), "respawnLocation", new Vector2(transform.position[0], transform.position[1]));
-		int num = 0;
-		while (num < planeArray.length)
+		int index = 0;
+		while (index < planeArray.length)
 		{
 			// Stops running tweens first, so a new touch does not stack on an unfinished pulse.
-			UnityRuntimeServices.Invoke(typeof(iTween), "Stop", new object[1] { planeArray[num] }, typeof(MonoBehaviour));
-			MonoBehaviour.print(RuntimeServices.GetSlice(UnityRuntimeServices.GetProperty(planeArray[num], "transform"), "localScale", new object[] { 0 }));
-			GameObject gameObject = (GameObject)RuntimeServices.Coerce(planeArray[num], typeof(GameObject));
+			UnityRuntimeServices.Invoke(typeof(iTween), "Stop", new object[1] { planeArray[index] }, typeof(MonoBehaviour));
+			MonoBehaviour.print(RuntimeServices.GetSlice(UnityRuntimeServices.GetProperty(planeArray[index], "transform"), "localScale", new object[] { 0 }));
+			GameObject plane = (GameObject)RuntimeServices.Coerce(planeArray[index], typeof(GameObject));
 			Hashtable args = new Hashtable();
 			// Tiles are children, so the parent's scale applies to them. Dividing by localScale/4
 			// cancels that, and 1.5 means 1.5 times the 4-unit tile. A zone of scale 8 gives 0.75
@@ -58,8 +58,7 @@ public class respawnTrigger : MonoBehaviour
 			args.Add("time", 0.2f);
 			args.Add("delay", 0);
 			args.Add("easeType", "easeInOutQuad");
-			iTween.ScaleTo(gameObject, args);
-			GameObject gameObject2 = (GameObject)RuntimeServices.Coerce(planeArray[num], typeof(GameObject));
+			iTween.ScaleTo(plane, args);
 			Hashtable args2 = new Hashtable();
 			args2.Add("x", 1 / (transform.localScale[0] / 4));
 			args2.Add("y", 1 / (transform.localScale[1] / 4));
@@ -67,8 +66,8 @@ public class respawnTrigger : MonoBehaviour
 			// The 0.25 s delay starts the shrink back after the 0.2 s grow has ended.
 			args2.Add("delay", 0.25f);
 			args2.Add("easeType", "easeInOutQuad");
-			iTween.ScaleTo(gameObject2, args2);
-			num++;
+			iTween.ScaleTo(plane, args2);
+			index++;
 		}
 	}
 
@@ -76,34 +75,32 @@ public class respawnTrigger : MonoBehaviour
 	{
 		// The zone itself is hidden and only the spawned tiles show.
 		renderer.enabled = false;
-		int num = 0;
+		int column = 0;
 		// One 4-unit tile per started block of 4 units on each axis. A width of 10 makes 3
 		// columns, so tiles can run past the edge. A scale under 4 still gives one.
-		while (num < transform.localScale[0] / 4)
+		while (column < transform.localScale[0] / 4)
 		{
-			int num2 = 0;
-			while (num2 < transform.localScale[1] / 4)
+			int row = 0;
+			while (row < transform.localScale[1] / 4)
 			{
 				for (int i = 0; i < 2; i++)
 				{
 					for (int j = 0; j < 2; j++)
 					{
-						GameObject gameObject = null;
 						// Four small corner markers per tile, at plus or minus 2 from the tile
 						// centre, which is half a tile. They sit at z 9, behind the tile at z 5.5.
-						gameObject = (GameObject)UnityEngine.Object.Instantiate(TriggerCornerPlane, new Vector3(transform.position[0] - (transform.localScale[0] / 2) + 2 + num * 4 + 2 * (i * 2 - 1), transform.position[1] - (transform.localScale[1] / 2) + 2 + num2 * 4 + 2 * (j * 2 - 1), 9f), Quaternion.identity);
-						gameObject.transform.localScale = new Vector3(0.4f, 0.4f, 1f);
-						gameObject.transform.parent = transform;
+						GameObject corner = (GameObject)UnityEngine.Object.Instantiate(TriggerCornerPlane, new Vector3(transform.position[0] - (transform.localScale[0] / 2) + 2 + column * 4 + 2 * (i * 2 - 1), transform.position[1] - (transform.localScale[1] / 2) + 2 + row * 4 + 2 * (j * 2 - 1), 9f), Quaternion.identity);
+						corner.transform.localScale = new Vector3(0.4f, 0.4f, 1f);
+						corner.transform.parent = transform;
 					}
 				}
-				GameObject gameObject2 = null;
-				gameObject2 = (GameObject)UnityEngine.Object.Instantiate(TriggerPlane, new Vector3(transform.position[0] - (transform.localScale[0] / 2) + 2 + num * 4, transform.position[1] - (transform.localScale[1] / 2) + 2 + num2 * 4, 5.5f), Quaternion.identity);
-				gameObject2.transform.localScale = new Vector3(4f, 4f, 1f);
-				gameObject2.transform.parent = transform;
-				planeArray.Push(gameObject2);
-				num2++;
+				GameObject tile = (GameObject)UnityEngine.Object.Instantiate(TriggerPlane, new Vector3(transform.position[0] - (transform.localScale[0] / 2) + 2 + column * 4, transform.position[1] - (transform.localScale[1] / 2) + 2 + row * 4, 5.5f), Quaternion.identity);
+				tile.transform.localScale = new Vector3(4f, 4f, 1f);
+				tile.transform.parent = transform;
+				planeArray.Push(tile);
+				row++;
 			}
-			num++;
+			column++;
 		}
 	}
 }

@@ -81,7 +81,7 @@ public class stateChangeTrigger : MonoBehaviour
 		{
 			UnityRuntimeServices.Invoke(typeof(iTween), "Stop", new object[1] { planeArray[j] }, typeof(MonoBehaviour));
 			MonoBehaviour.print(RuntimeServices.GetSlice(UnityRuntimeServices.GetProperty(planeArray[j], "transform"), "localScale", new object[] { 0 }));
-			GameObject gameObject = (GameObject)RuntimeServices.Coerce(planeArray[j], typeof(GameObject));
+			GameObject plane = (GameObject)RuntimeServices.Coerce(planeArray[j], typeof(GameObject));
 			Hashtable args = new Hashtable();
 			// Pulse peak is 2 times the tile size, stronger than the 1.5 used for checkpoints.
 			// Dividing by localScale/4 cancels the parent's scale.
@@ -90,15 +90,14 @@ public class stateChangeTrigger : MonoBehaviour
 			args.Add("time", 0.2f);
 			args.Add("delay", 0);
 			args.Add("easeType", "easeInOutQuad");
-			iTween.ScaleTo(gameObject, args);
-			GameObject gameObject2 = (GameObject)RuntimeServices.Coerce(planeArray[j], typeof(GameObject));
+			iTween.ScaleTo(plane, args);
 			Hashtable args2 = new Hashtable();
 			args2.Add("x", 1 / (transform.localScale[0] / 4));
 			args2.Add("y", 1 / (transform.localScale[1] / 4));
 			args2.Add("time", 0.2f);
 			args2.Add("delay", 0.25f);
 			args2.Add("easeType", "easeInOutQuad");
-			iTween.ScaleTo(gameObject2, args2);
+			iTween.ScaleTo(plane, args2);
 		}
 		// The pulse and the sound play on every player touch, even when no state changes below.
 		changeSound.audio.Play();
@@ -262,30 +261,28 @@ public class stateChangeTrigger : MonoBehaviour
 	public virtual void Main()
 	{
 		renderer.enabled = false;
-		int num = 0;
-		while (num < transform.localScale[0] / 4)
+		int column = 0;
+		while (column < transform.localScale[0] / 4)
 		{
-			int num2 = 0;
-			while (num2 < transform.localScale[1] / 4)
+			int row = 0;
+			while (row < transform.localScale[1] / 4)
 			{
 				for (int i = 0; i < 2; i++)
 				{
 					for (int j = 0; j < 2; j++)
 					{
-						GameObject gameObject = null;
-						gameObject = (GameObject)UnityEngine.Object.Instantiate(TriggerCornerPlane, new Vector3(transform.position[0] - (transform.localScale[0] / 2) + 2 + num * 4 + 2 * (i * 2 - 1), transform.position[1] - (transform.localScale[1] / 2) + 2 + num2 * 4 + 2 * (j * 2 - 1), 9f), Quaternion.identity);
-						gameObject.transform.localScale = new Vector3(0.4f, 0.4f, 1f);
-						gameObject.transform.parent = transform;
+						GameObject corner = (GameObject)UnityEngine.Object.Instantiate(TriggerCornerPlane, new Vector3(transform.position[0] - (transform.localScale[0] / 2) + 2 + column * 4 + 2 * (i * 2 - 1), transform.position[1] - (transform.localScale[1] / 2) + 2 + row * 4 + 2 * (j * 2 - 1), 9f), Quaternion.identity);
+						corner.transform.localScale = new Vector3(0.4f, 0.4f, 1f);
+						corner.transform.parent = transform;
 					}
 				}
-				GameObject gameObject2 = null;
-				gameObject2 = (GameObject)UnityEngine.Object.Instantiate(TriggerPlane, new Vector3(transform.position[0] - (transform.localScale[0] / 2) + 2 + num * 4, transform.position[1] - (transform.localScale[1] / 2) + 2 + num2 * 4, 5.5f), Quaternion.identity);
-				gameObject2.transform.localScale = new Vector3(4f, 4f, 1f);
-				gameObject2.transform.parent = transform;
-				planeArray.Push(gameObject2);
-				num2++;
+				GameObject tile = (GameObject)UnityEngine.Object.Instantiate(TriggerPlane, new Vector3(transform.position[0] - (transform.localScale[0] / 2) + 2 + column * 4, transform.position[1] - (transform.localScale[1] / 2) + 2 + row * 4, 5.5f), Quaternion.identity);
+				tile.transform.localScale = new Vector3(4f, 4f, 1f);
+				tile.transform.parent = transform;
+				planeArray.Push(tile);
+				row++;
 			}
-			num++;
+			column++;
 		}
 		// An effectType not listed keeps planeColor at its default of all zeros.
 		if (effectType == "doubleJump")
@@ -310,12 +307,12 @@ public class stateChangeTrigger : MonoBehaviour
 		}
 		// The player gets the tile colour at full alpha, while the tiles keep alpha 0.5.
 		charColor = new Color(planeColor.r, planeColor.g, planeColor.b, 1f);
-		int num3 = 0;
+		int index = 0;
 		// This runs after the grid loop, so every spawned tile is in planeArray.
-		while (num3 < planeArray.length)
+		while (index < planeArray.length)
 		{
 			Color color = planeColor;
-			object obj = planeArray[num3];
+			object obj = planeArray[index];
 			object property = UnityRuntimeServices.GetProperty(obj, "renderer");
 			object property2 = UnityRuntimeServices.GetProperty(property, "material");
 			RuntimeServices.SetProperty(property2, "color", color);
@@ -324,7 +321,7 @@ public class stateChangeTrigger : MonoBehaviour
 				new UnityRuntimeServices.MemberValueTypeChange(property, "material", property2),
 				new UnityRuntimeServices.MemberValueTypeChange(obj, "renderer", property)
 			});
-			num3++;
+			index++;
 		}
 	}
 }

@@ -66,24 +66,24 @@ public class textAppearance : MonoBehaviour
 				scriptTypos.Push("nnn");
 				continue;
 			}
-			object obj = scriptLine[k];
+			object typo = scriptLine[k];
 			// Empty words, from doubled or edge spaces, get no typo and stay empty.
-			if (Boo.Lang.Runtime.RuntimeServices.ToBool(Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_GreaterThan", UnityRuntimeServices.GetProperty(obj, "length"), 0)))
+			if (Boo.Lang.Runtime.RuntimeServices.ToBool(Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_GreaterThan", UnityRuntimeServices.GetProperty(typo, "length"), 0)))
 			{
 				// Range with int bounds excludes the upper bound, so the last character is never
 				// removed and the insert never lands at the end.
-				obj = UnityRuntimeServices.Invoke(obj, "Remove", new object[2]
+				typo = UnityRuntimeServices.Invoke(typo, "Remove", new object[2]
 				{
-					UnityEngine.Random.Range(0, RuntimeServices.UnboxInt32(Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Subtraction", UnityRuntimeServices.GetProperty(obj, "length"), 1))),
+					UnityEngine.Random.Range(0, RuntimeServices.UnboxInt32(Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Subtraction", UnityRuntimeServices.GetProperty(typo, "length"), 1))),
 					1
 				}, typeof(MonoBehaviour));
-				obj = UnityRuntimeServices.Invoke(obj, "Insert", new object[2]
+				typo = UnityRuntimeServices.Invoke(typo, "Insert", new object[2]
 				{
-					UnityEngine.Random.Range(0, RuntimeServices.UnboxInt32(Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Subtraction", UnityRuntimeServices.GetProperty(obj, "length"), 1))),
+					UnityEngine.Random.Range(0, RuntimeServices.UnboxInt32(Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Subtraction", UnityRuntimeServices.GetProperty(typo, "length"), 1))),
 					typeErrors[UnityEngine.Random.Range(0, typeErrors.length - 1)]
 				}, typeof(MonoBehaviour));
 			}
-			scriptTypos.Push(obj);
+			scriptTypos.Push(typo);
 		}
 		UnityEngine.Debug.Log(scriptLine);
 		// scriptTime[k] is the time in seconds at which word k is committed; it stays parallel to
@@ -91,30 +91,30 @@ public class textAppearance : MonoBehaviour
 		scriptTime.Push(0);
 		for (int l = 1; l < scriptLine.length; l++)
 		{
-			float num = 0f;
-			object obj2 = UnityRuntimeServices.Invoke(scriptLine[l - 1], "IndexOf", new object[1] { "." }, typeof(MonoBehaviour));
+			float pause = 0f;
+			object markIndex = UnityRuntimeServices.Invoke(scriptLine[l - 1], "IndexOf", new object[1] { "." }, typeof(MonoBehaviour));
 			// IndexOf greater than 0 ignores punctuation in the first character; later checks
 			// override earlier ones, so a comma anywhere wins over a full stop.
-			if (Boo.Lang.Runtime.RuntimeServices.ToBool(Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_GreaterThan", obj2, 0)))
-				num = 1f;
-			obj2 = UnityRuntimeServices.Invoke(scriptLine[l - 1], "IndexOf", new object[1] { "..." }, typeof(MonoBehaviour));
-			if (Boo.Lang.Runtime.RuntimeServices.ToBool(Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_GreaterThan", obj2, 0)))
-				num = 2f;
-			obj2 = UnityRuntimeServices.Invoke(scriptLine[l - 1], "IndexOf", new object[1] { "?" }, typeof(MonoBehaviour));
-			if (Boo.Lang.Runtime.RuntimeServices.ToBool(Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_GreaterThan", obj2, 0)))
-				num = 1f;
-			obj2 = UnityRuntimeServices.Invoke(scriptLine[l - 1], "IndexOf", new object[1] { "!" }, typeof(MonoBehaviour));
-			if (Boo.Lang.Runtime.RuntimeServices.ToBool(Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_GreaterThan", obj2, 0)))
-				num = 1f;
-			obj2 = UnityRuntimeServices.Invoke(scriptLine[l - 1], "IndexOf", new object[1] { "," }, typeof(MonoBehaviour));
-			if (Boo.Lang.Runtime.RuntimeServices.ToBool(Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_GreaterThan", obj2, 0)))
-				num = 0.5f;
+			if (Boo.Lang.Runtime.RuntimeServices.ToBool(Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_GreaterThan", markIndex, 0)))
+				pause = 1f;
+			markIndex = UnityRuntimeServices.Invoke(scriptLine[l - 1], "IndexOf", new object[1] { "..." }, typeof(MonoBehaviour));
+			if (Boo.Lang.Runtime.RuntimeServices.ToBool(Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_GreaterThan", markIndex, 0)))
+				pause = 2f;
+			markIndex = UnityRuntimeServices.Invoke(scriptLine[l - 1], "IndexOf", new object[1] { "?" }, typeof(MonoBehaviour));
+			if (Boo.Lang.Runtime.RuntimeServices.ToBool(Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_GreaterThan", markIndex, 0)))
+				pause = 1f;
+			markIndex = UnityRuntimeServices.Invoke(scriptLine[l - 1], "IndexOf", new object[1] { "!" }, typeof(MonoBehaviour));
+			if (Boo.Lang.Runtime.RuntimeServices.ToBool(Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_GreaterThan", markIndex, 0)))
+				pause = 1f;
+			markIndex = UnityRuntimeServices.Invoke(scriptLine[l - 1], "IndexOf", new object[1] { "," }, typeof(MonoBehaviour));
+			if (Boo.Lang.Runtime.RuntimeServices.ToBool(Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_GreaterThan", markIndex, 0)))
+				pause = 0.5f;
 			// A line break adds only the pause; a word adds the pause plus the previous word's
 			// typing time. E.g. after "Hello," the next word waits 0.5*0.5 + 6*1*0.03 = 0.43 s.
 			if (RuntimeServices.EqualityOperator(scriptLine[l], "nnn"))
-				scriptTime.Push(Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Addition", scriptTime[l - 1], num * punctuationPause));
+				scriptTime.Push(Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Addition", scriptTime[l - 1], pause * punctuationPause));
 			else
-				scriptTime.Push(Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Addition", Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Addition", scriptTime[l - 1], num * punctuationPause), Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Multiply", Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Multiply", UnityRuntimeServices.GetProperty(scriptLine[l - 1], "Length"), speedOfType), oneCharDuration)));
+				scriptTime.Push(Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Addition", Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Addition", scriptTime[l - 1], pause * punctuationPause), Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Multiply", Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Multiply", UnityRuntimeServices.GetProperty(scriptLine[l - 1], "Length"), speedOfType), oneCharDuration)));
 		}
 	}
 
@@ -179,17 +179,17 @@ public class textAppearance : MonoBehaviour
 		UnityEngine.Debug.Log(currentTime);
 		// Removes 0 to 6 characters per step; once the count is not below the text length the
 		// whole object is destroyed, including when the text is empty.
-		int num = UnityEngine.Random.Range(0, 7);
-		if (Boo.Lang.Runtime.RuntimeServices.ToBool(Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_LessThan", num, UnityRuntimeServices.GetProperty(UnityRuntimeServices.GetProperty(GetComponent(typeof(TextMesh)), "text"), "length"))))
+		int eraseCount = UnityEngine.Random.Range(0, 7);
+		if (Boo.Lang.Runtime.RuntimeServices.ToBool(Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_LessThan", eraseCount, UnityRuntimeServices.GetProperty(UnityRuntimeServices.GetProperty(GetComponent(typeof(TextMesh)), "text"), "length"))))
 		{
 			if (!deleteFromTop)
 				RuntimeServices.SetProperty(GetComponent(typeof(TextMesh)), "text", UnityRuntimeServices.Invoke(UnityRuntimeServices.GetProperty(GetComponent(typeof(TextMesh)), "text"), "Remove", new object[2]
 				{
-					Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Subtraction", UnityRuntimeServices.GetProperty(UnityRuntimeServices.GetProperty(GetComponent(typeof(TextMesh)), "text"), "length"), num),
-					num
+					Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Subtraction", UnityRuntimeServices.GetProperty(UnityRuntimeServices.GetProperty(GetComponent(typeof(TextMesh)), "text"), "length"), eraseCount),
+					eraseCount
 				}, typeof(MonoBehaviour)));
 			else
-				RuntimeServices.SetProperty(GetComponent(typeof(TextMesh)), "text", UnityRuntimeServices.Invoke(UnityRuntimeServices.GetProperty(GetComponent(typeof(TextMesh)), "text"), "Remove", new object[2] { 0, num }, typeof(MonoBehaviour)));
+				RuntimeServices.SetProperty(GetComponent(typeof(TextMesh)), "text", UnityRuntimeServices.Invoke(UnityRuntimeServices.GetProperty(GetComponent(typeof(TextMesh)), "text"), "Remove", new object[2] { 0, eraseCount }, typeof(MonoBehaviour)));
 		}
 		else
 		{

@@ -22,13 +22,12 @@ public class triggerZonePlaneBehaviour : MonoBehaviour
 	/// </summary>
 	public virtual void Main()
 	{
-		GameObject x = gameObject;
 		Hash scaleArgs = new Hash();
 		scaleArgs.Add("x", 0);
 		scaleArgs.Add("y", 0);
 		scaleArgs.Add("time", 0.5f);
 		scaleArgs.Add("delay", delayTime);
 		scaleArgs.Add("easeType", "easeInOutQuad");
-		iTween.ScaleFrom(x, scaleArgs);
+		iTween.ScaleFrom(gameObject, scaleArgs);
 	}
 }
