@@ -62,7 +62,7 @@ public class deathBox : MonoBehaviour {
 				// the two tweens do not fight.
 				iTween.Stop( other.GetComponent<playerScript>().visibleMesh );
 				
-				GameObject visibleMesh = (GameObject)other.GetComponent<playerScript>().visibleMesh;
+				GameObject visibleMesh = other.GetComponent<playerScript>().visibleMesh;
 				iTween.ScaleFrom( visibleMesh, iTween.Hash( "x", 0, "y", 0, "time", 0.5f, "delay", 0, "easeType", "easeInOutBounce" ) );
 			}
 			else {
