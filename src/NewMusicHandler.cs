@@ -44,12 +44,12 @@ public class NewMusicHandler : MonoBehaviour
 		// trackChannel must be as long as tracks, with whole values below
 		// channelProbability.Length.
 		for (int j = 0; j < tracks.Length; j++)
-			channelTrackCount[(int)trackChannel[j]] = Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Addition", channelTrackCount[(int)trackChannel[j]], 1);
+			channelTrackCount[(int)trackChannel[j]] = RuntimeServices.InvokeBinaryOperator("op_Addition", channelTrackCount[(int)trackChannel[j]], 1);
 	}
 
 	public virtual void FixedUpdate()
 	{
-		for (int i = 0; Boo.Lang.Runtime.RuntimeServices.ToBool(Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_LessThan", i, Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Division", UnityRuntimeServices.GetProperty(baseTrack.GetComponent(typeof(soundLoop)), "soundDuration"), barDuration))); i++)
+		for (int i = 0; RuntimeServices.ToBool(RuntimeServices.InvokeBinaryOperator("op_LessThan", i, RuntimeServices.InvokeBinaryOperator("op_Division", UnityRuntimeServices.GetProperty(baseTrack.GetComponent(typeof(soundLoop)), "soundDuration"), barDuration))); i++)
 		{
 			// A ±0.02 s window catches each bar start; lastBar stops a bar firing twice within the
 			// window.
@@ -60,10 +60,10 @@ public class NewMusicHandler : MonoBehaviour
 				lastBar = i;
 				// channelPlaying counts bars left on each channel; below 0.1 the channel is free.
 				for (int j = 0; j < channelPlaying.length; j++)
-					channelPlaying[j] = Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Subtraction", channelPlaying[j], 1);
+					channelPlaying[j] = RuntimeServices.InvokeBinaryOperator("op_Subtraction", channelPlaying[j], 1);
 				for (int k = 0; k < channelProbability.Length; k++)
 				{
-					if (!Boo.Lang.Runtime.RuntimeServices.ToBool(Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_LessThan", channelPlaying[k], 0.1f)))
+					if (!RuntimeServices.ToBool(RuntimeServices.InvokeBinaryOperator("op_LessThan", channelPlaying[k], 0.1f)))
 					{
 						continue;
 					}
@@ -71,7 +71,7 @@ public class NewMusicHandler : MonoBehaviour
 					pick = Mathf.Floor(pick);
 					if (pick == 0f)
 					{
-						pick = RuntimeServices.UnboxSingle(Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Multiply", UnityEngine.Random.value, channelTrackCount[k]));
+						pick = RuntimeServices.UnboxSingle(RuntimeServices.InvokeBinaryOperator("op_Multiply", UnityEngine.Random.value, channelTrackCount[k]));
 						pick = Mathf.Floor(pick);
 						int trackIndex = -1;
 						for (int l = 0; l < tracks.Length; l++)
@@ -85,7 +85,7 @@ public class NewMusicHandler : MonoBehaviour
 								if (trackIndex == pick)
 								{
 									tracks[l].audio.Play();
-									channelPlaying[k] = Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Division", UnityRuntimeServices.GetProperty(tracks[l].GetComponent(typeof(soundLoop)), "soundDuration"), barDuration);
+									channelPlaying[k] = RuntimeServices.InvokeBinaryOperator("op_Division", UnityRuntimeServices.GetProperty(tracks[l].GetComponent(typeof(soundLoop)), "soundDuration"), barDuration);
 								}
 							}
 						}

@@ -58,7 +58,7 @@ public class audioHandlerScript : MonoBehaviour
 			UnityRuntimeServices.Update(enumerator, child);
 			soundChannelRef.Push(UnityRuntimeServices.GetProperty(property, "channel"));
 			UnityRuntimeServices.Update(enumerator, child);
-			channelTrackCount[RuntimeServices.UnboxInt32(UnityRuntimeServices.GetProperty(property, "channel"))] = Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Addition", channelTrackCount[RuntimeServices.UnboxInt32(UnityRuntimeServices.GetProperty(property, "channel"))], 1);
+			channelTrackCount[RuntimeServices.UnboxInt32(UnityRuntimeServices.GetProperty(property, "channel"))] = RuntimeServices.InvokeBinaryOperator("op_Addition", channelTrackCount[RuntimeServices.UnboxInt32(UnityRuntimeServices.GetProperty(property, "channel"))], 1);
 		}
 	}
 
@@ -87,9 +87,9 @@ public class audioHandlerScript : MonoBehaviour
 		{
 			return;
 		}
-		barPlacement = Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Addition", barPlacement, Time.deltaTime);
+		barPlacement = RuntimeServices.InvokeBinaryOperator("op_Addition", barPlacement, Time.deltaTime);
 		// barPlacement starts at barDuration, so the first check passes on the first counted step.
-		if (!Boo.Lang.Runtime.RuntimeServices.ToBool(Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_GreaterThan", barPlacement, barDuration)))
+		if (!RuntimeServices.ToBool(RuntimeServices.InvokeBinaryOperator("op_GreaterThan", barPlacement, barDuration)))
 		{
 			return;
 		}
@@ -105,7 +105,7 @@ public class audioHandlerScript : MonoBehaviour
 				{
 					continue;
 				}
-				pick = RuntimeServices.UnboxSingle(Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Multiply", UnityEngine.Random.value, channelTrackCount[i]));
+				pick = RuntimeServices.UnboxSingle(RuntimeServices.InvokeBinaryOperator("op_Multiply", UnityEngine.Random.value, channelTrackCount[i]));
 				pick = Mathf.Floor(pick);
 				channelPlaying[i] = pick;
 				int trackIndex = 0;
@@ -125,7 +125,7 @@ public class audioHandlerScript : MonoBehaviour
 						// sound, e.g. 16 s at 4 s bars gives offset 0, 4 or 8.
 						if (RuntimeServices.EqualityOperator(UnityRuntimeServices.GetProperty(loop, "playCount"), 0) && RuntimeServices.EqualityOperator(UnityRuntimeServices.GetProperty(loop, "channel"), 0))
 						{
-							float offset = Mathf.Floor(UnityEngine.Random.value * (Mathf.Floor(RuntimeServices.UnboxSingle(Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Division", UnityRuntimeServices.GetProperty(loop, "soundDuration"), barDuration))) - 1f)) * barDuration;
+							float offset = Mathf.Floor(UnityEngine.Random.value * (Mathf.Floor(RuntimeServices.UnboxSingle(RuntimeServices.InvokeBinaryOperator("op_Division", UnityRuntimeServices.GetProperty(loop, "soundDuration"), barDuration))) - 1f)) * barDuration;
 							child.audio.time = offset;
 							RuntimeServices.SetProperty(loop, "startTime", Time.time - offset);
 						}
@@ -135,9 +135,9 @@ public class audioHandlerScript : MonoBehaviour
 							RuntimeServices.SetProperty(loop, "startTime", Time.time);
 						}
 						child.audio.Play();
-						RuntimeServices.SetProperty(loop, "playCount", Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Addition", UnityRuntimeServices.GetProperty(loop, "playCount"), 1));
+						RuntimeServices.SetProperty(loop, "playCount", RuntimeServices.InvokeBinaryOperator("op_Addition", UnityRuntimeServices.GetProperty(loop, "playCount"), 1));
 						// Tracks no longer than a bar free the channel at once.
-						if (Boo.Lang.Runtime.RuntimeServices.ToBool(Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_LessThanOrEqual", UnityRuntimeServices.GetProperty(loop, "soundDuration"), barDuration)))
+						if (RuntimeServices.ToBool(RuntimeServices.InvokeBinaryOperator("op_LessThanOrEqual", UnityRuntimeServices.GetProperty(loop, "soundDuration"), barDuration)))
 							channelPlaying[RuntimeServices.UnboxInt32(UnityRuntimeServices.GetProperty(loop, "channel"))] = -1;
 					}
 					trackIndex++;
@@ -157,8 +157,8 @@ public class audioHandlerScript : MonoBehaviour
 					}
 					// A channel frees one bar and one second before its track ends, so the next
 					// pick lines up with the loop's end.
-					object endTime = Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Subtraction", Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Subtraction", Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Addition", UnityRuntimeServices.GetProperty(loop, "startTime"), UnityRuntimeServices.GetProperty(loop, "soundDuration")), barDuration), 1);
-					if (RuntimeServices.EqualityOperator(trackIndex, channelPlaying[i]) && Boo.Lang.Runtime.RuntimeServices.ToBool(Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_GreaterThan", Time.time, endTime)))
+					object endTime = RuntimeServices.InvokeBinaryOperator("op_Subtraction", RuntimeServices.InvokeBinaryOperator("op_Subtraction", RuntimeServices.InvokeBinaryOperator("op_Addition", UnityRuntimeServices.GetProperty(loop, "startTime"), UnityRuntimeServices.GetProperty(loop, "soundDuration")), barDuration), 1);
+					if (RuntimeServices.EqualityOperator(trackIndex, channelPlaying[i]) && RuntimeServices.ToBool(RuntimeServices.InvokeBinaryOperator("op_GreaterThan", Time.time, endTime)))
 						channelPlaying[i] = -1;
 					trackIndex++;
 				}

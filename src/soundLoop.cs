@@ -38,9 +38,9 @@ public class soundLoop : MonoBehaviour
 		else if (PlayerPrefs.GetFloat("VOVolume") > 0.9f)
 			volume = 1f;
 		else
-			volume = RuntimeServices.UnboxSingle(UnityRuntimeServices.GetProperty(Boo.Lang.Runtime.RuntimeServices.Invoke(controllerObject, "GetComponent", new object[1] { "GuiController" }), "musicVolume"));
+			volume = RuntimeServices.UnboxSingle(UnityRuntimeServices.GetProperty(RuntimeServices.Invoke(controllerObject, "GetComponent", new object[1] { "GuiController" }), "musicVolume"));
 		// PlayerPrefs volumes are inverted, keyed as audioType + "Volume", e.g. "MusicVolume".
-		audio.volume = OpVolume * volume * (1 - PlayerPrefs.GetFloat(Boo.Lang.Runtime.RuntimeServices.op_Addition(audioType, "Volume")));
+		audio.volume = OpVolume * volume * (1 - PlayerPrefs.GetFloat(RuntimeServices.op_Addition(audioType, "Volume")));
 	}
 
 	public virtual void Main()

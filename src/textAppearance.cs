@@ -68,18 +68,18 @@ public class textAppearance : MonoBehaviour
 			}
 			object typo = scriptLine[k];
 			// Empty words, from doubled or edge spaces, get no typo and stay empty.
-			if (Boo.Lang.Runtime.RuntimeServices.ToBool(Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_GreaterThan", UnityRuntimeServices.GetProperty(typo, "length"), 0)))
+			if (RuntimeServices.ToBool(RuntimeServices.InvokeBinaryOperator("op_GreaterThan", UnityRuntimeServices.GetProperty(typo, "length"), 0)))
 			{
 				// Range with int bounds excludes the upper bound, so the last character is never
 				// removed and the insert never lands at the end.
 				typo = UnityRuntimeServices.Invoke(typo, "Remove", new object[2]
 				{
-					UnityEngine.Random.Range(0, RuntimeServices.UnboxInt32(Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Subtraction", UnityRuntimeServices.GetProperty(typo, "length"), 1))),
+					UnityEngine.Random.Range(0, RuntimeServices.UnboxInt32(RuntimeServices.InvokeBinaryOperator("op_Subtraction", UnityRuntimeServices.GetProperty(typo, "length"), 1))),
 					1
 				}, typeof(MonoBehaviour));
 				typo = UnityRuntimeServices.Invoke(typo, "Insert", new object[2]
 				{
-					UnityEngine.Random.Range(0, RuntimeServices.UnboxInt32(Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Subtraction", UnityRuntimeServices.GetProperty(typo, "length"), 1))),
+					UnityEngine.Random.Range(0, RuntimeServices.UnboxInt32(RuntimeServices.InvokeBinaryOperator("op_Subtraction", UnityRuntimeServices.GetProperty(typo, "length"), 1))),
 					typeErrors[UnityEngine.Random.Range(0, typeErrors.length - 1)]
 				}, typeof(MonoBehaviour));
 			}
@@ -95,26 +95,26 @@ public class textAppearance : MonoBehaviour
 			object markIndex = UnityRuntimeServices.Invoke(scriptLine[l - 1], "IndexOf", new object[1] { "." }, typeof(MonoBehaviour));
 			// IndexOf greater than 0 ignores punctuation in the first character; later checks
 			// override earlier ones, so a comma anywhere wins over a full stop.
-			if (Boo.Lang.Runtime.RuntimeServices.ToBool(Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_GreaterThan", markIndex, 0)))
+			if (RuntimeServices.ToBool(RuntimeServices.InvokeBinaryOperator("op_GreaterThan", markIndex, 0)))
 				pause = 1f;
 			markIndex = UnityRuntimeServices.Invoke(scriptLine[l - 1], "IndexOf", new object[1] { "..." }, typeof(MonoBehaviour));
-			if (Boo.Lang.Runtime.RuntimeServices.ToBool(Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_GreaterThan", markIndex, 0)))
+			if (RuntimeServices.ToBool(RuntimeServices.InvokeBinaryOperator("op_GreaterThan", markIndex, 0)))
 				pause = 2f;
 			markIndex = UnityRuntimeServices.Invoke(scriptLine[l - 1], "IndexOf", new object[1] { "?" }, typeof(MonoBehaviour));
-			if (Boo.Lang.Runtime.RuntimeServices.ToBool(Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_GreaterThan", markIndex, 0)))
+			if (RuntimeServices.ToBool(RuntimeServices.InvokeBinaryOperator("op_GreaterThan", markIndex, 0)))
 				pause = 1f;
 			markIndex = UnityRuntimeServices.Invoke(scriptLine[l - 1], "IndexOf", new object[1] { "!" }, typeof(MonoBehaviour));
-			if (Boo.Lang.Runtime.RuntimeServices.ToBool(Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_GreaterThan", markIndex, 0)))
+			if (RuntimeServices.ToBool(RuntimeServices.InvokeBinaryOperator("op_GreaterThan", markIndex, 0)))
 				pause = 1f;
 			markIndex = UnityRuntimeServices.Invoke(scriptLine[l - 1], "IndexOf", new object[1] { "," }, typeof(MonoBehaviour));
-			if (Boo.Lang.Runtime.RuntimeServices.ToBool(Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_GreaterThan", markIndex, 0)))
+			if (RuntimeServices.ToBool(RuntimeServices.InvokeBinaryOperator("op_GreaterThan", markIndex, 0)))
 				pause = 0.5f;
 			// A line break adds only the pause; a word adds the pause plus the previous word's
 			// typing time. E.g. after "Hello," the next word waits 0.5*0.5 + 6*1*0.03 = 0.43 s.
 			if (RuntimeServices.EqualityOperator(scriptLine[l], "nnn"))
-				scriptTime.Push(Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Addition", scriptTime[l - 1], pause * punctuationPause));
+				scriptTime.Push(RuntimeServices.InvokeBinaryOperator("op_Addition", scriptTime[l - 1], pause * punctuationPause));
 			else
-				scriptTime.Push(Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Addition", Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Addition", scriptTime[l - 1], pause * punctuationPause), Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Multiply", Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Multiply", UnityRuntimeServices.GetProperty(scriptLine[l - 1], "Length"), speedOfType), oneCharDuration)));
+				scriptTime.Push(RuntimeServices.InvokeBinaryOperator("op_Addition", RuntimeServices.InvokeBinaryOperator("op_Addition", scriptTime[l - 1], pause * punctuationPause), RuntimeServices.InvokeBinaryOperator("op_Multiply", RuntimeServices.InvokeBinaryOperator("op_Multiply", UnityRuntimeServices.GetProperty(scriptLine[l - 1], "Length"), speedOfType), oneCharDuration)));
 		}
 	}
 
@@ -130,22 +130,22 @@ public class textAppearance : MonoBehaviour
 		{
 			// The typo goes up one oneCharDuration before the word is due and is shown at most
 			// once per word.
-			if (Boo.Lang.Runtime.RuntimeServices.ToBool(Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_LessThan", scriptTime[currentWord], currentTime + oneCharDuration)) && !typoDone)
+			if (RuntimeServices.ToBool(RuntimeServices.InvokeBinaryOperator("op_LessThan", scriptTime[currentWord], currentTime + oneCharDuration)) && !typoDone)
 			{
 				if (RuntimeServices.EqualityOperator(scriptLine[currentWord], "nnn"))
 				{
 				}
 				else
 				{
-					RuntimeServices.SetProperty(GetComponent(typeof(TextMesh)), "text", Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Addition", UnityRuntimeServices.GetProperty(GetComponent(typeof(TextMesh)), "text"), scriptTypos[currentWord]));
+					RuntimeServices.SetProperty(GetComponent(typeof(TextMesh)), "text", RuntimeServices.InvokeBinaryOperator("op_Addition", UnityRuntimeServices.GetProperty(GetComponent(typeof(TextMesh)), "text"), scriptTypos[currentWord]));
 				}
 				typoDone = true;
 			}
-			if (Boo.Lang.Runtime.RuntimeServices.ToBool(Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_LessThan", scriptTime[currentWord], currentTime)))
+			if (RuntimeServices.ToBool(RuntimeServices.InvokeBinaryOperator("op_LessThan", scriptTime[currentWord], currentTime)))
 			{
 				if (RuntimeServices.EqualityOperator(scriptLine[currentWord], "nnn"))
 				{
-					RuntimeServices.SetProperty(GetComponent(typeof(TextMesh)), "text", Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Addition", UnityRuntimeServices.GetProperty(GetComponent(typeof(TextMesh)), "text"), "\n"));
+					RuntimeServices.SetProperty(GetComponent(typeof(TextMesh)), "text", RuntimeServices.InvokeBinaryOperator("op_Addition", UnityRuntimeServices.GetProperty(GetComponent(typeof(TextMesh)), "text"), "\n"));
 				}
 				else
 				{
@@ -153,10 +153,10 @@ public class textAppearance : MonoBehaviour
 					// the last thing appended.
 					RuntimeServices.SetProperty(GetComponent(typeof(TextMesh)), "text", UnityRuntimeServices.Invoke(UnityRuntimeServices.GetProperty(GetComponent(typeof(TextMesh)), "text"), "Remove", new object[2]
 					{
-						Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Subtraction", UnityRuntimeServices.GetProperty(UnityRuntimeServices.GetProperty(GetComponent(typeof(TextMesh)), "text"), "length"), UnityRuntimeServices.GetProperty(scriptTypos[currentWord], "length")),
+						RuntimeServices.InvokeBinaryOperator("op_Subtraction", UnityRuntimeServices.GetProperty(UnityRuntimeServices.GetProperty(GetComponent(typeof(TextMesh)), "text"), "length"), UnityRuntimeServices.GetProperty(scriptTypos[currentWord], "length")),
 						UnityRuntimeServices.GetProperty(scriptTypos[currentWord], "length")
 					}, typeof(MonoBehaviour)));
-					RuntimeServices.SetProperty(GetComponent(typeof(TextMesh)), "text", Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Addition", UnityRuntimeServices.GetProperty(GetComponent(typeof(TextMesh)), "text"), Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Addition", scriptLine[currentWord], " ")));
+					RuntimeServices.SetProperty(GetComponent(typeof(TextMesh)), "text", RuntimeServices.InvokeBinaryOperator("op_Addition", UnityRuntimeServices.GetProperty(GetComponent(typeof(TextMesh)), "text"), RuntimeServices.InvokeBinaryOperator("op_Addition", scriptLine[currentWord], " ")));
 				}
 				// currentWord stops at the last index so scriptTime lookups stay in range after
 				// finishing.
@@ -180,12 +180,12 @@ public class textAppearance : MonoBehaviour
 		// Removes 0 to 6 characters per step; once the count is not below the text length the
 		// whole object is destroyed, including when the text is empty.
 		int eraseCount = UnityEngine.Random.Range(0, 7);
-		if (Boo.Lang.Runtime.RuntimeServices.ToBool(Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_LessThan", eraseCount, UnityRuntimeServices.GetProperty(UnityRuntimeServices.GetProperty(GetComponent(typeof(TextMesh)), "text"), "length"))))
+		if (RuntimeServices.ToBool(RuntimeServices.InvokeBinaryOperator("op_LessThan", eraseCount, UnityRuntimeServices.GetProperty(UnityRuntimeServices.GetProperty(GetComponent(typeof(TextMesh)), "text"), "length"))))
 		{
 			if (!deleteFromTop)
 				RuntimeServices.SetProperty(GetComponent(typeof(TextMesh)), "text", UnityRuntimeServices.Invoke(UnityRuntimeServices.GetProperty(GetComponent(typeof(TextMesh)), "text"), "Remove", new object[2]
 				{
-					Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Subtraction", UnityRuntimeServices.GetProperty(UnityRuntimeServices.GetProperty(GetComponent(typeof(TextMesh)), "text"), "length"), eraseCount),
+					RuntimeServices.InvokeBinaryOperator("op_Subtraction", UnityRuntimeServices.GetProperty(UnityRuntimeServices.GetProperty(GetComponent(typeof(TextMesh)), "text"), "length"), eraseCount),
 					eraseCount
 				}, typeof(MonoBehaviour)));
 			else
